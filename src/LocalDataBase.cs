@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// Common base so any saved class can go through SaveLocalData.
+/// </summary>
+public class LocalDataBase
+{
+    public LocalDataBase()
+    {
+    }
+}
