@@ -1,0 +1,40 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Starts each test on a new data folder with every game singleton and engine object gone, the way
+/// a fresh start of the player finds them.
+/// </summary>
+public static class GameRun
+{
+    public static string Fresh()
+    {
+        string dir = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
+        Environment.SetEnvironmentVariable(Application.DataPathVariable, dir);
+        Restart();
+        return dir;
+    }
+
+    /// <summary>Forgets every SingleInstance and engine object, keeping the data folder: a second start.</summary>
+    public static void Restart()
+    {
+        Host.Reset();
+        foreach (Type t in typeof(CoreStaticData).Assembly.GetTypes())
+        {
+            Type b = t.BaseType;
+            if (b != null && b.IsGenericType && b.GetGenericTypeDefinition() == typeof(SingleInstance<>))
+                b.GetField("instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+        }
+    }
+
+    public static string SaveFile(JsonDataType type)
+    {
+        return Path.Combine(Application.persistentDataPath, "LocalFile", "Json", type.ToString());
+    }
+}
