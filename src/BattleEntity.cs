@@ -6,6 +6,9 @@ public enum BattleState
     Playing,
     Pause,
     GameOver,
+    // The code tests for Normal and Battle while only Playing is ever set: both name that same state.
+    Normal = Playing,
+    Battle = Playing,
 }
 
 /// <summary>

@@ -53,6 +53,14 @@ public class CoverViewManager : SingleInstance<CoverViewManager>
     }
 
     /// <summary>
+    /// Close-only page with no callback.
+    /// </summary>
+    public void ShowWarnPage(string title, string content)
+    {
+        ShowWarnPage(title, content, (System.Action)null);
+    }
+
+    /// <summary>
     /// Must be called once per closed page: it drops the head and shows the next one. Calling it
     /// with an empty queue does nothing.
     /// </summary>

@@ -158,12 +158,16 @@ public enum RewardType
     Coin = 7,
     Power = 8,
     Decoration =9,
+    /// <summary>
+    /// Not a type: the id of the Reward row that a share pays (ShareSDKManager passes it as a Reward id).
+    /// </summary>
+    RMB = 60,
 }
 
 /// <summary>
 /// 频道类型定义
 /// </summary>
-public enum ChannelType
+public enum Channel
 {
     Test,
     TapTap,
@@ -180,6 +184,7 @@ public enum ChannelType
     Weixin,
     Youpinwei,
     Haoyoukuai,
+    Debug, // 调试渠道，放在最后使默认值仍为Test
 }
 
 /// <summary>
@@ -188,7 +193,13 @@ public enum ChannelType
 public enum GuideEndType
 {
     ClickTar,
-    Wait4Msg
+    Wait4Msg,
+    Wait2Tap, // UIDataGuide的默认值
+    /// <summary>
+    /// UIGuide advances through the targets and ends only for ClickAllTar, while every step passes
+    /// ClickTar and none is ended from outside, so the two are the same value.
+    /// </summary>
+    ClickAllTar = ClickTar,
 }
 
 /// <summary>

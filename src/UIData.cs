@@ -237,6 +237,19 @@ public class UIDataShare : UIDataBase
     }
 }
 
+/// <summary>
+/// The recipe the upgrade screen opens on.
+/// </summary>
+public class UIDataUpdateRecipe : UIDataBase
+{
+    public int id;
+
+    public UIDataUpdateRecipe(int id)
+    {
+        this.id = id;
+    }
+}
+
 public class UIDataModUnlock : UIDataBase
 {
     public int id;

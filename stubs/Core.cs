@@ -103,10 +103,25 @@ namespace UnityEngine
 
         public static Object Load(string path) { return Load(path, typeof(Object)); }
 
+        static readonly System.Collections.Generic.Dictionary<string, Object> loaded = new System.Collections.Generic.Dictionary<string, Object>();
+
+        /// <summary>Loads once per path and type and keeps the asset, as the engine does.</summary>
         public static Object Load(string path, Type type)
+        {
+            string key = type.Name + ":" + path;
+            if (!loaded.TryGetValue(key, out Object asset) || asset == null) loaded[key] = asset = LoadAsset(path, type);
+            return asset;
+        }
+
+        static Object LoadAsset(string path, Type type)
         {
             if (type == typeof(Sprite)) return new Sprite { name = path };
             if (type == typeof(AudioClip)) return new AudioClip { name = path };
+            if (type == typeof(GameObject))
+            {
+                string view = Path.Combine(Root, path + ".json");
+                return File.Exists(view) ? Views.Load(view, Path.GetFileName(path)) : null;
+            }
             if (type == typeof(TextAsset) || type == typeof(Object))
             {
                 foreach (string ext in new[] { ".json", ".txt", ".bytes" })

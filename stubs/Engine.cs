@@ -411,7 +411,28 @@ namespace UnityEngine
         /// <summary>Called at the point of each frame where the engine handles input and OnGUI.</summary>
         public static event Action BeforeUpdate;
 
-        internal static void Register(GameObject go) { objects.Add(go); }
+        /// <summary>Called after every Update of the frame, where engine-driven systems (tweens) step.</summary>
+        public static event Action AfterUpdate;
+
+        static readonly Queue<Event> guiEvents = new Queue<Event>();
+
+        /// <summary>True while a view is built as a prefab asset: its objects are not in the scene and do not wake.</summary>
+        internal static bool building;
+
+        internal static void Register(GameObject go) { if (!building) objects.Add(go); }
+
+        /// <summary>Queues a mouse event for OnGUI in the next frame, as the player delivers input.</summary>
+        public static void SendGuiEvent(EventType type, Vector2 mousePosition)
+        {
+            guiEvents.Enqueue(new Event { type = type, mousePosition = mousePosition });
+        }
+
+        /// <summary>Calls a one-argument message on every live behaviour of the object.</summary>
+        internal static void Send(GameObject go, string message, object arg)
+        {
+            foreach (MonoBehaviour mb in go.components.OfType<MonoBehaviour>().ToList())
+                if (mb && mb.isActiveAndEnabled) Call(mb, message, arg);
+        }
         internal static IEnumerable<GameObject> AllObjects() { return objects.Where(o => !o.destroyed).ToList(); }
         public static IEnumerable<GameObject> Roots() { return AllObjects().Where(o => o.transform.parent == null); }
         public static IEnumerable<MonoBehaviour> Behaviours() { return behaviours.Where(b => b).ToList(); }
@@ -446,6 +467,7 @@ namespace UnityEngine
 
         internal static void Attach(MonoBehaviour mb)
         {
+            if (building) return;
             behaviours.Add(mb);
             if (mb.gameObject.activeInHierarchy) Wake(mb);
         }
@@ -544,6 +566,14 @@ namespace UnityEngine
                 }
             }
             BeforeUpdate?.Invoke();
+            Physics2D.Step();
+            while (guiEvents.Count > 0)
+            {
+                Event.current = guiEvents.Dequeue();
+                foreach (MonoBehaviour mb in live)
+                    if (mb && mb.isActiveAndEnabled && mb.started) Call(mb, "OnGUI");
+                Event.current = null;
+            }
             foreach (MonoBehaviour mb in live)
             {
                 if (!mb) continue;
@@ -556,6 +586,7 @@ namespace UnityEngine
             }
             foreach (MonoBehaviour mb in live)
                 if (mb && mb.isActiveAndEnabled && mb.started) Call(mb, "Update");
+            AfterUpdate?.Invoke();
             foreach (MonoBehaviour mb in live)
             {
                 if (!mb) continue;
@@ -574,6 +605,7 @@ namespace UnityEngine
                 destroyQueue.Remove(d);
                 DestroyNow(d.Key);
             }
+            SceneManagement.SceneManager.LoadPending();
         }
 
         /// <summary>Runs frames until the given game time (unscaled seconds) has passed.</summary>

@@ -1,0 +1,51 @@
+using UnityEngine;
+using UnityEngine.UI;
+using System.Collections.Generic;
+
+/// <summary>
+/// A scrolling row of items, one per data index, made from the prefab named goItemPrefabName
+/// under content; each is placed and then handed to onInitializeItem. Init again reuses them.
+/// </summary>
+[DisallowMultipleComponent]
+public class UIWarpContent : MonoBehaviour
+{
+    public delegate void OnInitializeItem(GameObject go, int dataIndex);
+    public OnInitializeItem onInitializeItem;
+
+    public string goItemPrefabName;
+    public ScrollRect scrollRect;
+    public RectTransform content;
+    public float cellWidth;
+    public float cellWidthSpace;
+
+    List<UIWarpContentItem> items = new List<UIWarpContentItem>();
+
+    public void Init(int dataCount)
+    {
+        for (int i = items.Count - 1; i >= dataCount; i--)
+        {
+            Destroy(items[i].gameObject);
+            items.RemoveAt(i);
+        }
+        for (int i = 0; i < dataCount; i++)
+        {
+            if (items.Count <= i)
+            {
+                Transform tran = ResourceManager.GetInstance().GetInstanceByName<Transform>(goItemPrefabName, ResourceType.UIItem);
+                tran.SetParent(content, false);
+                tran.localScale = Vector3.one;
+                // Named by index, so that each item has its own path.
+                tran.gameObject.name = goItemPrefabName + i;
+                items.Add(tran.gameObject.AddComponent<UIWarpContentItem>());
+            }
+            items[i].WarpContent = this;
+            items[i].Index = i;
+        }
+        content.sizeDelta = new Vector2(dataCount * (cellWidth + cellWidthSpace), content.sizeDelta.y);
+    }
+
+    public Vector3 getLocalPositionByIndex(int index)
+    {
+        return new Vector3(index * (cellWidth + cellWidthSpace), 0, 0);
+    }
+}

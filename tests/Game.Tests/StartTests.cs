@@ -1,0 +1,70 @@
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class StartTests
+{
+    static string TextAt(string path)
+    {
+        return Player.Find(path).GetComponent<Text>().text;
+    }
+
+    [Fact]
+    public void TheStartLoadsToTheStartButtonAndOpensTheMainMenuWithTheSavedMoneyMusicAndGuide()
+    {
+        GameRun.Fresh();
+        Player.Start();
+        Assert.Equal("点击屏幕开始游戏", TextAt("AppInit/txtDesc"));
+        Assert.True(Player.Click("AppInit/btnStartGame"));
+
+        Assert.True(UICenter.instance.GetUI(UICtrlType.MainMenu).isShow);
+        Assert.Equal(GameStateType.MainMenu, SingleInstance<GameState>.GetInstance().CurrState);
+        Assert.Equal(SingleInstance<PlayerData>.GetInstance().Coin.ToString(), TextAt("Top/txtCoin"));
+        Assert.Equal(SingleInstance<PlayerData>.GetInstance().Cash.ToString(), TextAt("Top/txtCash"));
+        Assert.True(SoundManager.GetInstance().IsHaveBgm);
+        Assert.True(UICenter.instance.GetUI(UICtrlType.GuideLabel).isShow);
+        Assert.Equal(0, SingleInstance<GuideData>.GetInstance().NoviceGuideIndex);
+        Assert.NotNull(SingleInstance<MainMenu>.GetInstance().mainMenuCtrl);
+
+        SingleInstance<PlayerData>.GetInstance().ChangeCoin(-99);
+        int coin = SingleInstance<PlayerData>.GetInstance().Coin;
+        GameRun.Restart();
+        Player.Start();
+        Assert.True(Player.Click("AppInit/btnStartGame"));
+        Assert.Equal(coin.ToString(), TextAt("Top/txtCoin"));
+    }
+
+    [Fact]
+    public void UICenterShowsReshowsAndHidesAPanelWithItsData()
+    {
+        GameRun.Fresh();
+        Player.Start();
+        UICenter.instance.ShowUIWithData(UICtrlType.WarnPage, new UIDataWarnPage("A", "first", null, null));
+        UICtrlBase page = UICenter.instance.GetUI(UICtrlType.WarnPage);
+        Assert.Equal("first", TextAt("WarnPage/txtContent"));
+        UICenter.instance.ShowUIWithData(UICtrlType.WarnPage, new UIDataWarnPage("B", "second", null, null));
+        Assert.Same(page, UICenter.instance.GetUI(UICtrlType.WarnPage));
+        Assert.Equal("second", TextAt("WarnPage/txtContent"));
+        UICenter.instance.ShowUI(UICtrlType.WarnPage);
+        Assert.Equal("内容", TextAt("WarnPage/txtContent"));
+
+        UICenter.instance.HideUI(UICtrlType.WarnPage);
+        Assert.False(page.isShow);
+        Player.Wait(0.5f);
+        Assert.False(page.gameObject.activeSelf);
+        Assert.Null(UICenter.instance.GetUI(UICtrlType.Shop));
+    }
+
+    [Fact]
+    public void EachGameStateHasItsHomeScreen()
+    {
+        GameRun.Fresh();
+        GameState state = SingleInstance<GameState>.GetInstance();
+        state.SetGameState(GameStateType.MainMenu);
+        Assert.Equal(UICtrlType.MainMenu, state.CurrHomeUI);
+        state.SetGameState(GameStateType.Battle);
+        Assert.Equal(UICtrlType.Battle, state.CurrHomeUI);
+        state.SetGameState(GameStateType.Ready);
+        Assert.Equal(UICtrlType.AppInit, state.CurrHomeUI);
+    }
+}
