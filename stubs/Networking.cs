@@ -15,10 +15,7 @@ namespace UnityEngine.Networking
         public string text { get; internal set; }
     }
 
-    public class UnityWebRequestAsyncOperation : AsyncOperation
-    {
-        public UnityWebRequest webRequest { get; internal set; }
-    }
+    public class UnityWebRequestAsyncOperation : AsyncOperation { }
 
     public class UnityWebRequest
     {
@@ -26,11 +23,9 @@ namespace UnityEngine.Networking
 
         UnityWebRequestAsyncOperation operation;
 
-        public string url { get; private set; }
+        string url;
         public bool isError { get; private set; }
         public string error { get; private set; }
-        public long responseCode { get; private set; }
-        public bool isDone { get { return operation != null && operation.isDone; } }
         public DownloadHandler downloadHandler { get; } = new DownloadHandler();
 
         public static UnityWebRequest Get(string url) { return new UnityWebRequest { url = url }; }
@@ -39,7 +34,7 @@ namespace UnityEngine.Networking
         public UnityWebRequestAsyncOperation Send()
         {
             if (operation != null) return operation;
-            operation = new UnityWebRequestAsyncOperation { webRequest = this };
+            operation = new UnityWebRequestAsyncOperation();
             Task<Result> task = Task.Run(() => Fetch(url));
             Action handOver = null;
             handOver = () =>
@@ -49,7 +44,6 @@ namespace UnityEngine.Networking
                 Result r = task.Result;
                 isError = r.error != null;
                 error = r.error;
-                responseCode = r.code;
                 downloadHandler.text = r.text;
                 operation.isDone = true;
             };
@@ -60,7 +54,6 @@ namespace UnityEngine.Networking
         class Result
         {
             public string error, text;
-            public long code;
         }
 
         static async Task<Result> Fetch(string url)
@@ -70,7 +63,7 @@ namespace UnityEngine.Networking
                 using (HttpResponseMessage response = await client.GetAsync(url))
                 {
                     byte[] body = await response.Content.ReadAsByteArrayAsync();
-                    return new Result { code = (long)response.StatusCode, text = Encoding.UTF8.GetString(body) };
+                    return new Result { text = Encoding.UTF8.GetString(body) };
                 }
             }
             catch (TaskCanceledException)

@@ -38,7 +38,7 @@ namespace cn.sharesdk.unity3d
         public EventHandler followFriendHandler;
 
         /// <summary>The platform a share goes to when the caller's list names none (the user's pick).</summary>
-        public PlatformType defaultPlatform = PlatformType.WeChatMoments;
+        const PlatformType DefaultPlatform = PlatformType.WeChatMoments;
 
         static ShareSDK current;
         int lastReqID;
@@ -61,7 +61,7 @@ namespace cn.sharesdk.unity3d
         public int ShowPlatformList(PlatformType[] platforms, ShareContent content, int x, int y)
         {
             int reqID = ++lastReqID;
-            PlatformType type = platforms != null && platforms.Length > 0 ? platforms[0] : defaultPlatform;
+            PlatformType type = platforms != null && platforms.Length > 0 ? platforms[0] : DefaultPlatform;
             Hashtable data = content != null ? content.GetShareParamsHashtable() : new Hashtable();
             Action deliver = null;
             deliver = () =>

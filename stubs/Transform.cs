@@ -193,7 +193,6 @@ namespace UnityEngine
             {
                 Component cc = (Component)Activator.CreateInstance(c.GetType(), true);
                 cc.gameObject = copy;
-                cc.name = copy.name;
                 if (c is Behaviour b) ((Behaviour)cc).enabledValue = b.enabledValue;
                 copy.components.Add(cc);
                 map[c] = cc;
@@ -241,6 +240,11 @@ namespace UnityEngine
                 foreach (object item in list) copy.Add(Remap(item, map));
                 return copy;
             }
+            // The engine serializes neither delegates nor runtime listeners: a clone gets its own
+            // fresh instance of any other class (a UnityEvent with no listeners).
+            if (value is Delegate) return null;
+            if (value != null && !(value is string) && !value.GetType().IsValueType && value.GetType().GetConstructor(Type.EmptyTypes) != null)
+                return Activator.CreateInstance(value.GetType());
             return value;
         }
     }

@@ -87,12 +87,12 @@ public static class Player
         Vector2 start = a.transform.position, end = b.transform.position;
         PointerEventData data = new PointerEventData { pressPosition = start, position = start, pointerPress = a };
         const int steps = 6;
-        for (int i = 0; i <= steps; i++)
+        for (int i = 0; i <= steps + 1; i++)
         {
-            Vector2 p = start + (end - start) * ((float)i / steps);
-            TouchPhase phase = i == 0 ? TouchPhase.Began : i == steps ? TouchPhase.Ended : TouchPhase.Moved;
+            Vector2 p = start + (end - start) * ((float)Math.Min(i, steps) / steps);
+            TouchPhase phase = i == 0 ? TouchPhase.Began : i > steps ? TouchPhase.Ended : TouchPhase.Moved;
             Input.SetTouch(p, phase);
-            Host.SendGuiEvent(i == 0 ? EventType.MouseDown : i == steps ? EventType.MouseUp : EventType.MouseDrag, p);
+            Host.SendGuiEvent(i == 0 ? EventType.MouseDown : i > steps ? EventType.MouseUp : EventType.MouseDrag, p);
             data.delta = p - data.position;
             data.position = p;
             if (i == 0)
@@ -100,8 +100,8 @@ public static class Player
                 ExecuteEvents.Handler<IPointerDownHandler>(a)?.OnPointerDown(data);
                 ExecuteEvents.Handler<IBeginDragHandler>(a)?.OnBeginDrag(data);
             }
-            else ExecuteEvents.Handler<IDragHandler>(a)?.OnDrag(data);
-            if (i == steps)
+            else if (i <= steps) ExecuteEvents.Handler<IDragHandler>(a)?.OnDrag(data);
+            else
             {
                 ExecuteEvents.Handler<IEndDragHandler>(a)?.OnEndDrag(data);
                 ExecuteEvents.Handler<IPointerUpHandler>(a)?.OnPointerUp(data);
