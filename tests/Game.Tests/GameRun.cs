@@ -33,6 +33,28 @@ public static class GameRun
         }
     }
 
+    /// <summary>A new data folder holding only a save that has passed the novice guide.</summary>
+    public static void FreshPastGuide()
+    {
+        Fresh();
+        Directory.CreateDirectory(Path.GetDirectoryName(SaveFile(JsonDataType.Guide)));
+        File.WriteAllText(SaveFile(JsonDataType.Guide), "{\"noviceGuideIndex\":58,\"specialGuide\":[]}");
+    }
+
+    /// <summary>Starts the game on it and opens the main menu.</summary>
+    public static void StartPastGuide()
+    {
+        FreshPastGuide();
+        Player.Start();
+        Assert.True(Player.Click("AppInit/btnStartGame"));
+    }
+
+    /// <summary>The text shown at the path (as Player.Find resolves it).</summary>
+    public static string Text(string path)
+    {
+        return Player.Find(path).GetComponent<UnityEngine.UI.Text>().text;
+    }
+
     public static string SaveFile(JsonDataType type)
     {
         return Path.Combine(Application.persistentDataPath, "LocalFile", "Json", type.ToString());

@@ -4,23 +4,18 @@ using Xunit;
 
 public class StartTests
 {
-    static string TextAt(string path)
-    {
-        return Player.Find(path).GetComponent<Text>().text;
-    }
-
     [Fact]
     public void TheStartLoadsToTheStartButtonAndOpensTheMainMenuWithTheSavedMoneyMusicAndGuide()
     {
         GameRun.Fresh();
         Player.Start();
-        Assert.Equal("点击屏幕开始游戏", TextAt("AppInit/txtDesc"));
+        Assert.Equal("点击屏幕开始游戏", GameRun.Text("AppInit/txtDesc"));
         Assert.True(Player.Click("AppInit/btnStartGame"));
 
         Assert.True(UICenter.instance.GetUI(UICtrlType.MainMenu).isShow);
         Assert.Equal(GameStateType.MainMenu, SingleInstance<GameState>.GetInstance().CurrState);
-        Assert.Equal(SingleInstance<PlayerData>.GetInstance().Coin.ToString(), TextAt("Top/txtCoin"));
-        Assert.Equal(SingleInstance<PlayerData>.GetInstance().Cash.ToString(), TextAt("Top/txtCash"));
+        Assert.Equal(SingleInstance<PlayerData>.GetInstance().Coin.ToString(), GameRun.Text("Top/txtCoin"));
+        Assert.Equal(SingleInstance<PlayerData>.GetInstance().Cash.ToString(), GameRun.Text("Top/txtCash"));
         Assert.True(SoundManager.GetInstance().IsHaveBgm);
         Assert.True(UICenter.instance.GetUI(UICtrlType.GuideLabel).isShow);
         Assert.Equal(0, SingleInstance<GuideData>.GetInstance().NoviceGuideIndex);
@@ -31,7 +26,7 @@ public class StartTests
         GameRun.Restart();
         Player.Start();
         Assert.True(Player.Click("AppInit/btnStartGame"));
-        Assert.Equal(coin.ToString(), TextAt("Top/txtCoin"));
+        Assert.Equal(coin.ToString(), GameRun.Text("Top/txtCoin"));
     }
 
     [Fact]
@@ -41,12 +36,12 @@ public class StartTests
         Player.Start();
         UICenter.instance.ShowUIWithData(UICtrlType.WarnPage, new UIDataWarnPage("A", "first", null, null));
         UICtrlBase page = UICenter.instance.GetUI(UICtrlType.WarnPage);
-        Assert.Equal("first", TextAt("WarnPage/txtContent"));
+        Assert.Equal("first", GameRun.Text("WarnPage/txtContent"));
         UICenter.instance.ShowUIWithData(UICtrlType.WarnPage, new UIDataWarnPage("B", "second", null, null));
         Assert.Same(page, UICenter.instance.GetUI(UICtrlType.WarnPage));
-        Assert.Equal("second", TextAt("WarnPage/txtContent"));
+        Assert.Equal("second", GameRun.Text("WarnPage/txtContent"));
         UICenter.instance.ShowUI(UICtrlType.WarnPage);
-        Assert.Equal("内容", TextAt("WarnPage/txtContent"));
+        Assert.Equal("内容", GameRun.Text("WarnPage/txtContent"));
 
         UICenter.instance.HideUI(UICtrlType.WarnPage);
         Assert.False(page.isShow);
