@@ -315,6 +315,17 @@ namespace UnityEngine
             lastFrame = Time.frameCount;
             waitingOn = null;
             resumeAt = float.MinValue;
+            try { Run(); }
+            catch (Exception e)
+            {
+                // As the engine does, an exception ends the coroutine and is logged.
+                done = true;
+                Debug.LogException(e);
+            }
+        }
+
+        void Run()
+        {
             while (!done && stack.Count > 0)
             {
                 IEnumerator top = stack.Peek();
@@ -461,8 +472,9 @@ namespace UnityEngine
             }
             catch (TargetInvocationException e)
             {
-                System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw();
-                throw;
+                // As the engine does, an exception in a message is logged and the frame goes on.
+                Debug.LogException(e.InnerException);
+                return null;
             }
         }
 

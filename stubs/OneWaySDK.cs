@@ -12,6 +12,9 @@ namespace onewayUnity
 
     public static class OneWaySDK
     {
+        // The click events and the interstitial ones are never raised: nobody taps an ad here and no
+        // interstitial is ever loaded. Reset still clears them, which the compiler takes for an unused field.
+#pragma warning disable CS0414
         public static event Action onRewardedAdReadyEvent;
         public static event Action<string> onRewardedAdShowEvent;
         public static event Action<string> onRewardedAdClickEvent;
@@ -29,6 +32,7 @@ namespace onewayUnity
 
         /// <summary>(error code, message).</summary>
         public static event Action<string, string> onOneWaySDKDidErrorEvent;
+#pragma warning restore CS0414
 
         static bool configured, loading, rewardedReady;
         static int generation;

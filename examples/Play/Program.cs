@@ -134,6 +134,17 @@ public static class Player
     {
         Start();
         string line;
-        while ((line = Console.ReadLine()) != null && Command(line)) { }
+        while ((line = Console.ReadLine()) != null)
+        {
+            try
+            {
+                if (!Command(line)) break;
+            }
+            catch (Exception e)
+            {
+                // As the player does, an exception in a handler is logged and the game goes on.
+                Debug.LogException(e);
+            }
+        }
     }
 }

@@ -25,6 +25,8 @@ public static class GameRun
     public static void Restart()
     {
         Host.Reset();
+        onewayUnity.OneWaySDK.Reset();
+        AndroidBilling.Reset();
         foreach (Type t in typeof(CoreStaticData).Assembly.GetTypes())
         {
             Type b = t.BaseType;
