@@ -16,7 +16,9 @@ public class StartTests
         Assert.Equal(GameStateType.MainMenu, SingleInstance<GameState>.GetInstance().CurrState);
         Assert.Equal(SingleInstance<PlayerData>.GetInstance().Coin.ToString(), GameRun.Text("Top/txtCoin"));
         Assert.Equal(SingleInstance<PlayerData>.GetInstance().Cash.ToString(), GameRun.Text("Top/txtCash"));
-        Assert.True(SoundManager.GetInstance().IsHaveBgm);
+        AudioSource music = GameObject.Find("SoundManager").GetComponent<AudioSource>();
+        Assert.Equal("Sound/" + SingleInstance<CoreStaticData>.GetInstance().SoundDic[10].name, music.clip.name);
+        Assert.True(music.isPlaying);
         Assert.True(UICenter.instance.GetUI(UICtrlType.GuideLabel).isShow);
         Assert.Equal(0, SingleInstance<GuideData>.GetInstance().NoviceGuideIndex);
         Assert.NotNull(SingleInstance<MainMenu>.GetInstance().mainMenuCtrl);
