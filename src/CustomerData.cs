@@ -166,9 +166,10 @@ public class CustomerData : SingleInstance<CustomerData>{
 	public void SetLastFood(int id, int food, int level) {
 		for (int i = 0; i < customerDataInfo.lastFood.Count; ++i) {
 			if (customerDataInfo.lastFood[i].id == id) {
+				bool same = customerDataInfo.lastFood [i].food == food && customerDataInfo.lastFood [i].level == level;
 				customerDataInfo.lastFood [i].food = food;
 				customerDataInfo.lastFood [i].level = level;
-				customerDataInfo.lastFood [i].count++;
+				customerDataInfo.lastFood [i].count = same ? customerDataInfo.lastFood [i].count + 1 : 0;
 				SaveData ();
 				return;
 			}

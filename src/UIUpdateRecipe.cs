@@ -577,7 +577,7 @@ public class UIUpdateRecipe : UICtrlBase
                         // nothing.
                         SingleInstance<PlayerDataManager>.GetInstance().UseCash(SingleInstance<PlayerBagDataManager>.GetInstance().UpdateFastPrice);
                         SingleInstance<PlayerBagDataManager>.GetInstance().RecipeUpdateFast(detailRecipeId);
-                    });
+                    }, null);
                 }
             }
         }
