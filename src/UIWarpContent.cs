@@ -38,6 +38,8 @@ public class UIWarpContent : MonoBehaviour
                 tran.gameObject.name = goItemPrefabName + i;
                 items.Add(tran.gameObject.AddComponent<UIWarpContentItem>());
             }
+            // A reused item may have been hidden by its screen (a bought pack), so it is shown again.
+            items[i].gameObject.SetActive(true);
             items[i].WarpContent = this;
             items[i].Index = i;
         }

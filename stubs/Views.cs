@@ -3,12 +3,13 @@
 // values set on a component in the prefab ("values": { "id": 3 }):
 //   { "components": ["UIWarnPage", "CanvasGroup"],
 //     "fields": { "btnSure": { "components": ["Text"] }, "npcs": 3, "seats": [ { "position": [0, 100] } ],
-//                 "tranThis": "." } }
+//                 "tranThis": ".", "tranModTar": "btnCustomer" } }
 // Loading builds the prefab: it adds the components, then fills each null serialized field (public or
 // [SerializeField]) of a Component or GameObject type with a new child named after the field that
 // carries that type, recursively; a list field gets as many such children as the view says. A field
 // whose type a parent object already carries points at that parent instead; "." points a field at the
-// carrying object itself.
+// carrying object itself, and a path points it at that object of the same prefab, as a prefab's own
+// references do.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -21,6 +22,7 @@ namespace UnityEngine
     static class Views
     {
         static readonly Dictionary<string, Type> types = new Dictionary<string, Type>();
+        static readonly List<(Component, System.Reflection.FieldInfo, string)> links = new List<(Component, System.Reflection.FieldInfo, string)>();
 
         public static GameObject Load(string file, string name)
         {
@@ -30,7 +32,10 @@ namespace UnityEngine
                 try
                 {
                     GameObject root = new GameObject(name, typeof(RectTransform));
+                    links.Clear();
                     Build(root, doc.RootElement);
+                    foreach ((Component c, System.Reflection.FieldInfo f, string path) in links)
+                        f.SetValue(c, Own(root.transform.Find(path).gameObject, f.FieldType));
                     return root;
                 }
                 finally
@@ -96,6 +101,7 @@ namespace UnityEngine
                 {
                     if ((Object)f.GetValue(c)) continue;
                     if (spec.ValueKind == JsonValueKind.String && spec.GetString() == ".") f.SetValue(c, Own(c.gameObject, t));
+                    else if (spec.ValueKind == JsonValueKind.String) links.Add((c, f, spec.GetString()));
                     else f.SetValue(c, Parent(c.transform, t) ?? Child(c.transform, f.Name, t, spec));
                     continue;
                 }

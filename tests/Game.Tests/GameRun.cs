@@ -43,11 +43,21 @@ public static class GameRun
         File.WriteAllText(SaveFile(JsonDataType.Guide), "{\"noviceGuideIndex\":58,\"specialGuide\":[]}");
     }
 
-    /// <summary>Starts the game on it and opens the main menu.</summary>
-    public static void StartPastGuide()
+    /// <summary>
+    /// Starts the game on it and opens the main menu; with a level index, the save has reached that
+    /// level and seen the notices of the sections it unlocks.
+    /// </summary>
+    public static void StartPastGuide(int levelIndex = -1)
     {
         FreshPastGuide();
         Player.Start();
+        if (levelIndex >= 0)
+        {
+            SingleInstance<LevelData>.GetInstance().SetCurrLevelIndex(levelIndex);
+            ModLockDataManager locks = SingleInstance<ModLockDataManager>.GetInstance();
+            for (int id = 1; locks.GetModUnlockData(id) != null; id++)
+                if (locks.GetModLockState(id) == ModLockState.ShowUnlock) locks.ShowModUnlockOver(id);
+        }
         Assert.True(Player.Click("AppInit/btnStartGame"));
     }
 

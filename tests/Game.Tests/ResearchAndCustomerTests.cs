@@ -187,6 +187,8 @@ public class ResearchAndCustomerTests
         Guests.CustomerAddRelation(1, 60);
         GuestRules.ShowChapter(1, 0);
         GuestRules.ShowChapter(1, 1);
+        SingleInstance<LevelData>.GetInstance().SetCurrLevelIndex(13);
+        SingleInstance<ModLockDataManager>.GetInstance().ShowModUnlockOver(1);
         Assert.True(Player.Click("AppInit/btnStartGame"));
         Assert.True(Player.Click("MainMenu/btnCustomer"));
         Assert.Equal("李秀才", GameRun.Text("Role/roleBtnList0/txtName"));
