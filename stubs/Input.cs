@@ -1,6 +1,6 @@
 // Stand-in for Unity's input, IMGUI event, camera, scene, audio, animation and 2D physics parts
 // (not Unity itself). Touches and the mouse are set by the host; a camera maps screen points to the
-// world one to one; colliders are boxes or circles in world space whose overlaps raise
+// world one to one; colliders are boxes in world space whose overlaps raise
 // OnTriggerEnter2D/OnTriggerExit2D each frame; nothing is drawn or heard.
 using System;
 using System.Collections.Generic;
@@ -12,7 +12,6 @@ namespace UnityEngine
 
     public struct Touch
     {
-        public int fingerId;
         public Vector2 position;
         public Vector2 deltaPosition;
         public TouchPhase phase;
@@ -21,14 +20,10 @@ namespace UnityEngine
     public static class Input
     {
         static readonly List<Touch> touches = new List<Touch>();
-        static bool mouseHeld, mouseDown, mouseUp;
 
         public static Vector3 mousePosition;
         public static int touchCount { get { return touches.Count; } }
         public static Touch GetTouch(int index) { return touches[index]; }
-        public static bool GetMouseButton(int button) { return button == 0 && mouseHeld; }
-        public static bool GetMouseButtonDown(int button) { return button == 0 && mouseDown; }
-        public static bool GetMouseButtonUp(int button) { return button == 0 && mouseUp; }
 
         /// <summary>The host puts one finger (and the mouse) down, moves it or lifts it for the next frame.</summary>
         public static void SetTouch(Vector2 position, TouchPhase phase)
@@ -37,16 +32,12 @@ namespace UnityEngine
             touches.Clear();
             touches.Add(new Touch { position = position, deltaPosition = position - last, phase = phase });
             mousePosition = position;
-            mouseDown = phase == TouchPhase.Began;
-            mouseUp = phase == TouchPhase.Ended;
-            mouseHeld = phase != TouchPhase.Ended;
         }
 
         /// <summary>Called by the host after the frame that saw the finger lifted.</summary>
         public static void ClearTouches()
         {
             touches.Clear();
-            mouseDown = mouseUp = mouseHeld = false;
         }
     }
 
@@ -79,30 +70,19 @@ namespace UnityEngine
         }
 
         public Vector3 ScreenToWorldPoint(Vector3 position) { return position; }
-        public Vector3 WorldToScreenPoint(Vector3 position) { return position; }
     }
 
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
         public bool loop;
-        public bool mute;
         public float volume = 1f;
-        public bool playOnAwake;
         public bool isPlaying { get; private set; }
         public void Play() { isPlaying = clip != null; }
-        public void PlayOneShot(AudioClip oneShot) { }
         public void Stop() { isPlaying = false; }
-        public void Pause() { isPlaying = false; }
-        public void UnPause() { isPlaying = clip != null; }
     }
 
-    public class Animator : Behaviour
-    {
-        public void Play(string stateName) { }
-        public void SetTrigger(string name) { }
-        public void SetBool(string name, bool value) { }
-    }
+    public class Animator : Behaviour { }
 
     public class SpriteRenderer : Component
     {
@@ -121,19 +101,12 @@ namespace UnityEngine
             if (i < 0) { names.Add(layerName); i = names.Count - 1; }
             return i;
         }
-
-        public static string LayerToName(int layer) { return layer >= 0 && layer < names.Count ? names[layer] : ""; }
     }
 
-    public class Rigidbody2D : Component
-    {
-        public bool isKinematic;
-        public float gravityScale = 1f;
-    }
+    public class Rigidbody2D : Component { }
 
     public abstract class Collider2D : Behaviour
     {
-        public bool isTrigger;
         public Vector2 offset;
 
         internal Vector2 Center
@@ -145,15 +118,9 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Half extents of the box in world space (a circle gives its radius twice).</summary>
+        /// <summary>Half extents of the box in world space.</summary>
         internal abstract Vector2 Extents { get; }
         internal abstract bool Overlaps(Collider2D other);
-
-        public bool OverlapPoint(Vector2 point)
-        {
-            Vector2 c = Center, e = Extents;
-            return Math.Abs(point.x - c.x) <= e.x && Math.Abs(point.y - c.y) <= e.y;
-        }
     }
 
     public class BoxCollider2D : Collider2D
@@ -171,26 +138,8 @@ namespace UnityEngine
 
         internal override bool Overlaps(Collider2D other)
         {
-            if (other is CircleCollider2D) return other.Overlaps(this);
             Vector2 a = Center, b = other.Center, ea = Extents, eb = other.Extents;
             return Math.Abs(a.x - b.x) <= ea.x + eb.x && Math.Abs(a.y - b.y) <= ea.y + eb.y;
-        }
-    }
-
-    public class CircleCollider2D : Collider2D
-    {
-        public float radius = 0.5f;
-
-        internal float WorldRadius { get { Vector3 s = transform.lossyScale; return radius * Math.Max(Math.Abs(s.x), Math.Abs(s.y)); } }
-        internal override Vector2 Extents { get { return new Vector2(WorldRadius, WorldRadius); } }
-
-        internal override bool Overlaps(Collider2D other)
-        {
-            Vector2 c = Center;
-            if (other is CircleCollider2D circle) return Vector2.Distance(c, other.Center) <= WorldRadius + circle.WorldRadius;
-            Vector2 o = other.Center, e = other.Extents;
-            Vector2 nearest = new Vector2(Mathf.Clamp(c.x, o.x - e.x, o.x + e.x), Mathf.Clamp(c.y, o.y - e.y, o.y + e.y));
-            return Vector2.Distance(c, nearest) <= WorldRadius;
         }
     }
 

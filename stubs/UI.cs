@@ -15,7 +15,6 @@ namespace UnityEngine.Events
         public void AddListener(UnityAction call) { listeners.Add(call); }
         public void RemoveListener(UnityAction call) { listeners.Remove(call); }
         public void RemoveAllListeners() { listeners.Clear(); }
-        public int GetListenerCount() { return listeners.Count; }
         public void Invoke() { foreach (UnityAction call in listeners.ToArray()) call(); }
     }
 
@@ -39,13 +38,9 @@ namespace UnityEngine.EventSystems
         public Vector2 delta;
         public Vector2 pressPosition;
         public GameObject pointerPress;
-        public GameObject pointerDrag;
     }
 
     public interface IEventSystemHandler { }
-    public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
-    public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
-    public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
     public interface IBeginDragHandler : IEventSystemHandler { void OnBeginDrag(PointerEventData eventData); }
     public interface IDragHandler : IEventSystemHandler { void OnDrag(PointerEventData eventData); }
     public interface IEndDragHandler : IEventSystemHandler { void OnEndDrag(PointerEventData eventData); }
@@ -68,13 +63,10 @@ namespace UnityEngine.EventSystems
 
 namespace UnityEngine
 {
-    public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
-
     public class Canvas : Behaviour
     {
         public int sortingOrder;
         public bool overrideSorting;
-        public RenderMode renderMode;
     }
 
     public class CanvasGroup : Component
@@ -102,23 +94,16 @@ namespace UnityEngine.UI
     public class Image : MaskableGraphic
     {
         public enum Type { Simple, Sliced, Tiled, Filled }
-        public enum FillMethod { Horizontal, Vertical, Radial90, Radial180, Radial360 }
-
         float fill = 1f;
         public Sprite sprite;
         public Type type;
-        public FillMethod fillMethod;
-        public bool preserveAspect;
         public float fillAmount { get { return fill; } set { fill = Mathf.Clamp01(value); } }
         public void SetNativeSize() { }
     }
 
-    public class RawImage : MaskableGraphic { }
-
     public class Text : MaskableGraphic
     {
         public string text = "";
-        public int fontSize = 14;
     }
 
     public class Selectable : MonoBehaviour
@@ -159,17 +144,11 @@ namespace UnityEngine.UI
         }
     }
 
-    public class ToggleGroup : MonoBehaviour
-    {
-        public bool allowSwitchOff;
-    }
-
     public class Toggle : Selectable
     {
         public class ToggleEvent : UnityEvent<bool> { }
 
         bool on;
-        public ToggleGroup group;
         public ToggleEvent onValueChanged = new ToggleEvent();
 
         public bool isOn
@@ -194,18 +173,9 @@ namespace UnityEngine.UI
         public class ScrollRectEvent : UnityEvent<Vector2> { }
 
         public RectTransform content;
-        public RectTransform viewport;
-        public bool horizontal = true;
-        public bool vertical = true;
         public Vector2 velocity;
         public ScrollRectEvent onValueChanged = new ScrollRectEvent();
 
         public void StopMovement() { velocity = Vector2.zero; }
     }
-
-    public class LayoutGroup : MonoBehaviour { }
-    public class GridLayoutGroup : LayoutGroup { public Vector2 cellSize; public Vector2 spacing; }
-    public class HorizontalLayoutGroup : LayoutGroup { public float spacing; }
-    public class VerticalLayoutGroup : LayoutGroup { public float spacing; }
-    public class ContentSizeFitter : MonoBehaviour { }
 }

@@ -95,17 +95,9 @@ public static class Player
             Host.SendGuiEvent(i == 0 ? EventType.MouseDown : i > steps ? EventType.MouseUp : EventType.MouseDrag, p);
             data.delta = p - data.position;
             data.position = p;
-            if (i == 0)
-            {
-                ExecuteEvents.Handler<IPointerDownHandler>(a)?.OnPointerDown(data);
-                ExecuteEvents.Handler<IBeginDragHandler>(a)?.OnBeginDrag(data);
-            }
+            if (i == 0) ExecuteEvents.Handler<IBeginDragHandler>(a)?.OnBeginDrag(data);
             else if (i <= steps) ExecuteEvents.Handler<IDragHandler>(a)?.OnDrag(data);
-            else
-            {
-                ExecuteEvents.Handler<IEndDragHandler>(a)?.OnEndDrag(data);
-                ExecuteEvents.Handler<IPointerUpHandler>(a)?.OnPointerUp(data);
-            }
+            else ExecuteEvents.Handler<IEndDragHandler>(a)?.OnEndDrag(data);
             Host.Step();
         }
         Input.ClearTouches();
