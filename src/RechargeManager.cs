@@ -37,6 +37,7 @@ public class RechargeManager : SingleInstance<RechargeManager> {
         }
         SingleInstance<PlayerDataManager>.GetInstance().GetCash(recharge.cash, CashFrom.Recharge);
         SingleInstance<PlayerDataManager>.GetInstance().GetCoin(recharge.coin);
+        SingleInstance<PlayerDataManager>.GetInstance().GetPower(recharge.power, PowerFrom.Buy);
 
         if (onRechargeResult != null) {
             onRechargeResult(true, recharge.id);

@@ -104,7 +104,7 @@ public class ShopAndDailyTests
     public void APackIsCreditedOnlyWhenTheBillingSidePaysAndArmsTheFirstPurchaseGift()
     {
         Start();
-        int cash = Player0.Cash, coin = Player0.Coin;
+        int cash = Player0.Cash, coin = Player0.Coin, power = Player0.Power;
         Tap("MainMenu/btnShop", "ShopGoods1Item0/btnBuy2");
         Player.Wait(1);
         Assert.Equal("egamePay(gift_new)", AndroidBilling.Calls[0].ToString());
@@ -113,7 +113,7 @@ public class ShopAndDailyTests
 
         AndroidBilling.Paid = true;
         Tap("ShopGoods1Item0/btnBuy2");
-        Assert.Equal((cash + 60, coin + 2000), (Player0.Cash, Player0.Coin));
+        Assert.Equal((cash + 60, coin + 2000, power + 5), (Player0.Cash, Player0.Coin, Player0.Power));
         Assert.Contains(5, The<BuyGoodInfoData>().SingleGoodsIsBuy);
         Assert.True(Live("ShopGoods1Item0") && Live("ShopGoods1Item1") && !Live("ShopGoods1Item2"));
         Tap("Shop/btnClosePanel");
