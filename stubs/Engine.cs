@@ -588,12 +588,6 @@ namespace UnityEngine
             SceneManagement.SceneManager.LoadPending();
         }
 
-        /// <summary>Runs frames until the given game time (unscaled seconds) has passed.</summary>
-        public static void Run(float seconds)
-        {
-            for (float t = 0; t < seconds; t += FrameTime) Step();
-        }
-
         /// <summary>Ends every object, as leaving the player does; the host calls it between runs.</summary>
         public static void Reset()
         {

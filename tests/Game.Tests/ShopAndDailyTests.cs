@@ -36,11 +36,6 @@ public class ShopAndDailyTests
         o[field] = t.AddDays(days).ToString(CultureInfo.InvariantCulture);
     }
 
-    static void Start(int levelIndex = -1)
-    {
-        GameRun.StartPastGuide(levelIndex);
-    }
-
     static void Restart()
     {
         GameRun.Restart();
@@ -65,7 +60,7 @@ public class ShopAndDailyTests
     [Fact]
     public void SignInPaysTodaysRewardOnceAndMovesOnTheNextDay()
     {
-        Start();
+        GameRun.StartPastGuide();
         int cash = Player0.Cash;
         Tap("MainMenu/btnSign");
         Assert.Equal("签到", GameRun.Text("signItems0/txtBtn"));
@@ -86,7 +81,7 @@ public class ShopAndDailyTests
     [Fact]
     public void AdsPayTheDaysRewardsInOrderThroughTheAdsSdk()
     {
-        Start();
+        GameRun.StartPastGuide();
         int cash = Player0.Cash, power = Player0.Power;
         Tap("MainMenu/btnAd");
         Assert.False(Player.Click("adItems1/btnWatchAd"));
@@ -103,7 +98,7 @@ public class ShopAndDailyTests
     [Fact]
     public void APackIsCreditedOnlyWhenTheBillingSidePaysAndArmsTheFirstPurchaseGift()
     {
-        Start();
+        GameRun.StartPastGuide();
         int cash = Player0.Cash, coin = Player0.Coin, power = Player0.Power;
         Tap("MainMenu/btnShop", "ShopGoods1Item0/btnBuy2");
         Player.Wait(1);
@@ -128,7 +123,7 @@ public class ShopAndDailyTests
     [Fact]
     public void ItemsAndStaminaCostCoinsAtTheDaysRisingPriceAndFurnitureIsOwned()
     {
-        Start();
+        GameRun.StartPastGuide();
         int coin = Player0.Coin, cash = Player0.Cash;
         Tap("MainMenu/btnShop", "Shop/btnProp", "ShopItemProp0/btnBuy");
         Assert.Equal("体力已满无需购买！！！", GameRun.Text("WarnPage/txtContent"));
@@ -165,7 +160,7 @@ public class ShopAndDailyTests
     [Fact]
     public void TheMonthlyCardIsBoughtThroughPaymentAndThenPaysOneRewardADay()
     {
-        Start();
+        GameRun.StartPastGuide();
         int cash = Player0.Cash;
         Tap("MainMenu/btnShop", "Shop/btnMonthlyCard");
         Tap("ShopMonCardItem0/btnBuy2");
@@ -197,7 +192,7 @@ public class ShopAndDailyTests
     [Fact]
     public void DecoratingAPartWithAnOwnedPieceChangesTheRoomAndIsSaved()
     {
-        Start(5);
+        GameRun.StartPastGuide(5);
         Tap("MainMenu/btnShop", "Shop/btnDecoration", "ShopItemDecoration3/btnBuy", "WarnPage/btnClose", "Shop/btnClosePanel", "MainMenu/btnDecorate", "Decorate/btnPart5");
         Assert.True(Live("DecorateItem1/tranOwn"));
         Tap("DecorateItem1/btnUse", "Decorate/btnSureChange");
@@ -216,7 +211,7 @@ public class ShopAndDailyTests
     [Fact]
     public void TwoLostDaysInARowOnOneLevelOpenTheMysticalStoreWithItsOffers()
     {
-        Start();
+        GameRun.StartPastGuide();
         int coin = Player0.Coin, cash = Player0.Cash;
         Tap("MainMenu/btnWork");
         PlayLevel(0, 65);
@@ -286,7 +281,7 @@ public class ShopAndDailyTests
     [Fact]
     public void SettingsMuteStaysAfterARestartAndExitConfirmsBeforeQuitting()
     {
-        Start();
+        GameRun.StartPastGuide();
         Tap("MainMenu/btnSetting");
         Tap("Set/btnBGM", "Set/btnSound");
         Assert.Equal("关闭", GameRun.Text("Set/txtBtnBGM"));
@@ -381,7 +376,7 @@ public class ShopAndDailyTests
     [Fact]
     public void DailyLimitsResetOnANewDayOfTheGameClock()
     {
-        Start();
+        GameRun.StartPastGuide();
         DateTime now = The<CoreData>().CurrNetTime;
         string yesterday = now.AddDays(-1).ToString(CultureInfo.InvariantCulture);
         EditSave(JsonDataType.Ad, a => { a["rewardAdIndex"] = 3; });
@@ -409,7 +404,7 @@ public class ShopAndDailyTests
     [Fact]
     public void PricesRiseWithEachBuyOfTheDayUpToTheThirdTier()
     {
-        Start();
+        GameRun.StartPastGuide();
         EditSave(JsonDataType.MysticalShopProp, m => m["goodsBuyNmb"] = new JsonArray(101, 302, 410));
         Restart();
         Tap("Top/btnPower");
@@ -425,7 +420,7 @@ public class ShopAndDailyTests
     [Fact]
     public void StaminaRecoversOneEveryThreeMinutesOfTheGameClockUpToTen()
     {
-        Start();
+        GameRun.StartPastGuide();
         EditSave(JsonDataType.Player, p => p["power"] = 5);
         EditSave(JsonDataType.PowerRecovery, r => Shift(r, "beginRecoveryTime", -400 / 86400.0));
         Restart();
