@@ -9,7 +9,9 @@
 // carries that type, recursively; a list field gets as many such children as the view says. A field
 // whose type a parent object already carries points at that parent instead; "." points a field at the
 // carrying object itself, and a path points it at that object of the same prefab, as a prefab's own
-// references do.
+// references do. "parent": "path" places an object under another object of the prefab once all are built
+// (paths are those of the build, before any move); "children": { "name": { ... } } places objects that no
+// field names, such as the items already laid out under a list's content.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -23,6 +25,7 @@ namespace UnityEngine
     {
         static readonly Dictionary<string, Type> types = new Dictionary<string, Type>();
         static readonly List<(Component, System.Reflection.FieldInfo, string)> links = new List<(Component, System.Reflection.FieldInfo, string)>();
+        static readonly List<(GameObject, string)> moves = new List<(GameObject, string)>();
 
         public static GameObject Load(string file, string name)
         {
@@ -33,9 +36,12 @@ namespace UnityEngine
                 {
                     GameObject root = new GameObject(name, typeof(RectTransform));
                     links.Clear();
+                    moves.Clear();
                     Build(root, doc.RootElement);
                     foreach ((Component c, System.Reflection.FieldInfo f, string path) in links)
                         f.SetValue(c, Own(root.transform.Find(path).gameObject, f.FieldType));
+                    foreach ((GameObject go, Transform to) in moves.Select(m => (m.Item1, root.transform.Find(m.Item2))).ToList())
+                        go.transform.SetParent(to, false);
                     return root;
                 }
                 finally
@@ -62,6 +68,10 @@ namespace UnityEngine
                 if (node.TryGetProperty("components", out JsonElement comps))
                     foreach (JsonElement c in comps.EnumerateArray())
                         if (go.GetComponent(Find(c.GetString())) == null) go.AddComponent(Find(c.GetString()));
+                if (node.TryGetProperty("parent", out JsonElement parent)) moves.Add((go, parent.GetString()));
+                if (node.TryGetProperty("children", out JsonElement children))
+                    foreach (JsonProperty child in children.EnumerateObject())
+                        Child(go.transform, child.Name, typeof(Transform), child.Value);
                 if (node.TryGetProperty("layer", out JsonElement layer)) go.layer = LayerMask.NameToLayer(layer.GetString());
                 if (node.TryGetProperty("position", out JsonElement pos))
                     go.transform.localPosition = new Vector3(pos[0].GetSingle(), pos[1].GetSingle(), 0);
