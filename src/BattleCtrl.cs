@@ -383,6 +383,8 @@ public class BattleCtrl : MonoBehaviour
             item.imgCircle.raycastTarget = false;
             item.imgThiefItem.raycastTarget = false;
         }
+        // The first thief's arrival ends guide step 51; step 53 then points at it.
+        SendGuideEnd(51);
     }
     void FoodToThief(BattlePanFoodItem food)
     {

@@ -3,8 +3,9 @@ using UnityEngine.UI;
 using System.Collections.Generic;
 
 /// <summary>
-/// A scrolling row of items, one per data index, made from the prefab named goItemPrefabName
-/// under content; each is placed and then handed to onInitializeItem. Init again reuses them.
+/// A scrolling row of items, one per data index: first the items the prefab already holds under
+/// content, in their order, then new ones made from the prefab named goItemPrefabName; each is
+/// placed and then handed to onInitializeItem. Init again reuses them and hides those left over.
 /// </summary>
 [DisallowMultipleComponent]
 public class UIWarpContent : MonoBehaviour
@@ -22,11 +23,11 @@ public class UIWarpContent : MonoBehaviour
 
     public void Init(int dataCount)
     {
-        for (int i = items.Count - 1; i >= dataCount; i--)
-        {
-            Destroy(items[i].gameObject);
-            items.RemoveAt(i);
-        }
+        // Other fields may point at the items placed in the prefab, so items are kept, not destroyed.
+        for (int i = items.Count; i < content.childCount; i++)
+            items.Add(content.GetChild(i).gameObject.AddComponent<UIWarpContentItem>());
+        for (int i = dataCount; i < items.Count; i++)
+            items[i].gameObject.SetActive(false);
         for (int i = 0; i < dataCount; i++)
         {
             if (items.Count <= i)

@@ -39,17 +39,17 @@ public class ResearchAndCustomerTests
         GameRun.StartPastGuide();
         Money.ChangeCoin(49 - Money.Coin);
         Assert.True(Player.Click("MainMenu/btnStudy"));
-        Assert.Equal("      0         50   研发", GameRun.Text("UpdateRecipe/txtPrice"));
-        Assert.True(Player.Click("UpdateRecipe/btnUpdateRecipe"));
+        Assert.Equal("      0         50   研发", GameRun.Text("tranPrice/txtPrice"));
+        Assert.True(Player.Click("tranPrice/btnUpdateRecipe"));
         Assert.Equal("研发所需的经费不足哦", GameRun.Text("WarnPage/txtContent"));
         Assert.Equal(49, Money.Coin);
 
         Assert.True(Player.Click("WarnPage/btnClose"));
         Money.ChangeCoin(1);
         int cash = Money.Cash;
-        Assert.True(Player.Click("UpdateRecipe/btnUpdateRecipe"));
+        Assert.True(Player.Click("tranPrice/btnUpdateRecipe"));
         Assert.Equal((0, cash), (Money.Coin, Money.Cash));
-        Assert.StartsWith("菜谱研发中 00:00:5", GameRun.Text("UpdateRecipe/txtLeftTime"));
+        Assert.StartsWith("菜谱研发中 00:00:5", GameRun.Text("tranUpdating/txtLeftTime"));
 
         // The game is closed; on the next start the game clock stands a minute later.
         float ahead = SingleInstance<CoreData>.GetInstance().NetTimeDelSec;
@@ -71,20 +71,20 @@ public class ResearchAndCustomerTests
         GameRun.StartPastGuide();
         int cash = Money.Cash;
         Assert.True(Player.Click("MainMenu/btnStudy"));
-        Assert.True(Player.Click("UpdateRecipe/btnUpdateRecipe"));
-        Assert.True(Player.Click("UpdateRecipe/btnFast2"));
+        Assert.True(Player.Click("tranPrice/btnUpdateRecipe"));
+        Assert.True(Player.Click("tranUpdating/btnFast2"));
         Player.Wait(1f);
         Assert.Equal(2, Bag.GetRecipesState(1).level);
         Assert.True(Shown(UICtrlType.Reward));
 
-        Assert.True(Player.Click("UpdateRecipe/btnUpdateRecipe"));
-        Assert.Null(Player.Find("UpdateRecipe/btnFast2"));
-        Assert.True(Player.Click("UpdateRecipe/btnFast1"));
+        Assert.True(Player.Click("tranPrice/btnUpdateRecipe"));
+        Assert.Null(Player.Find("tranUpdating/btnFast2"));
+        Assert.True(Player.Click("tranUpdating/btnFast1"));
         Assert.Equal("是否花费1钻石加快研发进度？", GameRun.Text("WarnPage/txtContent"));
         Assert.True(Player.Click("WarnPage/btnCancel"));
         Assert.Equal(cash, Money.Cash);
         Assert.True(Bag.GetRecipesState(1).isUpdating);
-        Assert.True(Player.Click("UpdateRecipe/btnFast1"));
+        Assert.True(Player.Click("tranUpdating/btnFast1"));
         Assert.True(Player.Click("WarnPage/btnSure"));
         Assert.Equal(cash - 1, Money.Cash);
         Assert.Equal(3, Bag.GetRecipesState(1).level);
@@ -100,8 +100,8 @@ public class ResearchAndCustomerTests
         Money.ChangeCash(5 - Money.Cash);
         Assert.True(Player.Click("MainMenu/btnStudy"));
         Assert.True(Player.Click("UpdateRecipeItem11/btnThis"));
-        Assert.Equal("售价+15", GameRun.Text("UpdateRecipe/txtGain"));
-        Assert.True(Player.Click("UpdateRecipe/btnUpdateRecipe"));
+        Assert.Equal("售价+15", GameRun.Text("tranLevelUp/txtGain"));
+        Assert.True(Player.Click("tranPrice/btnUpdateRecipe"));
         Assert.Equal(0, Money.Coin + Money.Cash);
         Assert.Equal(120, Bag.GetRecipesState(3).updateNeedTime);
 
@@ -153,7 +153,7 @@ public class ResearchAndCustomerTests
         Assert.True(Player.Click("menuBtns1/thisBtn"));
         Assert.True(Player.Click("Cover/Illustrations/btnStudy"));
         Assert.False(Shown(UICtrlType.Illustrations));
-        Assert.Equal("      0         150   研发", GameRun.Text("UpdateRecipe/txtPrice"));
+        Assert.Equal("      0         150   研发", GameRun.Text("tranPrice/txtPrice"));
     }
 
     [Fact]

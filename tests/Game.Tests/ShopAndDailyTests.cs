@@ -50,7 +50,7 @@ public class ShopAndDailyTests
         Tap("ChangeLevel/btnReady", "ReadyPanel/btnPotList0");
         Player.Click("warpOwnPans/content/ReadyItem0/btnReadyItem");
         Tap("ReadyPanel/btnMenuList0");
-        Player.Click("ReadyPanel/warpRecipes/content/ReadyItem0/btnReadyItem");
+        Player.Click("warpRecipes/content/ReadyItem0/btnReadyItem");
         Tap("ReadyPanel/btnCnfirm", "PropPanel/btnWork");
         Assert.Equal(GameStateType.Battle, The<GameState>().CurrState);
         Player.Wait(seconds);
@@ -328,33 +328,59 @@ public class ShopAndDailyTests
 
     static int Saved { get { return The<GuideData>().NoviceGuideIndex; } }
 
+    /// <summary>
+    /// The guide's asked actions in turn: a tap, null to read a text, "wait S", "drag A B", "serve"
+    /// (pan 0 to a waiting guest) or "rewards" (close each reward shown).
+    /// </summary>
+    static void Follow(params string[] actions)
+    {
+        foreach (string action in actions)
+        {
+            string[] w = action == null ? new string[] { null } : action.Split(' ');
+            if (action == null) ReadLabel();
+            else if (w[0] == "wait") Player.Wait(float.Parse(w[1], CultureInfo.InvariantCulture));
+            else if (w[0] == "drag") Assert.True(Player.Drag(w[1], w[2]), action);
+            else if (w[0] == "serve")
+                Assert.True(Player.Drag("battlePanItems0", "customerItems" + The<Battle>().BattleCustomers.FindIndex(c => c.state == BattleCustomerState.Wait && c.needFood.Count > 0)), action);
+            else if (w[0] == "rewards") while (Shown(UICtrlType.Reward)) { Player.Wait(2); Tap("Reward/btnClose"); }
+            else Tap(action);
+        }
+    }
+
     [Fact]
-    public void TheNoviceGuideAdvancesOnEachAskedActionAndARestartResumesIt()
+    public void TheNoviceGuideRunsToItsEndOnTheAskedActionsAndARestartResumesItsBlock()
     {
         GameRun.Fresh();
         Player.Start();
         Tap("AppInit/btnStartGame");
         ReadLabel();
-        Assert.Equal(1, Saved);
         Assert.True(Shown(UICtrlType.Reward) && Shown(UICtrlType.Guide));
-        for (int i = 0; i < 2; i++) { Player.Wait(2); Tap("Reward/btnClose"); }
-        Assert.Equal(2, Saved);
-        string[] taps = { "tranTemp/btnWork", "tranTemp/LevelItem0/btnThis3", "ChangeLevel/btnReady", null,
-            "tranTemp/btnPotList0", "tranTemp/btnPot1", "tranTemp/btnPotList1", "tranTemp/btnPot1", "tranTemp/btnPotList2", "tranTemp/btnPot1", null,
-            "tranTemp/btnMenuList0", "tranTemp/btnMenu1", null, "Guide/btnThis" };
-        foreach (string tap in taps)
-        {
-            int step = The<GuideDataManager>().CurrGuideIndex;
-            if (tap == null) ReadLabel(); else Tap(tap);
-            if (tap != "tranTemp/LevelItem0/btnThis3" && tap != "Guide/btnThis") Assert.Equal(step, Saved);
-        }
-        Assert.Equal(16, The<GuideDataManager>().CurrGuideIndex);
+        Follow("rewards", "tranTemp/btnWork", "tranTemp/LevelItem0/btnThis3", "ChangeLevel/btnReady", null,
+            "tranTemp/btnPotList0", "tranTemp/btnReadyItem", "tranTemp/btnPotList1", "tranTemp/btnReadyItem", "tranTemp/btnPotList2", "tranTemp/btnReadyItem", null,
+            "tranTemp/btnMenuList0", "tranTemp/btnReadyItem", null);
+        Assert.Equal(new[] { "烧饼锅", "烧饼锅", "烧饼锅", "烧饼初级" }, new[] { "textPotList0", "textPotList1", "textPotList2", "textMenuList0" }.Select(t => GameRun.Text("ReadyPanel/" + t)));
         Assert.Equal(15, Saved);
 
+        // The first day, the research, then the second day's preparation.
+        Follow("Guide/btnThis", "tranTemp/btnCnfirm", null, "PropPanel/btnWork",
+            "drag battlePropItems1 battlePanItems0", "drag battlePropItems1 battlePanItems0", "wait 3", "serve", "tranTemp/btnCrazyMod", null, "wait 90",
+            "Settlement/btnCfg", "rewards", null, "tranTemp/btnSuccesToMain", null, "tranTemp/btnStudy",
+            "tranTemp/pans0/btnThis", "tranTemp/UpdateRecipeItem10/btnThis", "tranTemp/btnUpdateRecipe", null, "tranTemp/btnFast1", "rewards", "tranTemp/btnBack", null,
+            "tranTemp/btnWork", "tranTemp/LevelItem1/btnThis3", "ChangeLevel/btnReady", "Guide/btnThis", "Guide/btnThis", null,
+            "tranTemp/btnPotList2", "tranTemp/btnReadyItem", null, "tranTemp/btnMenuList1", "tranTemp/btnReadyItem", null);
+        Assert.Equal(new[] { "豆浆锅", "豆浆初级" }, new[] { "textPotList2", "textMenuList1" }.Select(t => GameRun.Text("ReadyPanel/" + t)));
+        Assert.Equal(2, The<PlayerBagData>().GetRecipesState(1).level);
+
+        // The second day: the burnt dish to the trash, then the first thief ends step 51.
+        Follow("Guide/btnThis", "tranTemp/btnCnfirm", "PropPanel/btnWork", null, "drag battlePanItems0 battleTrashItem", "wait 20");
+        Assert.Equal(51, Saved);
         Restart();
-        Assert.Equal(3, The<GuideDataManager>().CurrGuideIndex);
-        Tap("tranTemp/btnWork");
-        Assert.Equal(3, Saved);
+        Assert.Equal(48, The<GuideDataManager>().CurrGuideIndex);
+        Follow("PropPanel/btnWork", null, "drag battlePanItems0 battleTrashItem", "wait 20", null, "Guide/btnThis", "wait 60",
+            "Settlement/btnCfg", "rewards", "Settlement/btnSuccesToMain", "wait 5", null, "tranTemp/GuestNpcItem/btnThis");
+        Assert.Equal(58, Saved);
+        Assert.True(The<GuideData>().NoviceGuideOver && !The<GuideDataManager>().IsInGuide);
+        Assert.True(Shown(UICtrlType.GuestTalk));
     }
 
     [Fact]
