@@ -107,24 +107,24 @@ public class PlayerBagDataManager : SingleInstance<PlayerBagDataManager>
     }
 
     //研发菜谱
-    public void StartUpdateRecipe(int id)
+    public bool StartUpdateRecipe(int id)
     {
         // Only one recipe may be in research at a time, and level 3 is the cap.
         if (SingleInstance<PlayerBagData>.GetInstance().CurrUpdatingRecipe != 0)
         {
             SingleInstance<CoverViewManager>.GetInstance().ShowWarnPage("菜谱研发", "已有菜谱正在研发，请等待研发完毕");
-            return;
+            return false;
         }
         RecipesState currState = SingleInstance<PlayerBagData>.GetInstance().GetRecipesState(id);
         if (currState.level >= 3)
         {
             SingleInstance<CoverViewManager>.GetInstance().ShowWarnPage("菜谱研发", "菜谱已研发至最高级");
-            return;
+            return false;
         }
         if (currState.isUpdating)
         {
             SingleInstance<CoverViewManager>.GetInstance().ShowWarnPage("菜谱研发", "菜谱正在研发");
-            return;
+            return false;
         }
 
         // updateTime is stored in minutes and indexed by current level minus 1; times 60 gives
@@ -137,6 +137,7 @@ public class PlayerBagDataManager : SingleInstance<PlayerBagDataManager>
             needTime,
             SingleInstance<CoreData>.GetInstance().CurrNetTime);
         CheckRecipeUpdate();
+        return true;
     }
     //加速研发菜谱
     public void RecipeUpdateFast(int id)

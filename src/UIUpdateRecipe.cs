@@ -541,11 +541,11 @@ public class UIUpdateRecipe : UICtrlBase
         }
 
         // Both currencies are checked before either is spent, so a shortfall never takes a partial
-        // payment.
+        // payment; a research that is refused takes nothing.
+        if (!SingleInstance<PlayerBagDataManager>.GetInstance().StartUpdateRecipe(detailRecipeId)) return;
         SingleInstance<PlayerDataManager>.GetInstance().UseCoin(needCoin);
         SingleInstance<PlayerDataManager>.GetInstance().UseCash(needCash);
 
-        SingleInstance<PlayerBagDataManager>.GetInstance().StartUpdateRecipe(detailRecipeId);
         InitDetailView();
 
     }

@@ -91,6 +91,20 @@ public class ResearchAndCustomerTests
     }
 
     [Fact]
+    public void AResearchRefusedWhileAnotherRunsTakesNothing()
+    {
+        GameRun.StartPastGuide();
+        SingleInstance<PlayerBagDataManager>.GetInstance().GetRecipe(3);
+        Assert.True(Player.Click("MainMenu/btnStudy"));
+        Assert.True(Player.Click("btnUpdateRecipe"));
+        int coin = Money.Coin;
+        Assert.True(Player.Click("UpdateRecipeItem11/btnThis"));
+        Assert.True(Player.Click("btnUpdateRecipe"));
+        Assert.Equal("已有菜谱正在研发，请等待研发完毕", GameRun.Text("WarnPage/txtContent"));
+        Assert.Equal(coin, Money.Coin);
+    }
+
+    [Fact]
     public void ResearchCostsTheLevelsCoinAndCashAndEndsWhenTheGameClockPassesItsTime()
     {
         GameRun.StartPastGuide();
