@@ -216,7 +216,7 @@ public class UIMainMenu : UICtrlBase
         }
 
         // The button shows only when the card is bought and at most 31 whole days have passed
-        // since BuyTime. Day 31 shows it and day 32 hides it. Using .Date ignores the time of day.
+        // since BuyTime, which keeps its time of day, so it still shows on the 32nd and 33rd days.
         UITool.SetGameObjectActive(btnMonthlySign, 
             (SingleInstance<BuyGoodInfoDataManager>.GetInstance().CheckMonthlyCardIsBuy()
             && !((SingleInstance<CoreData>.GetInstance().CurrNetTime.Date - SingleInstance<BuyGoodInfoData>.GetInstance().BuyTime).Days > 31)));

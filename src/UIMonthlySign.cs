@@ -107,14 +107,14 @@ public class UIMonthlySign : UICtrlBase
         }
 
         // The day index since purchase minus one gives the item for today. It is clamped at 0 so
-        // the first days start at the first item.
+        // the first days start at the first item, and at the last item for the days after it.
         if (TimeTool.GetDelDayIndex(SingleInstance<BuyGoodInfoData>.GetInstance().BuyTime, SingleInstance<CoreData>.GetInstance().CurrNetTime.Date) - 1 <= 0)
         {
             currIndex = 0;
         }
         else
         {
-            currIndex = TimeTool.GetDelDayIndex(SingleInstance<BuyGoodInfoData>.GetInstance().BuyTime, SingleInstance<CoreData>.GetInstance().CurrNetTime.Date) - 1;
+            currIndex = Mathf.Min(TimeTool.GetDelDayIndex(SingleInstance<BuyGoodInfoData>.GetInstance().BuyTime, SingleInstance<CoreData>.GetInstance().CurrNetTime.Date) - 1, signItems.Count - 1);
         }
 
         SetsignPosByIndex();

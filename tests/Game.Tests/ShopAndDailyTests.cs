@@ -190,6 +190,16 @@ public class ShopAndDailyTests
     }
 
     [Fact]
+    public void OnTheDayAfterTheCardsThirtyOneDaysItsPageMovesFromTheLastCard()
+    {
+        GameRun.StartPastGuide();
+        EditSave(JsonDataType.Goods, g => { g["SingleGoodsIsBuy"] = new JsonArray(8); g["buyTime"] = The<CoreData>().CurrNetTime.AddDays(-31).ToString(CultureInfo.InvariantCulture); });
+        Restart();
+        Tap("MainMenu/btnMonthlySign", "btnLeft");
+        Assert.Equal("已过期", GameRun.Text("signItems30/txtBtn"));
+    }
+
+    [Fact]
     public void DecoratingAPartWithAnOwnedPieceChangesTheRoomAndIsSaved()
     {
         GameRun.StartPastGuide(5);
