@@ -105,6 +105,7 @@ public class UIDecorate : UICtrlBase
     private void ShowChangeView(int index)
     {
         currPart = index;
+        currUseIndex = -1;
         UITool.SetGameObjectActive(tranChangePart, true);
         UITool.SetGameObjectActive(tranBtns, false);
         InitChangePart();
@@ -279,12 +280,12 @@ public class UIDecorate : UICtrlBase
 
     /// <summary>
     /// Applies partData[currUseIndex], which is the last row marked in use, whether from Use or
-    /// from binding.
+    /// from binding; with no row marked since the part opened, the part stays as it is.
     /// </summary>
     private void SureChange()
     {
         UITool.SetGameObjectActive(tranChangePart, false);
         UITool.SetGameObjectActive(tranBtns, true);
-        OnChangePartOver(partData[currUseIndex]);
+        if (currUseIndex >= 0) OnChangePartOver(partData[currUseIndex]);
     }
 }

@@ -219,6 +219,14 @@ public class ShopAndDailyTests
     }
 
     [Fact]
+    public void ConfirmingAPartWithNoPieceInUseLeavesItEmpty()
+    {
+        GameRun.StartPastGuide(5);
+        Tap("MainMenu/btnDecorate", "btnPart2", "btnSureChange", "btnSure");
+        Assert.Equal(0, The<DecorateData>().UsingDecorate[2]);
+    }
+
+    [Fact]
     public void TwoLostDaysInARowOnOneLevelOpenTheMysticalStoreWithItsOffers()
     {
         GameRun.StartPastGuide();
