@@ -581,6 +581,7 @@ public class MainGameManager : SingleInstance<MainGameManager>
     {
         // Eating the same food as last time gives 20 crazy points instead of 30.
         bool isSame = lastFood == id ? true : false;
+        lastFood = id;
         if (isSame)
         {
             SingleInstance<MainGame>.GetInstance().ChangeCrazyNum(20);

@@ -150,6 +150,20 @@ public class BattleTests
     }
 
     [Fact]
+    public void ARepeatedDishFillsTheCrazyGaugeBy20()
+    {
+        GameRun.StartPastGuide();
+        StartFirstDay();
+        Player.Wait(3f);
+        CookFlatbread();
+        Serve(1);
+        CookFlatbread();
+        int crazy = Game.CrazyNum;
+        Serve(1);
+        Assert.Equal(crazy + 20, Game.CrazyNum);
+    }
+
+    [Fact]
     public void AThiefComesAfterFifteenSecondsAndTakesAGoodDishThatTouchesIt()
     {
         GameRun.StartPastGuide();
