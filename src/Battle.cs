@@ -98,10 +98,12 @@ public class Battle : SingleInstance<Battle>
     }
     /// <summary>
     /// Expects battleCtrl to still be alive. ClearGameBase and ClearCustomer unregister callbacks
-    /// on it, so this must run before DestoryBattleCtrl.
+    /// on it, so this must run before DestoryBattleCtrl. Its coroutines read the lists cleared
+    /// here, so they are stopped first.
     /// </summary>
     public void ClearBattle()
     {
+        battleCtrl.StopAllCoroutines();
         ClearGameBase();
         ClearCustomer();
         ClearPan();

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -205,6 +206,23 @@ public class BattleTests
         Assert.True(UICenter.instance.GetUI(UICtrlType.ReadyPanel).isShow);
         Assert.Equal(GameStateType.MainMenu, SingleInstance<GameState>.GetInstance().CurrState);
         Assert.Null(Battle.battleCtrl);
+    }
+
+    [Fact]
+    public void LeavingADayWithGuestsWaitingAndAPanCookingLogsNothing()
+    {
+        GameRun.StartPastGuide();
+        StartFirstDay();
+        Player.Wait(3f);
+        Assert.True(Player.Drag("battlePropItems1", "battlePanItems0"));
+        Assert.True(Player.Drag("battlePropItems1", "battlePanItems0"));
+        TextWriter stderr = System.Console.Error;
+        StringWriter log = new StringWriter();
+        System.Console.SetError(log);
+        Click("btnPause");
+        Click("btnBackToMain");
+        System.Console.SetError(stderr);
+        Assert.Equal("", log.ToString());
     }
 
     [Fact]
