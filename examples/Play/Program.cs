@@ -45,10 +45,12 @@ public static class Player
         return Host.Roots().SelectMany(r => r.GetComponentsInChildren<Transform>()).Select(t => t.gameObject);
     }
 
-    /// <summary>The active object whose path is PATH or ends with "/PATH"; null when none.</summary>
+    /// <summary>The active object whose path is PATH or ends with "/PATH" (PATH#N: the N-th of them); null when none.</summary>
     public static GameObject Find(string path)
     {
-        return Live().FirstOrDefault(g => { string p = PathOf(g.transform); return p == path || p.EndsWith("/" + path); });
+        string[] parts = path.Split('#');
+        return Live().Where(g => { string p = PathOf(g.transform); return p == parts[0] || p.EndsWith("/" + parts[0]); })
+            .ElementAtOrDefault(parts.Length > 1 ? int.Parse(parts[1]) - 1 : 0);
     }
 
     /// <summary>The active UI: each text, and each button with whether a tap reaches it.</summary>

@@ -178,6 +178,21 @@ public class BattleTests
     }
 
     [Fact]
+    public void TheUniversalSnackIsCarriedByTheSecondItemsPathAndServed()
+    {
+        GameRun.StartPastGuide();
+        SingleInstance<PlayerBagDataManager>.GetInstance().GetBattleItem(2);
+        ToReadyPanel(0);
+        ChoosePanAndDish();
+        Click("ReadyPanel/btnCnfirm");
+        Click("PropItem/btnThis#2");
+        Click("PropPanel/btnWork");
+        Player.Wait(3f);
+        Assert.True(Player.Drag("universalFoodItem", "customerItems" + Battle.BattleCustomers.FindIndex(c => c.state == BattleCustomerState.Wait)));
+        Assert.Equal(100, Game.Score);
+    }
+
+    [Fact]
     public void CrazyModeTheUniversalDishPauseQuitAndReplay()
     {
         GameRun.StartPastGuide();
