@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -150,6 +151,20 @@ public class BattleTests
     }
 
     [Fact]
+    public void ARepeatedDishFillsTheCrazyGaugeBy20()
+    {
+        GameRun.StartPastGuide();
+        StartFirstDay();
+        Player.Wait(3f);
+        CookFlatbread();
+        Serve(1);
+        CookFlatbread();
+        int crazy = Game.CrazyNum;
+        Serve(1);
+        Assert.Equal(crazy + 20, Game.CrazyNum);
+    }
+
+    [Fact]
     public void AThiefComesAfterFifteenSecondsAndTakesAGoodDishThatTouchesIt()
     {
         GameRun.StartPastGuide();
@@ -160,6 +175,21 @@ public class BattleTests
         Assert.True(Player.Drag("battlePanItems0", "ThiefItem"));
         Assert.Equal(1, Battle.battleMonitor.thiefGetCount);
         Assert.Equal(BattlePanState.Wait, Battle.BattlePans[0].state);
+    }
+
+    [Fact]
+    public void TheUniversalSnackIsCarriedByTheSecondItemsPathAndServed()
+    {
+        GameRun.StartPastGuide();
+        SingleInstance<PlayerBagDataManager>.GetInstance().GetBattleItem(2);
+        ToReadyPanel(0);
+        ChoosePanAndDish();
+        Click("ReadyPanel/btnCnfirm");
+        Click("PropItem/btnThis#2");
+        Click("PropPanel/btnWork");
+        Player.Wait(3f);
+        Assert.True(Player.Drag("universalFoodItem", "customerItems" + Battle.BattleCustomers.FindIndex(c => c.state == BattleCustomerState.Wait)));
+        Assert.Equal(100, Game.Score);
     }
 
     [Fact]
@@ -191,6 +221,23 @@ public class BattleTests
         Assert.True(UICenter.instance.GetUI(UICtrlType.ReadyPanel).isShow);
         Assert.Equal(GameStateType.MainMenu, SingleInstance<GameState>.GetInstance().CurrState);
         Assert.Null(Battle.battleCtrl);
+    }
+
+    [Fact]
+    public void LeavingADayWithGuestsWaitingAndAPanCookingLogsNothing()
+    {
+        GameRun.StartPastGuide();
+        StartFirstDay();
+        Player.Wait(3f);
+        Assert.True(Player.Drag("battlePropItems1", "battlePanItems0"));
+        Assert.True(Player.Drag("battlePropItems1", "battlePanItems0"));
+        TextWriter stderr = System.Console.Error;
+        StringWriter log = new StringWriter();
+        System.Console.SetError(log);
+        Click("btnPause");
+        Click("btnBackToMain");
+        System.Console.SetError(stderr);
+        Assert.Equal("", log.ToString());
     }
 
     [Fact]

@@ -190,6 +190,16 @@ public class ShopAndDailyTests
     }
 
     [Fact]
+    public void OnTheDayAfterTheCardsThirtyOneDaysItsPageMovesFromTheLastCard()
+    {
+        GameRun.StartPastGuide();
+        EditSave(JsonDataType.Goods, g => { g["SingleGoodsIsBuy"] = new JsonArray(8); g["buyTime"] = The<CoreData>().CurrNetTime.AddDays(-31).ToString(CultureInfo.InvariantCulture); });
+        Restart();
+        Tap("MainMenu/btnMonthlySign", "btnLeft");
+        Assert.Equal("已过期", GameRun.Text("signItems30/txtBtn"));
+    }
+
+    [Fact]
     public void DecoratingAPartWithAnOwnedPieceChangesTheRoomAndIsSaved()
     {
         GameRun.StartPastGuide(5);
@@ -206,6 +216,14 @@ public class ShopAndDailyTests
         Tap("MainMenu/btnWork");
         PlayLevel(0, 6);
         Assert.Equal("Sprite/Decorate/deco19", The<Battle>().battleCtrl.imgBg.sprite.name);
+    }
+
+    [Fact]
+    public void ConfirmingAPartWithNoPieceInUseLeavesItEmpty()
+    {
+        GameRun.StartPastGuide(5);
+        Tap("MainMenu/btnDecorate", "btnPart2", "btnSureChange", "btnSure");
+        Assert.Equal(0, The<DecorateData>().UsingDecorate[2]);
     }
 
     [Fact]
