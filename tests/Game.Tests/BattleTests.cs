@@ -17,7 +17,7 @@ public class BattleTests
     {
         Click("MainMenu/btnWork");
         Click("LevelItem" + levelIndex + "/btnThis");
-        Click("ChangeLevel/btnReady");
+        Click("ChangeLevel/tranDetailsPanel/btnReady");
     }
 
     static void ChoosePanAndDish()
@@ -67,12 +67,12 @@ public class BattleTests
         Click("MainMenu/btnWork");
         Click("LevelItem0/btnThis");
         Level first = SingleInstance<CoreStaticData>.GetInstance().LevelList[0];
-        Assert.Equal(first.score.ToString(), GameRun.Text("ChangeLevel/txtTagetScore"));
-        Assert.Equal("0", GameRun.Text("ChangeLevel/txtHistoryScore"));
-        Assert.Equal(first.name, GameRun.Text("ChangeLevel/txtLevelName"));
-        Assert.Equal("无", GameRun.Text("ChangeLevel/txtPassConditions0"));
+        Assert.Equal(first.score.ToString(), GameRun.Text("ChangeLevel/tranDetailsPanel/txtTagetScore"));
+        Assert.Equal("0", GameRun.Text("ChangeLevel/tranDetailsPanel/txtHistoryScore"));
+        Assert.Equal(first.name, GameRun.Text("ChangeLevel/tranDetailsPanel/txtLevelName"));
+        Assert.Equal("无", GameRun.Text("ChangeLevel/tranDetailsPanel/txtPassConditions0"));
         Click("LevelItem2/btnThis");
-        Assert.Equal(first.name, GameRun.Text("ChangeLevel/txtLevelName"));
+        Assert.Equal(first.name, GameRun.Text("ChangeLevel/tranDetailsPanel/txtLevelName"));
     }
 
     [Fact]
@@ -82,12 +82,12 @@ public class BattleTests
         ToReadyPanel(0);
         Click("ReadyPanel/btnCnfirm");
         Assert.Equal("请选择锅具！！！", GameRun.Text("WarnPage/txtContent"));
-        Click("WarnPage/btnClose");
+        Click("WarnPage/tranSingle/btnClose");
         Click("ReadyPanel/btnPotList0");
         Click("warpOwnPans/content/ReadyItem0/btnReadyItem");
         Click("ReadyPanel/btnCnfirm");
         Assert.Equal("请选择菜单！！！", GameRun.Text("WarnPage/txtContent"));
-        Click("WarnPage/btnClose");
+        Click("WarnPage/tranSingle/btnClose");
         Click("ReadyPanel/btnMenuList0");
         Click("warpRecipes/content/ReadyItem0/btnReadyItem");
         Click("ReadyPanel/btnCnfirm");
@@ -113,7 +113,7 @@ public class BattleTests
         Assert.InRange(Game.CurrBattleTime, 69f, 70f);
 
         Click("Battle/btnPause");
-        Click("Battle/btnBackToMain");
+        Click("Battle/tranPauseView/btnBackToMain");
         SingleInstance<PlayerData>.GetInstance().ChangePower(-SingleInstance<PlayerData>.GetInstance().Power);
         ToReadyPanel(0);
         Click("ReadyPanel/btnCnfirm");
@@ -174,7 +174,7 @@ public class BattleTests
         Click("PropPanel/btnWork");
         Player.Wait(3f);
         int seat = Battle.BattleCustomers.FindIndex(c => c.state == BattleCustomerState.Wait);
-        Assert.True(Player.Drag("Battle/universalFoodItem", "customerItems" + seat));
+        Assert.True(Player.Drag("Battle/tranBattleItems1/universalFoodItem", "customerItems" + seat));
         Assert.Equal(100, Game.Score);
 
         Game.SetCrazyNum(600);
@@ -184,10 +184,10 @@ public class BattleTests
 
         Click("Battle/btnPause");
         Assert.Equal(0f, Time.timeScale);
-        Click("Battle/btnContinue");
+        Click("Battle/tranPauseView/btnContinue");
         Assert.Equal(1f, Time.timeScale);
         Click("Battle/btnPause");
-        Click("Battle/btnAgainGame");
+        Click("Battle/tranPauseView/btnAgainGame");
         Assert.True(UICenter.instance.GetUI(UICtrlType.ReadyPanel).isShow);
         Assert.Equal(GameStateType.MainMenu, SingleInstance<GameState>.GetInstance().CurrState);
         Assert.Null(Battle.battleCtrl);
@@ -216,12 +216,12 @@ public class BattleTests
         Assert.True(UICenter.instance.GetUI(UICtrlType.Settlement).isShow);
         Assert.Equal("60", GameRun.Text("Settlement/txtScore"));
 
-        Click("Settlement/btnCfg");
+        Click("Settlement/tranSuccesPanel/btnCfg");
         Assert.True(UICenter.instance.GetUI(UICtrlType.Reward).isShow);
-        Click("Settlement/btnSuccesToMain");
+        Click("Settlement/tranSuccesPanel/btnSuccesToMain");
         Click("MainMenu/btnWork");
         Click("LevelItem1/btnThis");
-        Assert.Equal(SingleInstance<CoreStaticData>.GetInstance().LevelList[1].name, GameRun.Text("ChangeLevel/txtLevelName"));
+        Assert.Equal(SingleInstance<CoreStaticData>.GetInstance().LevelList[1].name, GameRun.Text("ChangeLevel/tranDetailsPanel/txtLevelName"));
     }
 
     [Fact]

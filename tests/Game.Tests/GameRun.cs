@@ -58,7 +58,7 @@ public static class GameRun
             for (int id = 1; locks.GetModUnlockData(id) != null; id++)
                 if (locks.GetModLockState(id) == ModLockState.ShowUnlock) locks.ShowModUnlockOver(id);
         }
-        Assert.True(Player.Click("AppInit/btnStartGame"));
+        Assert.True(Player.Click("AppInit/tranStartView/btnStartGame"));
     }
 
     /// <summary>The text shown at the path (as Player.Find resolves it).</summary>

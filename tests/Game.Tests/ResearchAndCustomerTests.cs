@@ -27,7 +27,7 @@ public class ResearchAndCustomerTests
         {
             Player.Wait(1.5f);
             if (Player.Find("GuestTalk/tranSelectChat") == null) Player.Click("GuestTalk/btnNext");
-            else for (int tap = 0; tap < 2; tap++) Player.Click("GuestTalk/chatSelectItems" + choice + "/btnThis");
+            else for (int tap = 0; tap < 2; tap++) Player.Click("GuestTalk/tranSelectChat/chatSelectItems" + choice + "/btnThis");
         }
         Player.Wait(2.5f);
         Assert.False(Shown(UICtrlType.GuestTalk));
@@ -44,7 +44,7 @@ public class ResearchAndCustomerTests
         Assert.Equal("研发所需的经费不足哦", GameRun.Text("WarnPage/txtContent"));
         Assert.Equal(49, Money.Coin);
 
-        Assert.True(Player.Click("WarnPage/btnClose"));
+        Assert.True(Player.Click("WarnPage/tranSingle/btnClose"));
         Money.ChangeCoin(1);
         int cash = Money.Cash;
         Assert.True(Player.Click("UpdateRecipe/btnUpdateRecipe"));
@@ -57,11 +57,11 @@ public class ResearchAndCustomerTests
         SingleInstance<CoreData>.GetInstance().ChangeNetTimeDelSec(ahead + 60);
         Player.Start();
         Assert.Equal(2, Bag.GetRecipesState(1).level);
-        Assert.True(Player.Click("AppInit/btnStartGame"));
+        Assert.True(Player.Click("AppInit/tranStartView/btnStartGame"));
         Assert.True(Player.Click("MainMenu/btnStudy"));
         Player.Wait(1.5f);
         Assert.True(Shown(UICtrlType.Reward));
-        Assert.Equal("烧饼中级", GameRun.Text("Reward/menuInfo/txtMenuName"));
+        Assert.Equal("烧饼中级", GameRun.Text("Reward/tranMenuPanel/menuInfo/txtMenuName"));
         Assert.Equal(0, SingleInstance<InspectData>.GetInstance().NewLevelRcipe);
     }
 
@@ -81,11 +81,11 @@ public class ResearchAndCustomerTests
         Assert.Null(Player.Find("UpdateRecipe/btnFast2"));
         Assert.True(Player.Click("UpdateRecipe/btnFast1"));
         Assert.Equal("是否花费1钻石加快研发进度？", GameRun.Text("WarnPage/txtContent"));
-        Assert.True(Player.Click("WarnPage/btnCancel"));
+        Assert.True(Player.Click("WarnPage/tranDouble/btnCancel"));
         Assert.Equal(cash, Money.Cash);
         Assert.True(Bag.GetRecipesState(1).isUpdating);
         Assert.True(Player.Click("UpdateRecipe/btnFast1"));
-        Assert.True(Player.Click("WarnPage/btnSure"));
+        Assert.True(Player.Click("WarnPage/tranDouble/btnSure"));
         Assert.Equal(cash - 1, Money.Cash);
         Assert.Equal(3, Bag.GetRecipesState(1).level);
     }
@@ -111,7 +111,7 @@ public class ResearchAndCustomerTests
         Away(20);
         Assert.Equal(3, Bag.GetRecipesState(3).level);
         Player.Wait(1.6f);
-        Assert.Equal("葱油饼高级", GameRun.Text("Reward/menuInfo/txtMenuName"));
+        Assert.Equal("葱油饼高级", GameRun.Text("Reward/tranMenuPanel/menuInfo/txtMenuName"));
         Assert.NotNull(Player.Find("UpdateRecipe/tranFullLevel"));
     }
 
@@ -135,9 +135,9 @@ public class ResearchAndCustomerTests
         Assert.DoesNotContain(3, SingleInstance<InspectData>.GetInstance().NewRecipe);
         Assert.True(Player.Click("Cover/Illustrations/menuInfo/btnBack"));
 
-        Assert.True(Player.Click("Cover/Illustrations/btndecoration"));
+        Assert.True(Player.Click("Cover/Illustrations/buttonParent/btnDecoration"));
         Assert.Equal("1/2 页", GameRun.Text("Cover/Illustrations/texPageNum"));
-        Assert.True(Player.Click("Cover/Illustrations/btnDecorationSuit"));
+        Assert.True(Player.Click("Cover/Illustrations/decoretionsButtonParent/btnDecorationSuit"));
         int coin = Money.Coin;
         for (int open = 0; open < 2; open++)
         {
@@ -146,12 +146,13 @@ public class ResearchAndCustomerTests
             Assert.Equal(coin + 300, Money.Coin);
             Assert.True(Player.Click("Cover/Illustrations/btnClose"));
             Assert.True(Player.Click("MainMenu/btnIllstrations"));
-            Assert.True(Player.Click("Cover/Illustrations/btnDecorationSuit"));
+            Assert.True(Player.Click("Cover/Illustrations/buttonParent/btnDecoration"));
+            Assert.True(Player.Click("Cover/Illustrations/decoretionsButtonParent/btnDecorationSuit"));
         }
 
-        Assert.True(Player.Click("Cover/Illustrations/btnMenu"));
+        Assert.True(Player.Click("Cover/Illustrations/decoretionsButtonParent/btnDecorationBack"));
         Assert.True(Player.Click("menuBtns1/thisBtn"));
-        Assert.True(Player.Click("Cover/Illustrations/btnStudy"));
+        Assert.True(Player.Click("Cover/Illustrations/menuInfo/btnStudy"));
         Assert.False(Shown(UICtrlType.Illustrations));
         Assert.Equal("      0         150   研发", GameRun.Text("UpdateRecipe/txtPrice"));
     }
@@ -189,25 +190,25 @@ public class ResearchAndCustomerTests
         GuestRules.ShowChapter(1, 1);
         SingleInstance<LevelData>.GetInstance().SetCurrLevelIndex(13);
         SingleInstance<ModLockDataManager>.GetInstance().ShowModUnlockOver(1);
-        Assert.True(Player.Click("AppInit/btnStartGame"));
+        Assert.True(Player.Click("AppInit/tranStartView/btnStartGame"));
         Assert.True(Player.Click("MainMenu/btnCustomer"));
-        Assert.Equal("李秀才", GameRun.Text("Role/roleBtnList0/txtName"));
-        Assert.NotNull(Player.Find("Role/roleBtnList0/tranNew"));
+        Assert.Equal("李秀才", GameRun.Text("Role/roleBtnParent/roleBtnList0/txtName"));
+        Assert.NotNull(Player.Find("Role/roleBtnParent/roleBtnList0/tranNew"));
 
-        Assert.True(Player.Click("Role/roleBtnList0/thisBtn"));
-        Assert.Equal("名落孙山", GameRun.Text("Role/roleInfo/txtChapterName1"));
-        Assert.Equal("？？？？？？", GameRun.Text("Role/roleInfo/txtChapterName2"));
-        Assert.Equal(60 / 900f, Player.Find("Role/roleInfo/sliStartLevel").GetComponent<Image>().fillAmount);
+        Assert.True(Player.Click("Role/roleBtnParent/roleBtnList0/thisBtn"));
+        Assert.Equal("名落孙山", GameRun.Text("Role/roleInfoParent/roleInfo/txtChapterName1"));
+        Assert.Equal("？？？？？？", GameRun.Text("Role/roleInfoParent/roleInfo/txtChapterName2"));
+        Assert.Equal(60 / 900f, Player.Find("Role/roleInfoParent/roleInfo/sliStartLevel").GetComponent<Image>().fillAmount);
         Assert.Empty(SingleInstance<InspectData>.GetInstance().NewChapterReward);
-        Assert.Null(Player.Find("Role/roleInfo/btnChapterReward0"));
+        Assert.Null(Player.Find("Role/roleInfoParent/roleInfo/btnChapterReward0"));
         int coin = Money.Coin;
-        Assert.True(Player.Click("Role/roleInfo/btnChapterReward1"));
+        Assert.True(Player.Click("Role/roleInfoParent/roleInfo/btnChapterReward1"));
         Assert.Equal(coin + 300, Money.Coin);
-        Assert.True(Player.Click("Role/btnBack"));
-        Assert.True(Player.Click("Role/roleBtnList0/thisBtn"));
-        Assert.Null(Player.Find("Role/roleInfo/btnChapterReward1"));
+        Assert.True(Player.Click("Role/roleInfoParent/btnBack"));
+        Assert.True(Player.Click("Role/roleBtnParent/roleBtnList0/thisBtn"));
+        Assert.Null(Player.Find("Role/roleInfoParent/roleInfo/btnChapterReward1"));
 
-        Assert.True(Player.Click("Role/roleInfo/chapterBtn1"));
+        Assert.True(Player.Click("Role/roleInfoParent/roleInfo/chapterBtn1"));
         ReadChapter(1);
         Assert.Equal(60, Guests.GetCustomerState(1).relation);
         Assert.Equal(1, Guests.GetCustomerState(1).currShowChapter);
@@ -221,14 +222,14 @@ public class ResearchAndCustomerTests
         GuestRules.UnlockCustomer(1);
         GuestRules.UnlockCustomer(2);
         GuestRules.ShowChapter(2, 0);
-        Assert.True(Player.Click("AppInit/btnStartGame"));
+        Assert.True(Player.Click("AppInit/tranStartView/btnStartGame"));
 
         Assert.True(Player.Click("NormalNpcItem2/btnThis"));
-        Assert.NotEmpty(GameRun.Text("NormalNpcItem2/txtTalk"));
+        Assert.NotEmpty(GameRun.Text("NormalNpcItem2/tranTalk/txtTalk"));
 
         Assert.True(Player.Click("npcDethList0/GuestNpcItem/btnThis"));
         Player.Wait(1.5f);
-        Assert.Equal("小生姓李，从江南来京城赶考。", GameRun.Text("GuestTalk/txtChat"));
+        Assert.Equal("小生姓李，从江南来京城赶考。", GameRun.Text("GuestTalk/tranNormalChat/txtChat"));
         ReadChapter(0);
         Assert.Equal(0, Guests.GetCustomerState(1).currShowChapter);
         Assert.Equal(10, Guests.GetCustomerState(1).relation);
@@ -237,7 +238,7 @@ public class ResearchAndCustomerTests
 
         Assert.True(Player.Click("npcDethList1/GuestNpcItem/btnThis"));
         Assert.True(Player.Click("GuestMenuItem0/btnThis"));
-        Assert.True(Player.Click("GuestMenuPanel/btnConfirm"));
+        Assert.True(Player.Click("GuestMenuPanel/tranMenu/btnConfirm"));
         Assert.Equal(10, Guests.GetCustomerState(2).relation);
         Assert.Equal("凑合，能吃饱就行。", GameRun.Text("GuestMenuPanel/txtTalk"));
     }

@@ -40,14 +40,14 @@ public class ShopAndDailyTests
     {
         GameRun.Restart();
         Player.Start();
-        Tap("AppInit/btnStartGame");
+        Tap("AppInit/tranStartView/btnStartGame");
     }
 
     /// <summary>From the level list: the level's details, one pan and one dish, no items, then the day runs out.</summary>
     static void PlayLevel(int index, float seconds)
     {
         Tap("LevelItem" + index + "/btnThis3");
-        Tap("ChangeLevel/btnReady", "ReadyPanel/btnPotList0");
+        Tap("ChangeLevel/tranDetailsPanel/btnReady", "ReadyPanel/btnPotList0");
         Player.Click("warpOwnPans/content/ReadyItem0/btnReadyItem");
         Tap("ReadyPanel/btnMenuList0");
         Player.Click("ReadyPanel/warpRecipes/content/ReadyItem0/btnReadyItem");
@@ -127,18 +127,18 @@ public class ShopAndDailyTests
         int coin = Player0.Coin, cash = Player0.Cash;
         Tap("MainMenu/btnShop", "Shop/btnProp", "ShopItemProp0/btnBuy");
         Assert.Equal("体力已满无需购买！！！", GameRun.Text("WarnPage/txtContent"));
-        Tap("WarnPage/btnClose");
+        Tap("WarnPage/tranSingle/btnClose");
         Tap("ShopItemProp1/btnBuy");
         Assert.Equal(coin - 9000, Player0.Coin);
         Assert.Equal("18000", GameRun.Text("ShopItemProp1/txtPrice"));
-        Tap("WarnPage/btnClose", "ShopItemProp1/btnBuy", "WarnPage/btnClose");
+        Tap("WarnPage/tranSingle/btnClose", "ShopItemProp1/btnBuy", "WarnPage/tranSingle/btnClose");
         Assert.Equal(coin - 27000, Player0.Coin);
         Assert.Equal("5", GameRun.Text("ShopItemProp1/txtPrice"));
         Tap("ShopItemProp1/btnBuy");
         Assert.Equal(cash - 5, Player0.Cash);
         Assert.Equal(9, The<PlayerBagData>().OwnBattleItem.FindAll(i => i == 1).Count);
 
-        Tap("WarnPage/btnClose", "Shop/btnDecoration", "ShopItemDecoration0/btnBuy");
+        Tap("WarnPage/tranSingle/btnClose", "Shop/btnDecoration", "ShopItemDecoration0/btnBuy");
         Assert.Equal(coin - 27800, Player0.Coin);
         Assert.Contains(16, The<DecorateData>().OwnDecorate);
 
@@ -193,11 +193,11 @@ public class ShopAndDailyTests
     public void DecoratingAPartWithAnOwnedPieceChangesTheRoomAndIsSaved()
     {
         GameRun.StartPastGuide(5);
-        Tap("MainMenu/btnShop", "Shop/btnDecoration", "ShopItemDecoration3/btnBuy", "WarnPage/btnClose", "Shop/btnClosePanel", "MainMenu/btnDecorate", "Decorate/btnPart5");
+        Tap("MainMenu/btnShop", "Shop/btnDecoration", "ShopItemDecoration3/btnBuy", "WarnPage/tranSingle/btnClose", "Shop/btnClosePanel", "MainMenu/btnDecorate", "Decorate/tranBtns/btnPart5");
         Assert.True(Live("DecorateItem1/tranOwn"));
-        Tap("DecorateItem1/btnUse", "Decorate/btnSureChange");
+        Tap("DecorateItem1/tranOwn/btnUse", "Decorate/tranChangePart/btnSureChange");
         Assert.Equal("Sprite/Decorate/deco19", Player.Find("Decorate/imgPart5").GetComponent<Image>().sprite.name);
-        Tap("Decorate/btnSure");
+        Tap("Decorate/tranBtns/btnSure");
         Assert.Equal(19, The<DecorateData>().UsingDecorate[5]);
         Assert.Equal("Sprite/Decorate/deco19", Player.Find("MainMenuCtrl/imgDecorate5").GetComponent<Image>().sprite.name);
         Restart();
@@ -216,27 +216,27 @@ public class ShopAndDailyTests
         Tap("MainMenu/btnWork");
         PlayLevel(0, 65);
         Assert.False(The<MainGame>().IsWin);
-        Tap("Settlement/btnAgain");
+        Tap("Settlement/tranLosePanel/btnAgain");
         PlayLevel(0, 65);
-        Tap("Settlement/btnLoseToMain");
+        Tap("Settlement/tranLosePanel/btnLoseToMain");
         Assert.True(Shown(UICtrlType.MysticalStore));
 
-        Tap("goodFeelGift/btnThis");
+        Tap("goodFeelGift/tranGoodFeelBtn/btnThis");
         Assert.Equal(coin - 3500, Player0.Coin);
         Assert.Equal(1, The<PlayerBagData>().OwnGoodFeelProp);
-        Tap("WarnPage/btnClose");
-        int price = int.Parse(GameRun.Text("propGift/btnText"));
+        Tap("WarnPage/tranSingle/btnClose");
+        int price = int.Parse(GameRun.Text("propGift/tranPropBtn/btnText"));
         int item = new[] { 1, 2, 3 }.First(i => The<CoreStaticData>().BattleItemDic[i].name + "礼包" == GameRun.Text("propGift/Name"));
         Assert.Equal(item == 2 ? 6000 : 12000, price);
-        Tap("propGift/btnThis");
+        Tap("propGift/tranPropBtn/btnThis");
         Assert.Equal(coin - 3500 - price, Player0.Coin);
         Assert.Equal(5, The<PlayerBagData>().OwnBattleItem.FindAll(i => i == item).Count);
-        Tap("WarnPage/btnClose", "randomGift/btnThis");
+        Tap("WarnPage/tranSingle/btnClose", "randomGift/btnThis");
         Player.Wait(1);
         Assert.Equal(cash, Player0.Cash);
         Assert.Matches("egamePay2?\\(.*gift(180|500)\\)", AndroidBilling.Calls[0].ToString());
 
-        Tap("MysticalStore/btnClose", "WarnPage/btnSure");
+        Tap("MysticalStore/btnClose", "WarnPage/tranDouble/btnSure");
         Assert.False(Shown(UICtrlType.MysticalStore));
     }
 
@@ -259,17 +259,17 @@ public class ShopAndDailyTests
         Tap("MainMenu/btnWork");
         PlayLevel(5, 6);
         Assert.Equal(5, The<LevelData>().CurrLevelIndex);
-        Tap("Settlement/btnCfg");
+        Tap("Settlement/tranSuccesPanel/btnCfg");
         Player.Wait(2);
-        Tap("Reward/btnClose", "Settlement/btnSuccesToMain");
+        Tap("Reward/btnClose", "Settlement/tranSuccesPanel/btnSuccesToMain");
         Assert.True(Shown(UICtrlType.ModUnlock));
         Player.Wait(5);
-        Assert.StartsWith("恭喜你解锁了", GameRun.Text("ModUnlock/txtNotice"));
+        Assert.StartsWith("恭喜你解锁了", GameRun.Text("ModUnlock/tranNotice/txtNotice"));
         Player.Wait(3);
         Assert.True(Unlocked());
         Tap("ModUnlock/btnNext");
         Player.Wait(3);
-        Assert.StartsWith("话不多说", GameRun.Text("ModUnlock/txtNotice"));
+        Assert.StartsWith("话不多说", GameRun.Text("ModUnlock/tranNotice/txtNotice"));
         Tap("ModUnlock/btnNext");
         Assert.False(Shown(UICtrlType.ModUnlock));
         Assert.Equal(new[] { 2 }, The<ModLockData>().ShowUnlockMod.ToArray());
@@ -290,9 +290,9 @@ public class ShopAndDailyTests
         Assert.True(SoundManager.GetInstance().MuteBgm && SoundManager.GetInstance().MuteSound);
         Tap("MainMenu/btnSetting", "Set/btnExitGame");
         Assert.Equal("是否退出游戏？", GameRun.Text("WarnPage/txtContent"));
-        Tap("WarnPage/btnCancel");
+        Tap("WarnPage/tranDouble/btnCancel");
         Assert.False(Application.quitRequested);
-        Tap("Set/btnExitGame", "WarnPage/btnSure");
+        Tap("Set/btnExitGame", "WarnPage/tranDouble/btnSure");
         Assert.True(Application.quitRequested);
     }
 
@@ -333,13 +333,13 @@ public class ShopAndDailyTests
     {
         GameRun.Fresh();
         Player.Start();
-        Tap("AppInit/btnStartGame");
+        Tap("AppInit/tranStartView/btnStartGame");
         ReadLabel();
         Assert.Equal(1, Saved);
         Assert.True(Shown(UICtrlType.Reward) && Shown(UICtrlType.Guide));
         for (int i = 0; i < 2; i++) { Player.Wait(2); Tap("Reward/btnClose"); }
         Assert.Equal(2, Saved);
-        string[] taps = { "tranTemp/btnWork", "tranTemp/LevelItem0/btnThis3", "ChangeLevel/btnReady", null,
+        string[] taps = { "tranTemp/btnWork", "tranTemp/LevelItem0/btnThis3", "ChangeLevel/tranDetailsPanel/btnReady", null,
             "tranTemp/btnPotList0", "tranTemp/btnPot1", "tranTemp/btnPotList1", "tranTemp/btnPot1", "tranTemp/btnPotList2", "tranTemp/btnPot1", null,
             "tranTemp/btnMenuList0", "tranTemp/btnMenu1", null, "Guide/btnThis" };
         foreach (string tap in taps)

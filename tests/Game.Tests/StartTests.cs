@@ -10,7 +10,7 @@ public class StartTests
         GameRun.Fresh();
         Player.Start();
         Assert.Equal("点击屏幕开始游戏", GameRun.Text("AppInit/txtDesc"));
-        Assert.True(Player.Click("AppInit/btnStartGame"));
+        Assert.True(Player.Click("AppInit/tranStartView/btnStartGame"));
 
         Assert.True(UICenter.instance.GetUI(UICtrlType.MainMenu).isShow);
         Assert.Equal(GameStateType.MainMenu, SingleInstance<GameState>.GetInstance().CurrState);
@@ -27,7 +27,7 @@ public class StartTests
         int coin = SingleInstance<PlayerData>.GetInstance().Coin;
         GameRun.Restart();
         Player.Start();
-        Assert.True(Player.Click("AppInit/btnStartGame"));
+        Assert.True(Player.Click("AppInit/tranStartView/btnStartGame"));
         Assert.Equal(coin.ToString(), GameRun.Text("Top/txtCoin"));
     }
 
