@@ -79,6 +79,17 @@ public class ShopAndDailyTests
     }
 
     [Fact]
+    public void TheTopBarStaysShownWithTheNewAmountsOnceARewardHasFlownToIt()
+    {
+        GameRun.StartPastGuide();
+        int cash = Player0.Cash;
+        Tap("MainMenu/btnSign", "signItems0/btnWatchAd");
+        Player.Wait(3);
+        Assert.True(Live("Top/btnCash"));
+        Assert.Equal((cash + 10).ToString(), GameRun.Text("Top/txtCash"));
+    }
+
+    [Fact]
     public void AdsPayTheDaysRewardsInOrderThroughTheAdsSdk()
     {
         GameRun.StartPastGuide();
@@ -238,6 +249,24 @@ public class ShopAndDailyTests
 
         Tap("MysticalStore/btnClose", "WarnPage/tranDouble/btnSure");
         Assert.False(Shown(UICtrlType.MysticalStore));
+    }
+
+    [Fact]
+    public void AMysticalOfferBoughtOutCannotBeBoughtAgainWhenTheStoreReturnsThatDay()
+    {
+        GameRun.StartPastGuide();
+        int coin = Player0.Coin;
+        for (int open = 0; open < 2; open++)
+        {
+            // Two lost days in a row on one level set this; the store then opens on the way back to the menu.
+            The<MainGameManager>().MysticalStoreIsOpen = true;
+            Tap("MainMenu/btnWork", "ChangeLevel/btnBackMain");
+            UICenter.instance.GetUI<UIMysticalStore>(UICtrlType.MysticalStore).goodFeelGift.btnThis.Press();
+            Player.Wait(Player.Settle);
+            Assert.Equal(coin - 3500, Player0.Coin);
+            if (open == 0) Tap("WarnPage/tranSingle/btnClose", "MysticalStore/btnClose", "WarnPage/tranDouble/btnSure");
+        }
+        Assert.Equal(1, The<PlayerBagData>().OwnGoodFeelProp);
     }
 
     /// <summary>The decorate section's lock: gone and its control shown.</summary>
