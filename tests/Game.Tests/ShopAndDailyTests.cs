@@ -40,14 +40,14 @@ public class ShopAndDailyTests
     {
         GameRun.Restart();
         Player.Start();
-        Tap("AppInit/btnStartGame");
+        Tap("AppInit/tranStartView/btnStartGame");
     }
 
     /// <summary>From the level list: the level's details, one pan and one dish, no items, then the day runs out.</summary>
     static void PlayLevel(int index, float seconds)
     {
         Tap("LevelItem" + index + "/btnThis3");
-        Tap("ChangeLevel/btnReady", "ReadyPanel/btnPotList0");
+        Tap("ChangeLevel/tranDetailsPanel/btnReady", "ReadyPanel/btnPotList0");
         Player.Click("warpOwnPans/content/ReadyItem0/btnReadyItem");
         Tap("ReadyPanel/btnMenuList0");
         Player.Click("warpRecipes/content/ReadyItem0/btnReadyItem");
@@ -76,6 +76,17 @@ public class ShopAndDailyTests
         Tap("Sign/btnClose", "MainMenu/btnSign");
         Tap("signItems1/btnWatchAd");
         Assert.Equal(cash + 30, Player0.Cash);
+    }
+
+    [Fact]
+    public void TheTopBarStaysShownWithTheNewAmountsOnceARewardHasFlownToIt()
+    {
+        GameRun.StartPastGuide();
+        int cash = Player0.Cash;
+        Tap("MainMenu/btnSign", "signItems0/btnWatchAd");
+        Player.Wait(3);
+        Assert.True(Live("Top/btnCash"));
+        Assert.Equal((cash + 10).ToString(), GameRun.Text("Top/txtCash"));
     }
 
     [Fact]
@@ -127,18 +138,18 @@ public class ShopAndDailyTests
         int coin = Player0.Coin, cash = Player0.Cash;
         Tap("MainMenu/btnShop", "Shop/btnProp", "ShopItemProp0/btnBuy");
         Assert.Equal("体力已满无需购买！！！", GameRun.Text("WarnPage/txtContent"));
-        Tap("WarnPage/btnClose");
+        Tap("WarnPage/tranSingle/btnClose");
         Tap("ShopItemProp1/btnBuy");
         Assert.Equal(coin - 9000, Player0.Coin);
         Assert.Equal("18000", GameRun.Text("ShopItemProp1/txtPrice"));
-        Tap("WarnPage/btnClose", "ShopItemProp1/btnBuy", "WarnPage/btnClose");
+        Tap("WarnPage/tranSingle/btnClose", "ShopItemProp1/btnBuy", "WarnPage/tranSingle/btnClose");
         Assert.Equal(coin - 27000, Player0.Coin);
         Assert.Equal("5", GameRun.Text("ShopItemProp1/txtPrice"));
         Tap("ShopItemProp1/btnBuy");
         Assert.Equal(cash - 5, Player0.Cash);
         Assert.Equal(9, The<PlayerBagData>().OwnBattleItem.FindAll(i => i == 1).Count);
 
-        Tap("WarnPage/btnClose", "Shop/btnDecoration", "ShopItemDecoration0/btnBuy");
+        Tap("WarnPage/tranSingle/btnClose", "Shop/btnDecoration", "ShopItemDecoration0/btnBuy");
         Assert.Equal(coin - 27800, Player0.Coin);
         Assert.Contains(16, The<DecorateData>().OwnDecorate);
 
@@ -203,11 +214,11 @@ public class ShopAndDailyTests
     public void DecoratingAPartWithAnOwnedPieceChangesTheRoomAndIsSaved()
     {
         GameRun.StartPastGuide(5);
-        Tap("MainMenu/btnShop", "Shop/btnDecoration", "ShopItemDecoration3/btnBuy", "WarnPage/btnClose", "Shop/btnClosePanel", "MainMenu/btnDecorate", "Decorate/btnPart5");
+        Tap("MainMenu/btnShop", "Shop/btnDecoration", "ShopItemDecoration3/btnBuy", "WarnPage/tranSingle/btnClose", "Shop/btnClosePanel", "MainMenu/btnDecorate", "Decorate/tranBtns/btnPart5");
         Assert.True(Live("DecorateItem1/tranOwn"));
-        Tap("DecorateItem1/btnUse", "Decorate/btnSureChange");
+        Tap("DecorateItem1/tranOwn/btnUse", "Decorate/tranChangePart/btnSureChange");
         Assert.Equal("Sprite/Decorate/deco19", Player.Find("Decorate/imgPart5").GetComponent<Image>().sprite.name);
-        Tap("Decorate/btnSure");
+        Tap("Decorate/tranBtns/btnSure");
         Assert.Equal(19, The<DecorateData>().UsingDecorate[5]);
         Assert.Equal("Sprite/Decorate/deco19", Player.Find("MainMenuCtrl/imgDecorate5").GetComponent<Image>().sprite.name);
         Restart();
@@ -234,28 +245,46 @@ public class ShopAndDailyTests
         Tap("MainMenu/btnWork");
         PlayLevel(0, 65);
         Assert.False(The<MainGame>().IsWin);
-        Tap("Settlement/btnAgain");
+        Tap("Settlement/tranLosePanel/btnAgain");
         PlayLevel(0, 65);
-        Tap("Settlement/btnLoseToMain");
+        Tap("Settlement/tranLosePanel/btnLoseToMain");
         Assert.True(Shown(UICtrlType.MysticalStore));
 
-        Tap("goodFeelGift/btnThis");
+        Tap("goodFeelGift/tranGoodFeelBtn/btnThis");
         Assert.Equal(coin - 3500, Player0.Coin);
         Assert.Equal(1, The<PlayerBagData>().OwnGoodFeelProp);
-        Tap("WarnPage/btnClose");
-        int price = int.Parse(GameRun.Text("propGift/btnText"));
+        Tap("WarnPage/tranSingle/btnClose");
+        int price = int.Parse(GameRun.Text("propGift/tranPropBtn/btnText"));
         int item = new[] { 1, 2, 3 }.First(i => The<CoreStaticData>().BattleItemDic[i].name + "礼包" == GameRun.Text("propGift/Name"));
         Assert.Equal(item == 2 ? 6000 : 12000, price);
-        Tap("propGift/btnThis");
+        Tap("propGift/tranPropBtn/btnThis");
         Assert.Equal(coin - 3500 - price, Player0.Coin);
         Assert.Equal(5, The<PlayerBagData>().OwnBattleItem.FindAll(i => i == item).Count);
-        Tap("WarnPage/btnClose", "randomGift/btnThis");
+        Tap("WarnPage/tranSingle/btnClose", "randomGift/btnThis");
         Player.Wait(1);
         Assert.Equal(cash, Player0.Cash);
         Assert.Matches("egamePay2?\\(.*gift(180|500)\\)", AndroidBilling.Calls[0].ToString());
 
-        Tap("MysticalStore/btnClose", "WarnPage/btnSure");
+        Tap("MysticalStore/btnClose", "WarnPage/tranDouble/btnSure");
         Assert.False(Shown(UICtrlType.MysticalStore));
+    }
+
+    [Fact]
+    public void AMysticalOfferBoughtOutCannotBeBoughtAgainWhenTheStoreReturnsThatDay()
+    {
+        GameRun.StartPastGuide();
+        int coin = Player0.Coin;
+        for (int open = 0; open < 2; open++)
+        {
+            // Two lost days in a row on one level set this; the store then opens on the way back to the menu.
+            The<MainGameManager>().MysticalStoreIsOpen = true;
+            Tap("MainMenu/btnWork", "ChangeLevel/btnBackMain");
+            UICenter.instance.GetUI<UIMysticalStore>(UICtrlType.MysticalStore).goodFeelGift.btnThis.Press();
+            Player.Wait(Player.Settle);
+            Assert.Equal(coin - 3500, Player0.Coin);
+            if (open == 0) Tap("WarnPage/tranSingle/btnClose", "MysticalStore/btnClose", "WarnPage/tranDouble/btnSure");
+        }
+        Assert.Equal(1, The<PlayerBagData>().OwnGoodFeelProp);
     }
 
     /// <summary>The decorate section's lock: gone and its control shown.</summary>
@@ -277,17 +306,17 @@ public class ShopAndDailyTests
         Tap("MainMenu/btnWork");
         PlayLevel(5, 6);
         Assert.Equal(5, The<LevelData>().CurrLevelIndex);
-        Tap("Settlement/btnCfg");
+        Tap("Settlement/tranSuccesPanel/btnCfg");
         Player.Wait(2);
-        Tap("Reward/btnClose", "Settlement/btnSuccesToMain");
+        Tap("Reward/btnClose", "Settlement/tranSuccesPanel/btnSuccesToMain");
         Assert.True(Shown(UICtrlType.ModUnlock));
         Player.Wait(5);
-        Assert.StartsWith("恭喜你解锁了", GameRun.Text("ModUnlock/txtNotice"));
+        Assert.StartsWith("恭喜你解锁了", GameRun.Text("ModUnlock/tranNotice/txtNotice"));
         Player.Wait(3);
         Assert.True(Unlocked());
         Tap("ModUnlock/btnNext");
         Player.Wait(3);
-        Assert.StartsWith("话不多说", GameRun.Text("ModUnlock/txtNotice"));
+        Assert.StartsWith("话不多说", GameRun.Text("ModUnlock/tranNotice/txtNotice"));
         Tap("ModUnlock/btnNext");
         Assert.False(Shown(UICtrlType.ModUnlock));
         Assert.Equal(new[] { 2 }, The<ModLockData>().ShowUnlockMod.ToArray());
@@ -308,9 +337,9 @@ public class ShopAndDailyTests
         Assert.True(SoundManager.GetInstance().MuteBgm && SoundManager.GetInstance().MuteSound);
         Tap("MainMenu/btnSetting", "Set/btnExitGame");
         Assert.Equal("是否退出游戏？", GameRun.Text("WarnPage/txtContent"));
-        Tap("WarnPage/btnCancel");
+        Tap("WarnPage/tranDouble/btnCancel");
         Assert.False(Application.quitRequested);
-        Tap("Set/btnExitGame", "WarnPage/btnSure");
+        Tap("Set/btnExitGame", "WarnPage/tranDouble/btnSure");
         Assert.True(Application.quitRequested);
     }
 
@@ -370,10 +399,10 @@ public class ShopAndDailyTests
     {
         GameRun.Fresh();
         Player.Start();
-        Tap("AppInit/btnStartGame");
+        Tap("AppInit/tranStartView/btnStartGame");
         ReadLabel();
         Assert.True(Shown(UICtrlType.Reward) && Shown(UICtrlType.Guide));
-        Follow("rewards", "tranTemp/btnWork", "tranTemp/LevelItem0/btnThis3", "ChangeLevel/btnReady", null,
+        Follow("rewards", "tranTemp/btnWork", "tranTemp/LevelItem0/btnThis3", "tranDetailsPanel/btnReady", null,
             "tranTemp/btnPotList0", "tranTemp/btnReadyItem", "tranTemp/btnPotList1", "tranTemp/btnReadyItem", "tranTemp/btnPotList2", "tranTemp/btnReadyItem", null,
             "tranTemp/btnMenuList0", "tranTemp/btnReadyItem", null);
         Assert.Equal(new[] { "烧饼锅", "烧饼锅", "烧饼锅", "烧饼初级" }, new[] { "textPotList0", "textPotList1", "textPotList2", "textMenuList0" }.Select(t => GameRun.Text("ReadyPanel/" + t)));
@@ -382,9 +411,9 @@ public class ShopAndDailyTests
         // The first day, the research, then the second day's preparation.
         Follow("Guide/btnThis", "tranTemp/btnCnfirm", null, "PropPanel/btnWork",
             "drag battlePropItems1 battlePanItems0", "drag battlePropItems1 battlePanItems0", "wait 3", "serve", "tranTemp/btnCrazyMod", null, "wait 90",
-            "Settlement/btnCfg", "rewards", null, "tranTemp/btnSuccesToMain", null, "tranTemp/btnStudy",
+            "tranSuccesPanel/btnCfg", "rewards", null, "tranTemp/btnSuccesToMain", null, "tranTemp/btnStudy",
             "tranTemp/pans0/btnThis", "tranTemp/UpdateRecipeItem10/btnThis", "tranTemp/btnUpdateRecipe", null, "tranTemp/btnFast1", "rewards", "tranTemp/btnBack", null,
-            "tranTemp/btnWork", "tranTemp/LevelItem1/btnThis3", "ChangeLevel/btnReady", "Guide/btnThis", "Guide/btnThis", null,
+            "tranTemp/btnWork", "tranTemp/LevelItem1/btnThis3", "tranDetailsPanel/btnReady", "Guide/btnThis", "Guide/btnThis", null,
             "tranTemp/btnPotList2", "tranTemp/btnReadyItem", null, "tranTemp/btnMenuList1", "tranTemp/btnReadyItem", null);
         Assert.Equal(new[] { "豆浆锅", "豆浆初级" }, new[] { "textPotList2", "textMenuList1" }.Select(t => GameRun.Text("ReadyPanel/" + t)));
         Assert.Equal(2, The<PlayerBagData>().GetRecipesState(1).level);
@@ -395,7 +424,7 @@ public class ShopAndDailyTests
         Restart();
         Assert.Equal(48, The<GuideDataManager>().CurrGuideIndex);
         Follow("PropPanel/btnWork", null, "drag battlePanItems0 battleTrashItem", "wait 20", null, "Guide/btnThis", "wait 60",
-            "Settlement/btnCfg", "rewards", "Settlement/btnSuccesToMain", "wait 5", null, "tranTemp/GuestNpcItem/btnThis");
+            "tranSuccesPanel/btnCfg", "rewards", "tranSuccesPanel/btnSuccesToMain", "wait 5", null, "tranTemp/GuestNpcItem/btnThis");
         Assert.Equal(58, Saved);
         Assert.True(The<GuideData>().NoviceGuideOver && !The<GuideDataManager>().IsInGuide);
         Assert.True(Shown(UICtrlType.GuestTalk));
