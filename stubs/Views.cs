@@ -11,7 +11,8 @@
 // carrying object itself, and a path points it at that object of the same prefab, as a prefab's own
 // references do. "parent": "path" places an object under another object of the prefab once all are built
 // (paths are those of the build, before any move); "children": { "name": { ... } } places objects that no
-// field names, such as the items already laid out under a list's content.
+// field names, such as the items already laid out under a list's content; "active": false builds an object
+// hidden, as a prefab holds a panel that the code shows only when needed.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -68,6 +69,7 @@ namespace UnityEngine
                 if (node.TryGetProperty("components", out JsonElement comps))
                     foreach (JsonElement c in comps.EnumerateArray())
                         if (go.GetComponent(Find(c.GetString())) == null) go.AddComponent(Find(c.GetString()));
+                if (node.TryGetProperty("active", out JsonElement active)) go.SetActive(active.GetBoolean());
                 if (node.TryGetProperty("parent", out JsonElement parent)) moves.Add((go, parent.GetString()));
                 if (node.TryGetProperty("children", out JsonElement children))
                     foreach (JsonProperty child in children.EnumerateObject())
