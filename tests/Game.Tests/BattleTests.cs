@@ -38,12 +38,6 @@ public class BattleTests
         Click("PropPanel/btnWork");
     }
 
-    /// <summary>Taps the toggle of the item screen's n-th item (all items share one name).</summary>
-    static void ToggleItem(int n)
-    {
-        Player.Find("PropPanel/propParrnt").transform.GetChild(n).GetComponent<PropItem>().btnThis.Press();
-    }
-
     static void CookFlatbread()
     {
         Assert.True(Player.Drag("battlePropItems1", "battlePanItems0"));
@@ -106,7 +100,7 @@ public class BattleTests
         ToReadyPanel(0);
         ChoosePanAndDish();
         Click("ReadyPanel/btnCnfirm");
-        ToggleItem(0);
+        Click("PropItem/btnThis#1");
         Click("PropPanel/btnWork");
         Assert.Equal(power - 1, SingleInstance<PlayerData>.GetInstance().Power);
         Assert.Equal(0, SingleInstance<PlayerBagData>.GetInstance().GetOwnItemCount(1));
@@ -178,21 +172,6 @@ public class BattleTests
     }
 
     [Fact]
-    public void TheUniversalSnackIsCarriedByTheSecondItemsPathAndServed()
-    {
-        GameRun.StartPastGuide();
-        SingleInstance<PlayerBagDataManager>.GetInstance().GetBattleItem(2);
-        ToReadyPanel(0);
-        ChoosePanAndDish();
-        Click("ReadyPanel/btnCnfirm");
-        Click("PropItem/btnThis#2");
-        Click("PropPanel/btnWork");
-        Player.Wait(3f);
-        Assert.True(Player.Drag("universalFoodItem", "customerItems" + Battle.BattleCustomers.FindIndex(c => c.state == BattleCustomerState.Wait)));
-        Assert.Equal(100, Game.Score);
-    }
-
-    [Fact]
     public void CrazyModeTheUniversalDishPauseQuitAndReplay()
     {
         GameRun.StartPastGuide();
@@ -200,7 +179,7 @@ public class BattleTests
         ToReadyPanel(0);
         ChoosePanAndDish();
         Click("ReadyPanel/btnCnfirm");
-        ToggleItem(1);
+        Click("PropItem/btnThis#2");
         Click("PropPanel/btnWork");
         Player.Wait(3f);
         int seat = Battle.BattleCustomers.FindIndex(c => c.state == BattleCustomerState.Wait);
