@@ -383,7 +383,7 @@ public class ShopAndDailyTests
     {
         foreach (string action in actions)
         {
-            string[] w = action == null ? new string[] { null } : action.Split(' ');
+            string[] w = action?.Split(' ');
             if (action == null) ReadLabel();
             else if (w[0] == "wait") Player.Wait(float.Parse(w[1], CultureInfo.InvariantCulture));
             else if (w[0] == "drag") Assert.True(Player.Drag(w[1], w[2]), action);
