@@ -71,6 +71,21 @@ public class BattleTests
     }
 
     [Fact]
+    public void TheBookAndLevelSelectFirstOpenWithNoPanelThatNoActionOpened()
+    {
+        GameRun.StartPastGuide();
+        Click("MainMenu/btnIllstrations");
+        Assert.NotNull(Player.Find("Cover/Illustrations/menuBtnParent"));
+        foreach (string part in new[] { "decorationBtnParent", "decorationSuitBtnParent", "decoretionsButtonParent", "menuInfo", "menuInfoParent", "roleBtnParent", "roleInfoParent", "roleInfo" })
+            Assert.True(Player.Find("Cover/Illustrations/" + part) == null, part);
+        Click("Cover/Illustrations/btnClose");
+        Click("MainMenu/btnWork");
+        Assert.Null(Player.Find("ChangeLevel/tranDetailsPanel"));
+        Click("LevelItem0/btnThis");
+        Assert.NotNull(Player.Find("ChangeLevel/tranDetailsPanel"));
+    }
+
+    [Fact]
     public void TheLoadoutWarnsWithoutPanOrDishAndIsSavedWhenValid()
     {
         GameRun.StartPastGuide();
