@@ -191,6 +191,7 @@ public class BattleTests
     {
         GameRun.StartPastGuide();
         SingleInstance<PlayerBagDataManager>.GetInstance().GetBattleItem(2);
+        SingleInstance<PlayerBagDataManager>.GetInstance().GetBattleItem(2);
         ToReadyPanel(0);
         ChoosePanAndDish();
         Click("ReadyPanel/btnCnfirm");
@@ -198,7 +199,7 @@ public class BattleTests
         Click("PropPanel/btnWork");
         Player.Wait(3f);
         int seat = Battle.BattleCustomers.FindIndex(c => c.state == BattleCustomerState.Wait);
-        Assert.True(Player.Drag("Battle/tranBattleItems1/universalFoodItem", "customerItems" + seat));
+        Assert.True(Player.Drag("Battle/tranBattleItems1", "customerItems" + seat));
         Assert.Equal(100, Game.Score);
 
         Game.SetCrazyNum(600);
@@ -215,6 +216,14 @@ public class BattleTests
         Assert.True(UICenter.instance.GetUI(UICtrlType.ReadyPanel).isShow);
         Assert.Equal(GameStateType.MainMenu, SingleInstance<GameState>.GetInstance().CurrState);
         Assert.Null(Battle.battleCtrl);
+
+        Click("ReadyPanel/btnCnfirm");
+        Click("PropItem/btnThis#2");
+        Click("PropPanel/btnWork");
+        Player.Wait(3f);
+        seat = Battle.BattleCustomers.FindIndex(c => c.state == BattleCustomerState.Wait);
+        Assert.True(Player.Drag("Battle/tranBattleItems1", "customerItems" + seat));
+        Assert.Equal(100, Game.Score);
     }
 
     [Fact]

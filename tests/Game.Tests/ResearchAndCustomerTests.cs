@@ -211,6 +211,7 @@ public class ResearchAndCustomerTests
 
         Assert.True(Player.Click("Role/roleBtnParent/roleBtnList0/thisBtn"));
         Assert.Equal("名落孙山", GameRun.Text("Role/roleInfoParent/roleInfo/txtChapterName1"));
+        Assert.Null(Player.Find("Role/roleInfoParent/roleInfo/btnBack"));
         Assert.Equal("？？？？？？", GameRun.Text("Role/roleInfoParent/roleInfo/txtChapterName2"));
         Assert.Equal(60 / 900f, Player.Find("Role/roleInfoParent/roleInfo/sliStartLevel").GetComponent<Image>().fillAmount);
         Assert.Empty(SingleInstance<InspectData>.GetInstance().NewChapterReward);
