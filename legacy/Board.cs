@@ -201,6 +201,8 @@ public class Board : MonoBehaviour {
     {
         NotificationCenter.DefaultCenter().RemoveListener( NotificationType.OnAddProp, OnAddProp );
         NotificationCenter.DefaultCenter().RemoveListener( NotificationType.OnEatting, OnEatting );
+        NotificationCenter.DefaultCenter().RemoveListener( NotificationType.OnPause, OnPause );
+        NotificationCenter.DefaultCenter().RemoveListener( NotificationType.OnResume, OnResume );
     }
 
     void Counter()

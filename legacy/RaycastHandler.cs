@@ -25,14 +25,14 @@ public class RaycastHandler:MonoBehaviour
     }
 
     /// <summary>
-    /// True when any UI element lies under the pointer, so taps on the interface do not pick world
+    /// True when any UI element lies under the touch, so taps on the interface do not pick world
     /// objects.
     /// </summary>
-    bool CheckUIRaycast()
+    bool CheckUIRaycast(Vector3 pos)
     {
         PointerEventData eventPosition = new PointerEventData(UnityEngine.EventSystems.EventSystem.current);
-        eventPosition.pressPosition = Input.mousePosition;
-        eventPosition.position = Input.mousePosition;
+        eventPosition.pressPosition = pos;
+        eventPosition.position = pos;
 
         List<RaycastResult> results = new List<RaycastResult>();
         EventSystem.current.RaycastAll(eventPosition, results);
@@ -58,7 +58,7 @@ public class RaycastHandler:MonoBehaviour
     }
     void RayCast(Vector3 pos)
     {
-        if (CheckUIRaycast())
+        if (CheckUIRaycast(pos))
             return;
         Vector3 worldPos = Camera.main.ScreenToWorldPoint(pos);
         // A zero direction makes this a point test that hits the 2D collider under the touch.

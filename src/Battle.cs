@@ -793,6 +793,8 @@ public class Battle : SingleInstance<Battle>
     {
         for (int i = 0; i < battlePans.Count; i++ )
         {
+            // A finished dish's burn timer stops with it, so it cannot burn the frenzy's dish.
+            FoodNotStay(i);
             BattlePans[i].state = BattlePanState.Wait;
             BattlePans[i].ClearAllProp();
             battleCtrl.UpdatePanState(i);
@@ -803,7 +805,7 @@ public class Battle : SingleInstance<Battle>
     /// <summary>
     /// Counts the cook time up to needWaitTime and then moves to tar. This time does not pause for
     /// the tutorial or the game state. If the state is no longer a cooking state when this starts,
-    /// nothing happens.
+    /// or stops being one while it counts (the frenzy empties the pans), nothing happens.
     /// </summary>
     IEnumerator OnCooking(int panIndex, BattlePanState tar)
     {
@@ -832,6 +834,11 @@ public class Battle : SingleInstance<Battle>
         while (battlePans[panIndex].waitTime < battlePans[panIndex].needWaitTime)
         {
             yield return 0;
+            if (battlePans[panIndex].state != BattlePanState.FirstCooking &&
+                battlePans[panIndex].state != BattlePanState.SecondCooking)
+            {
+                yield break;
+            }
 
             battlePans[panIndex].waitTime += Time.deltaTime;
 

@@ -30,9 +30,9 @@ public class LevelItem : MonoBehaviour
         // appears.
         UITool.SetImg(rewardBg, ResourceManager.GetInstance().GetSprite(name, SpriteType.Npc), true);
         UITool.SetGameObjectActive(tranQuestion, !isown);
-        // The reward image and question mark show only while the role is not owned; the black tint
-        // applies to that state.
-        UITool.SetGameObjectActive(rewardBg, !isown);
+        // The question mark shows only while the role is not owned; the image always shows, black
+        // until the role is owned and white after.
+        UITool.SetGameObjectActive(rewardBg, true);
         if (isown)
         {
             rewardBg.color = Color.white;

@@ -34,13 +34,15 @@ public class UIBattle : UICtrlBase
     public Transform tranLevelPassReq;
     public LevelPassReqItem levelPassReqItem;
 
-    float height = Screen.height * 0.5f;
+    float height;
     public List<Transform> tranBattleItems = new List<Transform>();
 
     public override void InitUI()
     {
         thisUIType = UICtrlType.Battle;
         base.InitUI();
+        // The engine reads the screen only once the component is built, not in a field initializer.
+        height = Screen.height * 0.5f;
 
         UITool.ResetBtnEvent(btnCrazyMod, CrazyMod);
         UITool.ResetBtnEvent(btnPause, () =>

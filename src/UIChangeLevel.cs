@@ -155,14 +155,14 @@ public class UIChangeLevel : UICtrlBase
             }
 
             // When selectAllLevel is set, every level is selectable; otherwise only levels up to
-            // the default selection are.
+            // the default selection are (the one after the furthest reached), whatever is selected.
             if (App.instance.selectAllLevel)
             {
                 UITool.ResetBtnEvent(item.btnThis, () => { SelectLevelItem(item); LevelDetailsByIndex(dataIndex); SoundManager.GetInstance().PlayBtnSound(); });
                 UITool.ResetBtnEvent(item.btnThis2, () => { SelectLevelItem(item); LevelDetailsByIndex(dataIndex); SoundManager.GetInstance().PlayBtnSound(); });
                 UITool.ResetBtnEvent(item.btnThis3, () => { SelectLevelItem(item); LevelDetailsByIndex(dataIndex); SoundManager.GetInstance().PlayBtnSound(); });
             }
-            else if (dataIndex <= chosenlevelnum)
+            else if (dataIndex <= LevelData.GetInstance().CurrLevelIndex + 1)
             {
                 // During the guide only btnThis3 selects a level, so the player follows the guided
                 // button.
@@ -312,8 +312,8 @@ public class UIChangeLevel : UICtrlBase
 
     void SendLevelId()
     {
-        // chosenItem must be set before the ready panel opens; the id is read from its index.
-        MainGameManager.GetInstance().SeBattleLevel(CoreStaticData.GetInstance().LevelList[chosenItem.index].id);
+        // The id is read from the selected level's number, which a reused item does not change.
+        MainGameManager.GetInstance().SeBattleLevel(CoreStaticData.GetInstance().LevelList[chosenlevelnum].id);
     }
 
     void NextSpage()

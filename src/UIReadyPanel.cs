@@ -498,6 +498,12 @@ public class UIReadyPanel : UICtrlBase
                 canSelectedRecipes.Add(SingleInstance<PlayerBagData>.GetInstance().OwnRecipes[i]);
             }
         }
+        // A dish list left open (a pan or dish was deleted) is built again, so its rows match the
+        // list they index.
+        if (tranMenuListPanel.gameObject.activeSelf)
+        {
+            InitWarpRecipes();
+        }
 
     }
 
@@ -584,6 +590,10 @@ public class UIReadyPanel : UICtrlBase
         {
             UITool.SetGameObjectActive(tranPotListPanel, false);
             InitWarpRecipes();
+        }
+        else
+        {
+            UITool.SetGameObjectActive(tranMenuListPanel, false);
         }
         
     }

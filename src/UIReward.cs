@@ -149,11 +149,12 @@ public class UIReward : UICtrlBase
         // outside, the next reward is drawn even while the timer is not running.
         if(openTime >= 1.5f)
         {
-            InitReward();
             isOpenTimeGO = false;
             // The timer resets here so the next reward, started from CloseRewardPanel, waits a
-            // full 1.5 seconds again.
+            // full 1.5 seconds again. It resets before the reward is drawn, as a chapter reward
+            // starts the next one from there.
             openTime = 0;
+            InitReward();
         }
     }
 
@@ -305,7 +306,8 @@ public class UIReward : UICtrlBase
                     break;
                 case RewardType.Chapter:
                     {
-                        // A chapter reward opens the talk UI and closes this popup, and returns
+                        // A chapter reward opens the talk UI and moves on as a close button does: the
+                        // popup closes after the last reward, else the next one follows. It returns
                         // before any panel is shown. If ChatDic has no such id, it still returns
                         // and nothing is displayed, leaving the popup empty until a close button
                         // is pressed.
@@ -313,7 +315,7 @@ public class UIReward : UICtrlBase
                         {
                             UIDataChapter cd = new UIDataChapter(id, null);
                             UICenter.instance.ShowUIWithData(UICtrlType.GuestTalk, cd);
-                            CloseThisUI();
+                            CloseRewardPanel();
                         }
                         return;
                     }

@@ -59,7 +59,12 @@ public class BattleTests
     public void LevelSelectShowsTheOpenLevelAndALockedLevelOnlyClicks()
     {
         GameRun.StartPastGuide();
+        SingleInstance<CustomerDataManager>.GetInstance().UnlockCustomer(1);
         Click("MainMenu/btnWork");
+        Assert.NotNull(Player.Find("LevelItem1/rewardBg"));
+        Assert.Null(Player.Find("LevelItem1/tranQuestion"));
+        Assert.Equal(Color.white, Player.Find("LevelItem1/rewardBg").GetComponent<UnityEngine.UI.Image>().color);
+        Assert.NotNull(Player.Find("LevelItem4/tranQuestion"));
         Click("LevelItem0/btnThis");
         Level first = SingleInstance<CoreStaticData>.GetInstance().LevelList[0];
         Assert.Equal(first.score.ToString(), GameRun.Text("ChangeLevel/tranDetailsPanel/txtTagetScore"));
@@ -104,6 +109,36 @@ public class BattleTests
         Assert.True(UICenter.instance.GetUI(UICtrlType.PropPanel).isShow);
         Assert.Equal(new[] { 1, 0, 0 }, SingleInstance<LevelData>.GetInstance().Pots);
         Assert.Equal(new[] { 1, 0, 0 }, SingleInstance<LevelData>.GetInstance().Menus);
+    }
+
+    [Fact]
+    public void TheDishListFollowsADeletedPanOrDishAndClosesWithoutPans()
+    {
+        GameRun.StartPastGuide();
+        SingleInstance<PlayerBagDataManager>.GetInstance().GetPan(2);
+        SingleInstance<PlayerBagDataManager>.GetInstance().GetRecipe(2);
+        SingleInstance<PlayerBagDataManager>.GetInstance().GetRecipe(3);
+        ToReadyPanel(0);
+        Click("ReadyPanel/btnPotList0");
+        Click("warpOwnPans/content/ReadyItem0/btnReadyItem");
+        Click("ReadyPanel/btnPotList1");
+        Click("warpOwnPans/content/ReadyItem1/btnReadyItem");
+        Click("ReadyPanel/btnMenuList0");
+        Click("warpRecipes/content/ReadyItem0/btnReadyItem");
+        Assert.Equal("烧饼初级", GameRun.Text("ReadyPanel/textMenuList0"));
+        Click("ReadyPanel/btnMenuList1");
+        Click("ReadyPanel/deleteMenuList0");
+        Assert.Equal("烧饼初级", GameRun.Text("warpRecipes/content/ReadyItem0/txtName"));
+        Click("ReadyPanel/btnDeletePotList0");
+        Assert.Equal("豆浆初级", GameRun.Text("warpRecipes/content/ReadyItem0/txtName"));
+        Assert.Null(Player.Find("warpRecipes/content/ReadyItem1"));
+        Click("warpRecipes/content/ReadyItem0/btnReadyItem");
+        Assert.Equal("豆浆初级", GameRun.Text("ReadyPanel/textMenuList1"));
+
+        Click("ReadyPanel/btnDeletePotList1");
+        Click("ReadyPanel/btnMenuList2");
+        Assert.Equal("请选择锅具！！！", GameRun.Text("WarnPage/txtContent"));
+        Assert.Null(Player.Find("ReadyPanel/tranMenuListPanel"));
     }
 
     [Fact]
@@ -224,6 +259,35 @@ public class BattleTests
         seat = Battle.BattleCustomers.FindIndex(c => c.state == BattleCustomerState.Wait);
         Assert.True(Player.Drag("Battle/tranBattleItems1", "customerItems" + seat));
         Assert.Equal(100, Game.Score);
+    }
+
+    [Fact]
+    public void TheFrenzyFillsThePansWithDishesThatNoEarlierCookOrBurnTimerSpoilsAfterIt()
+    {
+        GameRun.StartPastGuide();
+        ToReadyPanel(0);
+        ChoosePanAndDish();
+        Click("ReadyPanel/btnPotList1");
+        Click("warpOwnPans/content/ReadyItem0/btnReadyItem");
+        Click("ReadyPanel/btnCnfirm");
+        Click("PropPanel/btnWork");
+        Player.Wait(3f);
+        CookFlatbread();
+        Player.Wait(4f);
+        Assert.True(Player.Drag("battlePropItems1", "battlePanItems1"));
+        Assert.True(Player.Drag("battlePropItems1", "battlePanItems1"));
+        Assert.Equal(BattlePanState.FirstCooking, Battle.BattlePans[1].state);
+
+        Game.SetCrazyNum(600);
+        Click("Battle/btnCrazyMod");
+        for (float t = 0; t < 30f; t += Host.FrameTime)
+        {
+            Host.Step();
+            foreach (BattlePan pan in Battle.BattlePans)
+                Assert.True(pan.state == BattlePanState.Wait || pan.state == BattlePanState.SecondDone, pan.state + " at " + t);
+        }
+        Assert.Equal(BattleMod.Normal, Game.CurrBattleMod);
+        Assert.Equal(BattlePanState.SecondDone, Battle.BattlePans[1].state);
     }
 
     [Fact]
