@@ -121,6 +121,9 @@ public class UIDecorate : UICtrlBase
         {
             currDecorateData[3] = id;
             currDecorateData[4] = id;
+            // Both tables may have been hidden as empty (id 0), so they are shown with their sprite.
+            UITool.SetGameObjectActive(imgPart[3], true);
+            UITool.SetGameObjectActive(imgPart[4], true);
             UITool.SetImg(imgPart[3], SingleInstance<ResourceManager>.GetInstance().GetSprite(SingleInstance<CoreStaticData>.GetInstance().DecorationDic[id].icon, SpriteType.Decorate), true);
             UITool.SetImg(imgPart[4], SingleInstance<ResourceManager>.GetInstance().GetSprite(SingleInstance<CoreStaticData>.GetInstance().DecorationDic[id].icon, SpriteType.Decorate), true);
         }
@@ -157,7 +160,7 @@ public class UIDecorate : UICtrlBase
         warpContent.onInitializeItem = OnDecorateItem;
         warpContent.Init(partData.Count);
         // Resets scroll position so the list starts at its head for each part opened.
-        warpContent.content.anchoredPosition3D = Vector3.one;
+        warpContent.content.anchoredPosition3D = Vector3.zero;
     }
 
     /// <summary>
@@ -198,12 +201,15 @@ public class UIDecorate : UICtrlBase
         {
             _item.SetIcon(SingleInstance<CoreStaticData>.GetInstance().DecorationDic[partData[dataIndex]].icon2);
             _item.SetDesc(SingleInstance<CoreStaticData>.GetInstance().DecorationDic[partData[dataIndex]].name);
+            // A row bound again may now show another piece, so it stays the marked row only if it
+            // matches below.
+            if (currDecorateItem == _item) currDecorateItem = null;
             if (SingleInstance<DecorateData>.GetInstance().OwnDecorate.Contains(partData[dataIndex]))   // 已经拥有
             {
-                if (currDecorateData[currPart] == partData[dataIndex])   // 当前正在使用
+                if (currUseIndex >= 0 ? currUseIndex == dataIndex : currDecorateData[currPart] == partData[dataIndex])   // 当前正在使用
                 {
                     // Remembers the in-use row so SureChange confirms it even if the player never
-                    // taps Use.
+                    // taps Use; once a row is picked, binding again marks that row, not the saved one.
                     currUseIndex = dataIndex;
                     currDecorateItem = _item;
                     _item.SetState(3);

@@ -331,7 +331,7 @@ public class UIShop : UICtrlBase
         warpGoods.scrollRect.StopMovement();
         warpGoods.content.anchoredPosition3D = Vector3.zero;
         warpGoods.goItemPrefabName = "ShopGoods1Item";
-        warpGoods.onInitializeItem += OnInitGoods;
+        warpGoods.onInitializeItem = OnInitGoods;
         warpGoods.Init(goodsItem.Count);
     }
 
@@ -485,7 +485,7 @@ public class UIShop : UICtrlBase
         warpGoods2.scrollRect.StopMovement();
         warpGoods2.content.anchoredPosition3D = Vector3.zero;
         warpGoods2.goItemPrefabName = "ShopGoods2Item";
-        warpGoods2.onInitializeItem += OnInitGoods2;
+        warpGoods2.onInitializeItem = OnInitGoods2;
         warpGoods2.Init(goods2Item.Count);
     }
 
@@ -618,11 +618,12 @@ public class UIShop : UICtrlBase
     }
     private void InitProp()
     {
+        tranImage2.Clear();
         InitPropData();
         warpProp.scrollRect.StopMovement();
         warpProp.content.anchoredPosition3D = Vector3.zero;
         warpProp.goItemPrefabName = "ShopItemProp";
-        warpProp.onInitializeItem += OnInitProp;
+        warpProp.onInitializeItem = OnInitProp;
         warpProp.Init(propItem.Count);
     }
     private void OnInitProp(GameObject go, int dataIndex)
@@ -833,13 +834,13 @@ public class UIShop : UICtrlBase
         warpDecoration.scrollRect.StopMovement();
         warpDecoration.content.anchoredPosition3D = Vector3.zero;
         warpDecoration.goItemPrefabName = "ShopItemDecoration";
-        warpDecoration.onInitializeItem += OnInitDecoration;
+        warpDecoration.onInitializeItem = OnInitDecoration;
         warpDecoration.Init(DecorationItem.Count);
     }
 
     /// <summary>
-    /// Owned decorations show "已拥有" and price type 3. No buy handler is bound for them in this
-    /// method.
+    /// Owned decorations show "已拥有" and price type 3, and their row's buy handler is cleared, as a
+    /// row bound again may still hold the one of an unowned decoration.
     /// </summary>
     private void OnInitDecoration(GameObject go, int dataIndex)
     {
@@ -854,6 +855,7 @@ public class UIShop : UICtrlBase
                 UITool.SetImg(shopitem.imgGoods, SingleInstance<ResourceManager>.GetInstance().GetSprite(DecorationItem[dataIndex].icon2, SpriteType.Decorate));
                 tranImage.Add(shopitem.imgGoods.transform);
                 shopitem.SetPriceType(3);
+                shopitem.SetbtnBuyEvent(null);
             }
             else
             {
@@ -959,7 +961,7 @@ public class UIShop : UICtrlBase
         warpMonCard.scrollRect.StopMovement();
         warpMonCard.content.anchoredPosition3D = Vector3.zero;
         warpMonCard.goItemPrefabName = "ShopMonCardItem";
-        warpMonCard.onInitializeItem += OnInitMonCard;
+        warpMonCard.onInitializeItem = OnInitMonCard;
         warpMonCard.Init(monCardItem.Count);
     }
 

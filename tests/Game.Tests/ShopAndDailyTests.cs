@@ -230,11 +230,16 @@ public class ShopAndDailyTests
     }
 
     [Fact]
-    public void ConfirmingAPartWithNoPieceInUseLeavesItEmpty()
+    public void ConfirmingAPartWithNoPieceInUseLeavesItEmptyAndAPickInAnotherPartMarksNoRowOfIt()
     {
         GameRun.StartPastGuide(5);
         Tap("MainMenu/btnDecorate", "btnPart2", "btnSureChange", "btnSure");
         Assert.Equal(0, The<DecorateData>().UsingDecorate[2]);
+
+        // A wall and a flower bought: the wall's second row is picked, then the flower's list shows an unowned piece on that row.
+        Tap("MainMenu/btnShop", "Shop/btnDecoration", "ShopItemDecoration0/btnBuy", "WarnPage/tranSingle/btnClose", "ShopItemDecoration1/btnBuy", "WarnPage/tranSingle/btnClose", "Shop/btnClosePanel");
+        Tap("MainMenu/btnDecorate", "btnPart0", "DecorateItem1/tranOwn/btnUse", "btnCloseChange", "btnPart2", "DecorateItem0/tranOwn/btnUse");
+        Assert.True(Live("DecorateItem1/tranNotOwn") && !Live("DecorateItem1/tranOwn"));
     }
 
     [Fact]
