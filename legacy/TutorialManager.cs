@@ -251,9 +251,9 @@ public class TutorialManager : Singleton<TutorialManager>
                     case 9:
                     case 32:
                         {
-                            // Forcing the flag makes Regain put back the element lifted in the
-                            // previous step before a new one is lifted.
-                            hasTarget = true;
+                            // Setting the flag makes Regain put back the element lifted in the
+                            // previous step before a new one is lifted, when one was lifted.
+                            hasTarget = target != null;
                             Regain();
                             nodePath = "Canvas/PanelChoose/GameObject/Image List";
 

@@ -75,7 +75,9 @@ public class ShareSDKManager : SingleInstance<ShareSDKManager>
         content.SetImagePath(imagePath);
         //内置图片分享type为ShareType.Image  外置图片分享type为ShareType.ImageData(Image和ImageData是ShareSDK的枚举)
         content.SetShareType((int)ShareType.ImageData);
-        shareSDK.ShowPlatformList(null, content, 100, 100);
+        // The screenshot file is written only at the end of this frame, and a wait starts at the
+        // frame's end, so the list opens once the file is there.
+        Singleton<IEManager>.Instance.DelayAction(0, () => shareSDK.ShowPlatformList(null, content, 100, 100));
     }
 
     private void GetShareReward()

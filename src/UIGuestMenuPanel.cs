@@ -125,7 +125,7 @@ public class UIGuestMenuPanel : UICtrlBase
         warpRecipe.scrollRect.StopMovement();
         warpRecipe.content.anchoredPosition3D = Vector3.zero;
         warpRecipe.goItemPrefabName = "GuestMenuItem";
-        warpRecipe.onInitializeItem += OnInitRecipe;
+        warpRecipe.onInitializeItem = OnInitRecipe;
         warpRecipe.Init(recipesData.Count);
     }
 
@@ -387,11 +387,11 @@ public class UIGuestMenuPanel : UICtrlBase
             {
                 if (i > 0)
                 {
-                    // Offset from the previous threshold divided by this one. E.g. chapterNeed
-                    // {100,300}, relation 150, gain 80: start (70-100)/300 = -0.1, end 50/300 ≈
-                    // 0.17, and the gain crossed 100.
-                    _start = (float)(_currRelation - addRelation - _chapter[i-1]) / ((float)_chapter[i]);
-                    _end = (float)(_currRelation - _chapter[i - 1]) / ((float)_chapter[i]);
+                    // Offset from the previous threshold divided by the chapter's width. E.g.
+                    // chapterNeed {100,300}, relation 150, gain 80: start (70-100)/200 = -0.15, end
+                    // 50/200 = 0.25, and the gain crossed 100.
+                    _start = (float)(_currRelation - addRelation - _chapter[i-1]) / ((float)(_chapter[i] - _chapter[i - 1]));
+                    _end = (float)(_currRelation - _chapter[i - 1]) / ((float)(_chapter[i] - _chapter[i - 1]));
                     if (_currRelation - addRelation < _chapter[i-1])
                     {
                         _changeChapter = true;

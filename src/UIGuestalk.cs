@@ -288,10 +288,11 @@ public class UIGuestalk : UICtrlBase
             {
                 if (i > 0)
                 {
-                    // Example: thresholds {10, 30}, stored 8, gain 5 gives 13 in segment 1; start
-                    // (8-10)/30 is negative, end (13-10)/30 = 0.1.
-                    _startFill = ((float)(_currRelation - addRelation - _arr[i - 1])) / (float)_arr[i];
-                    _endFill = ((float)(_currRelation - _arr[i - 1])) / (float)_arr[i];
+                    // The fill is the share of the segment's width. Example: thresholds {10, 30},
+                    // stored 8, gain 5 gives 13 in segment 1; start (8-10)/20 is negative, end
+                    // (13-10)/20 = 0.15.
+                    _startFill = ((float)(_currRelation - addRelation - _arr[i - 1])) / (float)(_arr[i] - _arr[i - 1]);
+                    _endFill = ((float)(_currRelation - _arr[i - 1])) / (float)(_arr[i] - _arr[i - 1]);
                     // The old value sat below the previous threshold, so the bar first fills to 1
                     // and then restarts from 0 to the new fill.
                     if (_currRelation - addRelation < _arr[i - 1])

@@ -53,11 +53,11 @@ public class UIGuideLabel : UICtrlBase
 
     private void Next()
     {
-        // Close is called and execution then continues; with null data it stops at the canNext
-        // check only while typing is still running.
+        // With null data there is no guide index to complete, so the screen is only hidden.
         if (guideLabelData == null)
         {
-            Close();
+            UICenter.instance.HideUI(thisUIType);
+            return;
         }
 
         if (!canNext)
@@ -89,8 +89,7 @@ public class UIGuideLabel : UICtrlBase
     private void InitView()
     {
         currIndex = 0;
-        // With no content nothing types and canNext stays false, so the button cannot close the
-        // screen.
+        // With no content nothing types, so canNext is set here and the button closes the screen.
         if (guideLabelData != null && guideLabelData.content.Count > 0)
         {
             if (guideLabelData.type == 1)
@@ -111,6 +110,7 @@ public class UIGuideLabel : UICtrlBase
         {
             UITool.SetGameObjectActive(tranChapter, false);
             UITool.SetGameObjectActive(tranNotice, false);
+            canNext = true;
         }
     }
 

@@ -862,8 +862,8 @@ public class UIIllustrations : UICtrlBase
     }
     private void InitRoleData()
     {
-        // Ceiling division of the customer count, written with eachCountPage as the divisor.
-        totalPage = (SingleInstance<CoreStaticData>.GetInstance().CustomerList.Count % eachCountPage == 0) ? SingleInstance<CoreStaticData>.GetInstance().CustomerList.Count / eachCountPage : SingleInstance<CoreStaticData>.GetInstance().CustomerList.Count / eachCountPage + 1;
+        // Ceiling division of the customer count by the customers on one page.
+        totalPage = (SingleInstance<CoreStaticData>.GetInstance().CustomerList.Count % singlePageRoleNum == 0) ? SingleInstance<CoreStaticData>.GetInstance().CustomerList.Count / singlePageRoleNum : SingleInstance<CoreStaticData>.GetInstance().CustomerList.Count / singlePageRoleNum + 1;
         currentPageNum = 0;
         GetTotalRoleData();
         GetCurrentRoleData();

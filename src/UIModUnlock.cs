@@ -98,8 +98,8 @@ public class UIModUnlock : UICtrlBase
             ModLock  modLockData = SingleInstance<ModLockDataManager>.GetInstance().GetModUnlockData(modUnlockData.id);
             if (modLockData != null)
             {
-                // noticeLabel now refers to the list held by the config entry.
-                noticeLabel = modLockData.noticeLable;
+                // A copy of the config entry's list, so the Clear above leaves the entry intact.
+                noticeLabel = new List<string>(modLockData.noticeLable);
             }
 
             //修改父物体

@@ -180,6 +180,8 @@ public class UISignIn : UICtrlBase
         {
             // This needs at least as many labels in strNumbs as there are cards, which is seven.
             tranSignInItem[i].SetTopText(strNumbs[i]);
+            // Only the current card is enlarged, as SetItemScale leaves it after paging.
+            tranSignInItem[i].transform.localScale = i == currIndex ? new Vector3(1.1f, 1.2f, 1) : Vector3.one;
         }
 
         CheckSingInIsOk();

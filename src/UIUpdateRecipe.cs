@@ -350,8 +350,7 @@ public class UIUpdateRecipe : UICtrlBase
         warpRecipe.scrollRect.StopMovement();
         warpRecipe.content.anchoredPosition3D = Vector3.zero;
         warpRecipe.goItemPrefabName = "UpdateRecipeItem1";
-        // The handler is added each time InitRecipes runs and is never removed here.
-        warpRecipe.onInitializeItem += OnInitRecipe;
+        warpRecipe.onInitializeItem = OnInitRecipe;
 
         warpRecipe.Init(recipesData.Count);
 

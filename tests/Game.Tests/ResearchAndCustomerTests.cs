@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Recipe research, the recipe book, sharing, customer profiles and the dining room.</summary>
+/// <summary>Recipe research, the recipe book, sharing, customer profiles, the dining room and the guide's text screen.</summary>
 public class ResearchAndCustomerTests
 {
     static PlayerData Money => SingleInstance<PlayerData>.GetInstance();
@@ -256,6 +256,43 @@ public class ResearchAndCustomerTests
         Assert.True(Player.Click("GuestMenuPanel/tranMenu/btnConfirm"));
         Assert.Equal(10, Guests.GetCustomerState(2).relation);
         Assert.Equal("凑合，能吃饱就行。", GameRun.Text("GuestMenuPanel/txtTalk"));
+    }
+
+    [Fact]
+    public void RelationBarsFillOverTheStretchBetweenTwoChapters()
+    {
+        GameRun.FreshPastGuide();
+        Player.Start();
+        GuestRules.UnlockCustomer(1);
+        GuestRules.UnlockCustomer(2);
+        Guests.CustomerAddRelation(1, 60);
+        GuestRules.ShowChapter(1, 0);
+        Guests.CustomerAddRelation(2, 100);
+        GuestRules.ShowChapter(2, 0);
+        GuestRules.ShowChapter(2, 1);
+        Assert.True(Player.Click("AppInit/tranStartView/btnStartGame"));
+
+        // Both open chapters at 60 and 150: the bar shows the share of the 90 between them.
+        Assert.True(Player.Click("npcDethList0/GuestNpcItem/btnThis"));
+        ReadChapter(1);
+        Assert.Equal(15 / 90f, UICenter.instance.GetUI<UIGuestalk>(UICtrlType.GuestTalk).imgBar.fillAmount, 4);
+        Assert.True(Player.Click("npcDethList1/GuestNpcItem/btnThis"));
+        Assert.True(Player.Click("GuestMenuItem0/btnThis"));
+        Assert.True(Player.Click("GuestMenuPanel/tranMenu/btnConfirm"));
+        Player.Wait(1f);
+        Assert.Equal(50 / 90f, UICenter.instance.GetUI<UIGuestMenuPanel>(UICtrlType.GuestMenuPanel).imgBar.fillAmount, 4);
+    }
+
+    [Fact]
+    public void AGuideLabelWithNoPagesOrNoDataClosesOnNext()
+    {
+        GameRun.StartPastGuide();
+        UICenter.instance.ShowUIWithData(UICtrlType.GuideLabel, new UIDataGuideLabel(58, 2, new System.Collections.Generic.List<string>()));
+        Assert.True(Player.Click("GuideLabel/btnNext"));
+        Assert.False(Shown(UICtrlType.GuideLabel));
+        UICenter.instance.ShowUI(UICtrlType.GuideLabel);
+        Assert.True(Player.Click("GuideLabel/btnNext"));
+        Assert.False(Shown(UICtrlType.GuideLabel));
     }
 
     [Fact]
