@@ -15,6 +15,8 @@ public class SDKManager : Singleton<SDKManager> {
 		Debug.LogFormat("OnLogin {0} {1}", jc, jo);
 		jo.CallStatic("Test");
 		jo.Call("Login");
+		jo.Dispose();
+		jc.Dispose();
 	}
 
 	public void OnPay(string product,int price)
@@ -23,6 +25,8 @@ public class SDKManager : Singleton<SDKManager> {
 		AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
 		Debug.LogFormat("OnPay {0} {1} {2}", jc, jo,product);
 		jo.Call("Buy",product,price);
+		jo.Dispose();
+		jc.Dispose();
 	}
 
 	public void OnLoginSuccess(string str)

@@ -20,6 +20,11 @@ public class BGMusicController : MonoBehaviour {
         {
             _instance = this;
         }
+        else
+        {
+            // A scene loaded again brings another controller; the kept one goes on playing.
+            Destroy(gameObject);
+        }
     }
 
     private bool isFadingOut = false;

@@ -59,7 +59,7 @@ public class Converter
     {
         if (BitConverter.IsLittleEndian)
         {
-            return swapByteOrder((int)value);
+            return BitConverter.Int32BitsToSingle(swapByteOrder(BitConverter.SingleToInt32Bits(value)));
         }
         return value;
     }

@@ -24,7 +24,10 @@ public class CoreDataManager : SingleInstance<CoreDataManager>
     {
         if (result)
         {
+            // The elapsed seconds count from the new time, and the tick is added only once.
             SingleInstance<CoreData>.GetInstance().SetNetTime(time);
+            SingleInstance<CoreData>.GetInstance().ResetNetTimeDelSec();
+            SingleInstance<AppManager>.GetInstance().SetOnUpdate(NetTimeRun, false);
             SingleInstance<AppManager>.GetInstance().SetOnUpdate(NetTimeRun, true);
         }
         // The callback fires even when fetching fails, but the time tick starts only on success.

@@ -146,7 +146,7 @@ public class GameStateManager : SingleInstance<GameStateManager> {
         Debug.Log("init app end...");
         // Debug builds only: when a start level is set beyond the saved progress, jump the saved
         // level forward to it and grant the rewards of every level up to it.
-        if (App.instance.channelType == Channel.Debug && App.instance.levelStartIndex > 0 && App.instance.levelStartIndex > SingleInstance<LevelData>.GetInstance().CurrLevelIndex)
+        if (App.instance.channelType == Channel.Debug && App.instance.levelStartIndex > 0 && App.instance.levelStartIndex - 1 > SingleInstance<LevelData>.GetInstance().CurrLevelIndex)
         {
             // Clamp to the number of levels so the index and the reward loop stay inside
             // LevelList; e.g. 50 with 40 levels becomes 40.

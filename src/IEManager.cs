@@ -135,9 +135,11 @@ public class IEManager : Singleton<IEManager>
             _currTime -= Time.unscaledDeltaTime;
             yield return Time.unscaledDeltaTime;
         }
-        // The closing 0 is always reported, even if the last frame overshot below zero.
+        // The closing 0 is reported unless the loop already did, so also when the last frame
+        // overshot below zero.
+        bool _zeroReported = _currIntTime == 0;
         _currIntTime = 0;
-        if (action != null)
+        if (action != null && !_zeroReported)
         {
             action(_currIntTime);
         }

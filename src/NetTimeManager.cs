@@ -58,6 +58,7 @@ public class NetTimeManager
                     Debug.LogWarning(e.Message);
                 }
             }
+            uwr.Dispose();
             // The loop stops at the first success, so later sources are never queried.
             _urlIndex++;
         }

@@ -73,9 +73,10 @@ public class PlayerData : SingleInstance<PlayerData>
 			// New-profile times come from CoreData's network time rather than the device clock.
 			playerInfo.createTime = SingleInstance<CoreData>.GetInstance().CurrNetTime;
 			playerInfo.lastLoginTime = SingleInstance<CoreData>.GetInstance().CurrNetTime;
+			// A new player starts with no cash and full stamina.
 			playerInfo.coin = 999999999;
-			playerInfo.cash = 999999999;
-			playerInfo.power = 100100100;
+			playerInfo.cash = 0;
+			playerInfo.power = ConstData.MAX_POWER;
 			playerInfo.headIcon = 1;
 			playerInfo.sharedRecipe = new List<string>();
 			SaveData();

@@ -16,6 +16,9 @@ public class SoundEffectController : MonoBehaviour {
 	void Awake(){
 		if (_instance == null) {
 			_instance = this;
+		} else {
+			// A scene loaded again brings another controller; the kept one goes on playing.
+			Destroy (gameObject);
 		}
 	}
 

@@ -97,39 +97,39 @@ public class UIWarnPage : UICtrlBase
 
     private void Sure()
     {
-        // The dialog is hidden before the callback runs, so a callback can open a new prompt.
-        // ClearData then runs after the callback.
+        // The data is taken and cleared before the dialog hides, so a queued prompt that the hide
+        // shows, or a new one that the callback opens, keeps its own.
+        UIDataWarnPage _data = uiData;
+        ClearData();
         HideWarnPage();
 
-        if (uiData != null)
+        if (_data != null)
         {
-            UITool.InvokeAction(uiData.onSure);
+            UITool.InvokeAction(_data.onSure);
         }
-
-        ClearData();
     }
 
     private void Cancel()
     {
+        UIDataWarnPage _data = uiData;
+        ClearData();
         HideWarnPage();
 
-        if (uiData != null)
+        if (_data != null)
         {
-            UITool.InvokeAction(uiData.onCancel);
+            UITool.InvokeAction(_data.onCancel);
         }
-
-        ClearData();
     }
 
     private void Close()
     {
-        HideWarnPage();
-        if (uiData != null)
-        {
-            UITool.InvokeAction(uiData.onClose);
-        }
-
+        UIDataWarnPage _data = uiData;
         ClearData();
+        HideWarnPage();
+        if (_data != null)
+        {
+            UITool.InvokeAction(_data.onClose);
+        }
     }
 
     private void HideWarnPage()

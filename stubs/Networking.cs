@@ -17,7 +17,7 @@ namespace UnityEngine.Networking
 
     public class UnityWebRequestAsyncOperation : AsyncOperation { }
 
-    public class UnityWebRequest
+    public class UnityWebRequest : IDisposable
     {
         static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
 
@@ -29,6 +29,9 @@ namespace UnityEngine.Networking
         public DownloadHandler downloadHandler { get; } = new DownloadHandler();
 
         public static UnityWebRequest Get(string url) { return new UnityWebRequest { url = url }; }
+
+        /// <summary>Unity frees the request's native buffers here; the stand-in holds none, so nothing is left to free.</summary>
+        public void Dispose() { }
 
         /// <summary>Starts the request (once); the operation is done when the answer has reached the main thread.</summary>
         public UnityWebRequestAsyncOperation Send()

@@ -101,12 +101,13 @@ public class DataTests
         for (JsonDataType type = JsonDataType.Min + 1; type < JsonDataType.Max; type++)
             Assert.True(new FileInfo(GameRun.SaveFile(type)).Length > 0, type + " saved");
         Assert.Equal(999999999, SingleInstance<PlayerData>.GetInstance().Coin);
+        Assert.Equal(0, SingleInstance<PlayerData>.GetInstance().Cash);
         Assert.Equal(new[] { 1 }, SingleInstance<PlayerBagData>.GetInstance().OwnPan);
         Assert.Equal(-1, SingleInstance<LevelData>.GetInstance().CurrLevelIndex);
         Assert.Equal(SingleInstance<CoreStaticData>.GetInstance().LevelList.Count, SingleInstance<LevelData>.GetInstance().HistoryScore.Count);
         Assert.Equal(new[] { 1, 2, 0, 3, 3, 4 }, SingleInstance<DecorateData>.GetInstance().UsingDecorate);
         JsonData player = JsonMapper.ToObject(File.ReadAllText(GameRun.SaveFile(JsonDataType.Player)));
-        Assert.Equal(100100100, (int)player["power"]);
+        Assert.Equal(ConstData.MAX_POWER, (int)player["power"]);
         string first = Snapshot();
 
         SingleInstance<PlayerData>.GetInstance().ChangeCoin(-9);

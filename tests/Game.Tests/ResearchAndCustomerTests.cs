@@ -51,10 +51,12 @@ public class ResearchAndCustomerTests
         Assert.Equal((0, cash), (Money.Coin, Money.Cash));
         Assert.StartsWith("菜谱研发中 00:00:5", GameRun.Text("tranUpdating/txtLeftTime"));
 
-        // The game is closed; on the next start the game clock stands a minute later.
+        // The game is closed; the next start reads the clock afresh, so the research is moved back
+        // by the game time this run took and a minute more.
         float ahead = SingleInstance<CoreData>.GetInstance().NetTimeDelSec;
+        RecipesState state = Bag.GetRecipesState(1);
+        Bag.SetRecipesState(1, state.level, true, state.updateNeedTime, state.updateBeginTime.AddSeconds(-ahead - 60));
         GameRun.Restart();
-        SingleInstance<CoreData>.GetInstance().ChangeNetTimeDelSec(ahead + 60);
         Player.Start();
         Assert.Equal(2, Bag.GetRecipesState(1).level);
         Assert.True(Player.Click("AppInit/tranStartView/btnStartGame"));
@@ -69,6 +71,7 @@ public class ResearchAndCustomerTests
     public void ResearchFinishesAtOnceWithAnAdOnceADayOrWithCash()
     {
         GameRun.StartPastGuide();
+        Money.ChangeCash(1);
         int cash = Money.Cash;
         Assert.True(Player.Click("MainMenu/btnStudy"));
         Assert.True(Player.Click("tranPrice/btnUpdateRecipe"));

@@ -135,6 +135,7 @@ public class ShopAndDailyTests
     public void ItemsAndStaminaCostCoinsAtTheDaysRisingPriceAndFurnitureIsOwned()
     {
         GameRun.StartPastGuide();
+        Player0.ChangeCash(5);
         int coin = Player0.Coin, cash = Player0.Cash;
         Tap("MainMenu/btnShop", "Shop/btnProp", "ShopItemProp0/btnBuy");
         Assert.Equal("体力已满无需购买！！！", GameRun.Text("WarnPage/txtContent"));
@@ -214,6 +215,7 @@ public class ShopAndDailyTests
     public void DecoratingAPartWithAnOwnedPieceChangesTheRoomAndIsSaved()
     {
         GameRun.StartPastGuide(5);
+        Player0.ChangeCash(80);
         Tap("MainMenu/btnShop", "Shop/btnDecoration", "ShopItemDecoration3/btnBuy", "WarnPage/tranSingle/btnClose", "Shop/btnClosePanel", "MainMenu/btnDecorate", "Decorate/tranBtns/btnPart5");
         Assert.True(Live("DecorateItem1/tranOwn"));
         Tap("DecorateItem1/tranOwn/btnUse", "Decorate/tranChangePart/btnSureChange");
