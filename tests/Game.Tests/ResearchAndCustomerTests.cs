@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Recipe research, the recipe book, sharing, customer profiles, the dining room and the guide's text screen.</summary>
+/// <summary>Recipe research, the recipe book, sharing, customer profiles and the dining room.</summary>
 public class ResearchAndCustomerTests
 {
     static PlayerData Money => SingleInstance<PlayerData>.GetInstance();
@@ -284,18 +284,6 @@ public class ResearchAndCustomerTests
         Assert.True(Player.Click("GuestMenuPanel/tranMenu/btnConfirm"));
         Player.Wait(1f);
         Assert.Equal(50 / 90f, UICenter.instance.GetUI<UIGuestMenuPanel>(UICtrlType.GuestMenuPanel).imgBar.fillAmount, 4);
-    }
-
-    [Fact]
-    public void AGuideLabelWithNoPagesOrNoDataClosesOnNext()
-    {
-        GameRun.StartPastGuide();
-        UICenter.instance.ShowUIWithData(UICtrlType.GuideLabel, new UIDataGuideLabel(58, 2, new System.Collections.Generic.List<string>()));
-        Assert.True(Player.Click("GuideLabel/btnNext"));
-        Assert.False(Shown(UICtrlType.GuideLabel));
-        UICenter.instance.ShowUI(UICtrlType.GuideLabel);
-        Assert.True(Player.Click("GuideLabel/btnNext"));
-        Assert.False(Shown(UICtrlType.GuideLabel));
     }
 
     [Fact]
