@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -299,11 +298,11 @@ public class MainGame : SingleInstance<MainGame>
 	{
 		if (isAdd)
 		{
-			onCrazyNumChange = (IntValueChangeEvent)Delegate.Combine(onCrazyNumChange, action);
+			onCrazyNumChange += action;
 		}
 		else
 		{
-			onCrazyNumChange = (IntValueChangeEvent)Delegate.Remove(onCrazyNumChange, action);
+			onCrazyNumChange -= action;
 		}
 	}
 
@@ -311,11 +310,11 @@ public class MainGame : SingleInstance<MainGame>
 	{
 		if (isAdd)
 		{
-			onScoreChange = (IntValueChangeEvent)Delegate.Combine(onScoreChange, action);
+			onScoreChange += action;
 		}
 		else
 		{
-			onScoreChange = (IntValueChangeEvent)Delegate.Remove(onScoreChange, action);
+			onScoreChange -= action;
 		}
 	}
 

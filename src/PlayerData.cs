@@ -134,11 +134,11 @@ public class PlayerData : SingleInstance<PlayerData>
 	{
 		if (isAdd)
 		{
-			OnCoinChange = (IntValueChangeEvent)Delegate.Combine(OnCoinChange, action);
+			OnCoinChange += action;
 		}
 		else
 		{
-			OnCoinChange = (IntValueChangeEvent)Delegate.Remove(OnCoinChange, action);
+			OnCoinChange -= action;
 		}
 	}
 
@@ -146,11 +146,11 @@ public class PlayerData : SingleInstance<PlayerData>
 	{
 		if (isAdd)
 		{
-			OnCashChange = (IntValueChangeEvent)Delegate.Combine(OnCashChange, action);
+			OnCashChange += action;
 		}
 		else
 		{
-			OnCashChange = (IntValueChangeEvent)Delegate.Remove(OnCashChange, action);
+			OnCashChange -= action;
 		}
 	}
 
@@ -158,11 +158,11 @@ public class PlayerData : SingleInstance<PlayerData>
 	{
 		if (isAdd)
 		{
-			OnPowerChange = (IntValueChangeEvent)Delegate.Combine(OnPowerChange, action);
+			OnPowerChange += action;
 		}
 		else
 		{
-			OnPowerChange = (IntValueChangeEvent)Delegate.Remove(OnPowerChange, action);
+			OnPowerChange -= action;
 		}
 	}
 
