@@ -191,13 +191,13 @@ public class GameStateManager : SingleInstance<GameStateManager> {
 
 
     /// <summary>
-    /// Catches up recipe updates and bean recovery for the time that passed while the game was
+    /// Catches up recipe updates and power recovery for the time that passed while the game was
     /// closed.
     /// </summary>
     private void StartTimeDownCheck()
     {
         SingleInstance<PlayerBagDataManager>.GetInstance().CheckRecipeUpdate();
-        SingleInstance<PowerRecoveryDataManager>.GetInstance().CheckBeanRecovery();
+        SingleInstance<PowerRecoveryDataManager>.GetInstance().CheckPowerRecovery();
     }
 
 }

@@ -26,8 +26,8 @@ public class PlayerDataManager : SingleInstance<PlayerDataManager> {
 
     public void GetPower(int value, PowerFrom powerFrom) {
         if (powerFrom == PowerFrom.Recovery) {
-            if (SingleInstance<PlayerData>.GetInstance().Power < 10) {
-                value = value + SingleInstance<PlayerData>.GetInstance().Power > 10 ? 10 - SingleInstance<PlayerData>.GetInstance().Power : value;
+            if (SingleInstance<PlayerData>.GetInstance().Power < ConstData.MAX_POWER) {
+                value = value + SingleInstance<PlayerData>.GetInstance().Power > ConstData.MAX_POWER ? ConstData.MAX_POWER - SingleInstance<PlayerData>.GetInstance().Power : value;
                 SingleInstance<PlayerData>.GetInstance().ChangePower(value);
             }
         }

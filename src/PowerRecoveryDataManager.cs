@@ -4,7 +4,7 @@ using UnityEngine;
 
 public class PowerRecoveryDataManager : SingleInstance<PowerRecoveryDataManager> {
     private int currRecoveryTime;
-    private IntValueChangeEvent wishRecoveryUIEvent;
+    private IntValueChangeEvent powerRecoveryUIEvent;
     private IEnumerator currTimeDownIE;
 
     public override void OnInstance() {
@@ -12,7 +12,7 @@ public class PowerRecoveryDataManager : SingleInstance<PowerRecoveryDataManager>
         SingleInstance<AppManager>.GetInstance().SetOnFocus(OnFocusCheck, true);
     }
 
-    public void CheckBeanRecovery() {
+    public void CheckPowerRecovery() {
         if (currTimeDownIE != null) {
             Singleton<IEManager>.Instance.StopIE(currTimeDownIE);
             currTimeDownIE = null;
@@ -21,14 +21,14 @@ public class PowerRecoveryDataManager : SingleInstance<PowerRecoveryDataManager>
     }
 
     /// <summary>
-    /// 设置许愿豆回复倒计时时的 界面更新事件
+    /// 设置体力回复倒计时时的 界面更新事件
     /// </summary>
-    public void SetWishRecoveryEvent(IntValueChangeEvent action, bool isAdd) {
+    public void SetPowerRecoveryEvent(IntValueChangeEvent action, bool isAdd) {
         if (isAdd) {
-            wishRecoveryUIEvent += action;
+            powerRecoveryUIEvent += action;
         }
         else {
-            wishRecoveryUIEvent -= action;
+            powerRecoveryUIEvent -= action;
         }
     }
 
@@ -46,31 +46,31 @@ public class PowerRecoveryDataManager : SingleInstance<PowerRecoveryDataManager>
     /// </summary>
     private void CheckRecoveryInfo() {
         int currDelSec = (int)TimeTool.TimeDelSec(SingleInstance<PowerRecoveryData>.GetInstance().BeginRecoveryTime, SingleInstance<CoreData>.GetInstance().CurrNetTime);
-        if (currDelSec >= 180) {
+        if (currDelSec >= ConstData.POWER_RECOVERY_TIME) {
             // 这里是重新开始倒计时
-            // 再一次检查恢复许愿豆
-            int wishBeanNum = (int)(currDelSec / 180);
+            // 再一次检查恢复体力
+            int powerNum = currDelSec / ConstData.POWER_RECOVERY_TIME;
 
-            SingleInstance<PlayerDataManager>.GetInstance().GetPower(wishBeanNum, PowerFrom.Recovery);
-            currRecoveryTime = 180 - currDelSec % 180;
+            SingleInstance<PlayerDataManager>.GetInstance().GetPower(powerNum, PowerFrom.Recovery);
+            currRecoveryTime = ConstData.POWER_RECOVERY_TIME - currDelSec % ConstData.POWER_RECOVERY_TIME;
             if (currRecoveryTime <= 0) {
                 currRecoveryTime = 1;
             }
-            if(currRecoveryTime > 180) {
-                currRecoveryTime = 180;
+            if(currRecoveryTime > ConstData.POWER_RECOVERY_TIME) {
+                currRecoveryTime = ConstData.POWER_RECOVERY_TIME;
             }
 
             // 保存：countTime + currDelSec - 180；
-            SingleInstance<PowerRecoveryData>.GetInstance().SetRecoveryInfo(TimeTool.GetTimeByDelSec(SingleInstance<CoreData>.GetInstance().CurrNetTime, currRecoveryTime - 180));
-            BeginWishBeanRecovery();
+            SingleInstance<PowerRecoveryData>.GetInstance().SetRecoveryInfo(TimeTool.GetTimeByDelSec(SingleInstance<CoreData>.GetInstance().CurrNetTime, currRecoveryTime - ConstData.POWER_RECOVERY_TIME));
+            BeginPowerRecovery();
         }
         else {
-            currRecoveryTime = 180 - currDelSec;
-            BeginWishBeanRecovery();
+            currRecoveryTime = ConstData.POWER_RECOVERY_TIME - currDelSec;
+            BeginPowerRecovery();
         }
     }
 
-    private void BeginWishBeanRecovery() {
+    private void BeginPowerRecovery() {
         Singleton<IEManager>.Instance.StartTimeDown(currRecoveryTime, OnPowerRecovery, out currTimeDownIE, () => {
             PowerRecoveryOver();
         });
@@ -83,14 +83,14 @@ public class PowerRecoveryDataManager : SingleInstance<PowerRecoveryDataManager>
 
     private void OnPowerRecovery(int seconds) {
         currRecoveryTime = seconds;
-        if (wishRecoveryUIEvent != null) {
-            wishRecoveryUIEvent(seconds);
+        if (powerRecoveryUIEvent != null) {
+            powerRecoveryUIEvent(seconds);
         }
     }
 
     private void OnFocusCheck(bool focus) {
         if (focus) {
-            CheckBeanRecovery();
+            CheckPowerRecovery();
         }
         else {
             if (currTimeDownIE != null) {

@@ -117,7 +117,7 @@ public class UITop : UICtrlBase
         SingleInstance<PlayerData>.GetInstance().SetOnCashChange(ShowCash, true);
         SingleInstance<PlayerData>.GetInstance().SetOnCoinChange(ShowCoin, true);
         SingleInstance<PlayerData>.GetInstance().SetOnPowerChange(ShowPower, true);
-        SingleInstance<PowerRecoveryDataManager>.GetInstance().SetWishRecoveryEvent(ShowPowerRecovery, true);
+        SingleInstance<PowerRecoveryDataManager>.GetInstance().SetPowerRecoveryEvent(ShowPowerRecovery, true);
         InitView();
     }
 
@@ -127,7 +127,7 @@ public class UITop : UICtrlBase
         SingleInstance<PlayerData>.GetInstance().SetOnCashChange(ShowCash, false);
         SingleInstance<PlayerData>.GetInstance().SetOnCoinChange(ShowCoin, false);
         SingleInstance<PlayerData>.GetInstance().SetOnPowerChange(ShowPower, false);
-        SingleInstance<PowerRecoveryDataManager>.GetInstance().SetWishRecoveryEvent(ShowPowerRecovery, false);
+        SingleInstance<PowerRecoveryDataManager>.GetInstance().SetPowerRecoveryEvent(ShowPowerRecovery, false);
     }
 
     /// <summary>
@@ -191,8 +191,8 @@ public class UITop : UICtrlBase
     /// <param name="value">体力值。</param>
     private void ShowPower(int value)
     {
-        // Energy is shown out of a fixed maximum of 10, and ShowPowerRecovery uses the same cap.
-        UITool.SetText(txtPower, value + "/10");
+        // Energy is shown out of MAX_POWER, and ShowPowerRecovery uses the same cap.
+        UITool.SetText(txtPower, value + "/" + ConstData.MAX_POWER);
     }
 
     /// <summary>
@@ -202,7 +202,7 @@ public class UITop : UICtrlBase
     private void ShowPowerRecovery(int sec)
     {
         // At or above the cap there is nothing to recover, so the countdown is hidden.
-        if (SingleInstance<PlayerData>.GetInstance().Power >= 10)
+        if (SingleInstance<PlayerData>.GetInstance().Power >= ConstData.MAX_POWER)
         {
             UITool.SetGameObjectActive(txtPowerRecovery, false);
         }
