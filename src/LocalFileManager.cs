@@ -16,7 +16,7 @@ public class LocalFileManager : SingleInstance<LocalFileManager>
     {
         string json = DataFile.GetInstance().ReadFile(localFilePath, type.ToString());
         // A missing or empty file yields default(T), which is null for the data classes.
-        if (string.IsNullOrEmpty(json) || json == string.Empty || json.Length == 0)
+        if (string.IsNullOrEmpty(json))
         {
             return default(T);
         }
