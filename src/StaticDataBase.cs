@@ -83,6 +83,6 @@ public class StaticDataBase {
     public static Vector2 GetVecror2(string value)
     {
         string[] str = value.Split(splitMark);
-        return new Vector3(GetFloat(str[0]), GetFloat(str[1]));
+        return new Vector2(GetFloat(str[0]), GetFloat(str[1]));
     }
 }
