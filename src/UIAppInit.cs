@@ -50,7 +50,7 @@ public class UIAppInit : UICtrlBase
     {
         thisUIType = UICtrlType.AppInit;
         base.InitUI();
-        UITool.ResetBtnEvent(btnStartGame, delegate () { this.StartGame(); });
+        UITool.ResetBtnEvent(btnStartGame, StartGame);
     }
 
 

@@ -333,7 +333,7 @@ public class UITop : UICtrlBase
     {
         for (int i = 0; i < objs.Count; i++)
         {
-            objs[i].transform.position = pos;
+            objs[i].position = pos;
         }
     }
 }
