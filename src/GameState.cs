@@ -37,9 +37,9 @@ public class GameState : SingleInstance<GameState>
 	{
 		base.OnInstance();
 		eventDic.Clear();
-		// Pre-fills the first four state values so InvokeCurrStateEvent can index eventDic without
+		// Pre-fills every state value below Max so InvokeCurrStateEvent can index eventDic without
 		// a missing-key exception.
-		for (int i = 0; i < 4; i++)
+		for (int i = 0; i < (int)GameStateType.Max; i++)
 		{
 			eventDic.Add((GameStateType)i, null);
 		}
