@@ -186,12 +186,12 @@ public class MainMenuCtrl : MonoBehaviour
                 {
                     // Copied into a local so the click handler keeps this guest's id rather than
                     // reading the loop index later.
-                    int _temp = SingleInstance<MainMenu>.GetInstance().Customers[i].id;
+                    int _customerId = SingleInstance<MainMenu>.GetInstance().Customers[i].id;
                     UITool.ResetBtnEvent(_npc.btnThis, () =>
                     {
                         currCustomerItem = _npc;
                         SoundManager.GetInstance().PlayBtnSound();
-                        CustomerEvent(_temp);
+                        CustomerEvent(_customerId);
                     });
                 }
                 else
@@ -255,14 +255,14 @@ public class MainMenuCtrl : MonoBehaviour
 
     public void CustomerReInit()
     {
-        StartIE(CustomerLevelAndCreate());
+        StartIE(CustomerLeaveAndCreate());
     }
 
     /// <summary>
     /// Forces every regular guest to leave, waits one frame at a time until all have walked off and
     /// been removed, then spawns the current customer list.
     /// </summary>
-    IEnumerator CustomerLevelAndCreate()
+    IEnumerator CustomerLeaveAndCreate()
     {
         for (int i = 0; i < guestNpcItems.Count; i++)
         {
@@ -359,8 +359,8 @@ public class MainMenuCtrl : MonoBehaviour
     {
         for (int i = 0; i < imgDecorate.Count; i++)
         {
-            var _temp = SingleInstance<DecorateData>.GetInstance().UsingDecorate[i];
-            if (_temp == 0)
+            var _decorateId = SingleInstance<DecorateData>.GetInstance().UsingDecorate[i];
+            if (_decorateId == 0)
             {
                 UITool.SetGameObjectActive(imgDecorate[i], false);
             }
@@ -369,11 +369,11 @@ public class MainMenuCtrl : MonoBehaviour
                 UITool.SetGameObjectActive(imgDecorate[i], true);
                 if ((i >= 3) && (i <= 4))
                 {
-                    UITool.SetImg(imgDecorate[i], SingleInstance<ResourceManager>.GetInstance().GetSprite(SingleInstance<CoreStaticData>.GetInstance().DecorationDic[_temp].icon, SpriteType.Decorate), true);
+                    UITool.SetImg(imgDecorate[i], SingleInstance<ResourceManager>.GetInstance().GetSprite(SingleInstance<CoreStaticData>.GetInstance().DecorationDic[_decorateId].icon, SpriteType.Decorate), true);
                 }
                 else
                 {
-                    UITool.SetImg(imgDecorate[i], SingleInstance<ResourceManager>.GetInstance().GetSprite(SingleInstance<CoreStaticData>.GetInstance().DecorationDic[_temp].icon, SpriteType.Decorate), false);
+                    UITool.SetImg(imgDecorate[i], SingleInstance<ResourceManager>.GetInstance().GetSprite(SingleInstance<CoreStaticData>.GetInstance().DecorationDic[_decorateId].icon, SpriteType.Decorate), false);
                 }
             }
         }
