@@ -1,5 +1,5 @@
 // Stand-in for Unity's prefabs (not Unity itself): a view is a JSON file under Resources/ that names
-// the root's components and, where a job needs it, list sizes, positions, sizes, layers and the
+// the root's components and, where the game's code needs it, list sizes, positions, sizes, layers and the
 // values set on a component in the prefab ("values": { "id": 3 }):
 //   { "components": ["UIWarnPage", "CanvasGroup"],
 //     "fields": { "btnSure": { "components": ["Text"] }, "npcs": 3, "seats": [ { "position": [0, 100] } ],
