@@ -60,14 +60,14 @@ public class BattleManagerWrap
 		int result;
 		try
 		{
-			// Four slots: the instance plus food type, food ID and board mode.
+			// Four slots: the instance plus customer, food and board mode.
 			ToLua.CheckArgsCount(L, 4);
 			BattleManager battleManager = (BattleManager)ToLua.CheckObject(L, 1, typeof(BattleManager));
 			// Numeric arguments are truncated toward zero, so 3.7 arrives as 3.
-			int foodType = (int)LuaDLL.luaL_checknumber(L, 2);
-			int foodID = (int)LuaDLL.luaL_checknumber(L, 3);
-			BoardMode boardMode = (BoardMode)ToLua.CheckObject(L, 4, typeof(BoardMode));
-			battleManager.CustomerGetFood(foodType, foodID, boardMode);
+			int customer = (int)LuaDLL.luaL_checknumber(L, 2);
+			int food = (int)LuaDLL.luaL_checknumber(L, 3);
+			BoardMode mode = (BoardMode)ToLua.CheckObject(L, 4, typeof(BoardMode));
+			battleManager.CustomerGetFood(customer, food, mode);
 			result = 0;
 		}
 		catch (Exception e)
@@ -85,11 +85,11 @@ public class BattleManagerWrap
 		{
 			ToLua.CheckArgsCount(L, 3);
 			BattleManager battleManager = (BattleManager)ToLua.CheckObject(L, 1, typeof(BattleManager));
-			int roundType = (int)LuaDLL.luaL_checknumber(L, 2);
+			int score = (int)LuaDLL.luaL_checknumber(L, 2);
 			// CheckNumberArray requires slot 3 to hold a number array and raises a Lua error
 			// otherwise.
-			int[] pans = ToLua.CheckNumberArray<int>(L, 3);
-			battleManager.BattleBalance(roundType, pans);
+			int[] nums = ToLua.CheckNumberArray<int>(L, 3);
+			battleManager.BattleBalance(score, nums);
 			result = 0;
 		}
 		catch (Exception e)
@@ -107,11 +107,11 @@ public class BattleManagerWrap
 		{
 			ToLua.CheckArgsCount(L, 3);
 			BattleManager battleManager = (BattleManager)ToLua.CheckObject(L, 1, typeof(BattleManager));
-			// The score comes before the health change; swapping them in a script silently swaps
+			// The value comes before the maximum; swapping them in a script silently swaps
 			// the meanings.
-			int score = (int)LuaDLL.luaL_checknumber(L, 2);
-			int HPChange = (int)LuaDLL.luaL_checknumber(L, 3);
-			battleManager.HPChange(score, HPChange);
+			int value = (int)LuaDLL.luaL_checknumber(L, 2);
+			int max = (int)LuaDLL.luaL_checknumber(L, 3);
+			battleManager.HPChange(value, max);
 			result = 0;
 		}
 		catch (Exception e)
@@ -132,13 +132,13 @@ public class BattleManagerWrap
 			ToLua.CheckArgsCount(L, 8);
 			BattleManager battleManager = (BattleManager)ToLua.CheckObject(L, 1, typeof(BattleManager));
 			int gate = (int)LuaDLL.luaL_checknumber(L, 2);
-			int streakMax = (int)LuaDLL.luaL_checknumber(L, 3);
-			int HPMax = (int)LuaDLL.luaL_checknumber(L, 4);
-			int targetScore = (int)LuaDLL.luaL_checknumber(L, 5);
-			int defaultHPChange = (int)LuaDLL.luaL_checknumber(L, 6);
-			int chargeGate = (int)LuaDLL.luaL_checknumber(L, 7);
-			int chargeMan = (int)LuaDLL.luaL_checknumber(L, 8);
-			battleManager.BattleInit(gate, streakMax, HPMax, targetScore, defaultHPChange, chargeGate, chargeMan);
+			int food1 = (int)LuaDLL.luaL_checknumber(L, 3);
+			int food2 = (int)LuaDLL.luaL_checknumber(L, 4);
+			int food3 = (int)LuaDLL.luaL_checknumber(L, 5);
+			int pan1 = (int)LuaDLL.luaL_checknumber(L, 6);
+			int pan2 = (int)LuaDLL.luaL_checknumber(L, 7);
+			int pan3 = (int)LuaDLL.luaL_checknumber(L, 8);
+			battleManager.BattleInit(gate, food1, food2, food3, pan1, pan2, pan3);
 			result = 0;
 		}
 		catch (Exception e)
