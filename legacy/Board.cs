@@ -275,7 +275,7 @@ public class Board : MonoBehaviour {
         if (timer > 20f)
         {
             timer = 0;
-            this.AddCat(new Vector3(Random.Range(-5f, 5f), Random.Range(-2f, 3f), 0));
+            this.AddMouse(new Vector3(Random.Range(-5f, 5f), Random.Range(-2f, 3f), 0));
         }
     }
 
@@ -439,23 +439,23 @@ public class Board : MonoBehaviour {
         return spawner;
     }
 
-    Mouse AddCat(Vector3 pos)
+    Mouse AddMouse(Vector3 pos)
     {
         var prefab = Resources.Load("Prefabs/Character/Mouse") as GameObject;
         var go = GameObject.Instantiate(prefab);
         go.transform.SetParent(transform);
         go.transform.position = pos;
-        Mouse cat = go.GetComponent<Mouse>();
-        cat.board = this;
-        mouses.Add(cat);
-        return cat;
+        Mouse mouse = go.GetComponent<Mouse>();
+        mouse.board = this;
+        mouses.Add(mouse);
+        return mouse;
     }
 
-    public void RemoveCat(Mouse cat)
+    public void RemoveMouse(Mouse mouse)
     {
-        if( mouses.Contains(cat) )
+        if( mouses.Contains(mouse) )
         {
-            mouses.Remove(cat);
+            mouses.Remove(mouse);
         }
     }
 

@@ -35,7 +35,7 @@ public class Mouse : MonoBehaviour
 
     public void Clear()
     {
-        board.RemoveCat(this);
+        board.RemoveMouse(this);
         Destroy(gameObject);
     }
 
