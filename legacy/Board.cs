@@ -461,7 +461,6 @@ public class Board : MonoBehaviour {
 
     public Cell AddCell(int id, Vector3 pos, int parentid)
     {
-        string path = string.Format("Prefabs/Cell{0}", id);
         var template = CfgManager.GetInstance().Foods[id];
 
         var go = ObjectPool.Spawn("Prefabs/Food", transform, pos);
@@ -590,7 +589,7 @@ public class Board : MonoBehaviour {
 
 			ht = new Hashtable();
 			ht[ "energy" ] = energy;
-			ht[ "change" ] = (float)energy_food;
+			ht[ "change" ] = energy_food;
             NotificationCenter.DefaultCenter().PostNotification( NotificationType.OnEnergyChange, ht );
 
             statistics_nums[0] ++;

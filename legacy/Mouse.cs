@@ -49,7 +49,6 @@ public class Mouse : MonoBehaviour
         {
             audio.Play();
             Cell cell = collider.GetComponent<Cell>();
-            int tid = cell.TemplateID;
             board.RemoveCell(cell);
             board.ReduceEnergy(5);
             board.nums[3]++;
