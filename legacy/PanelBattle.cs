@@ -59,18 +59,18 @@ public class TextVertical : BaseMeshEffect
         for (int i = 0; i < end; i++)
         {
 
-            float maxx = float.MaxValue;
+            float minX = float.MaxValue;
             float maxX = float.MinValue;
-            float maxy = float.MaxValue;
+            float minY = float.MaxValue;
             float maxY = float.MinValue;
 
             for (int n = 0; n < 6; n++)
             {
                 UIVertex v = verts[i * 6 + n];
 
-                if (v.position.x < maxx)
+                if (v.position.x < minX)
                 {
-                    maxx = v.position.x;
+                    minX = v.position.x;
                 }
 
                 if (v.position.x > maxX)
@@ -78,9 +78,9 @@ public class TextVertical : BaseMeshEffect
                     maxX = v.position.x;
                 }
 
-                if (v.position.y < maxy)
+                if (v.position.y < minY)
                 {
-                    maxy = v.position.y;
+                    minY = v.position.y;
                 }
                 if (v.position.y > maxY)
                 {
@@ -88,10 +88,10 @@ public class TextVertical : BaseMeshEffect
                 }
             }
 
-            float stringWidthHalf = (maxx + maxX) / 2;
-            float stringHeightHalf = (maxy + maxY) / 2;
+            float centerX = (minX + maxX) / 2;
+            float centerY = (minY + maxY) / 2;
 
-            float stringwidth = maxY - maxy;
+            float glyphHeight = maxY - minY;
 
             if (s.Substring(i, 1) == "\n")
             {
@@ -107,7 +107,7 @@ public class TextVertical : BaseMeshEffect
             else
             {
                 // A quad with no height takes no slot in the column and keeps its position.
-                if (stringwidth <= 0)
+                if (glyphHeight <= 0)
                 {
                     continue;
                 }
@@ -134,8 +134,8 @@ public class TextVertical : BaseMeshEffect
                     int index = i * 6 + n;
                     UIVertex value = verts[index];
                     // Move the glyph's own centre to the origin first, then to the slot at (x, y).
-                    value.position.x -= stringWidthHalf;
-                    value.position.y -= stringHeightHalf;
+                    value.position.x -= centerX;
+                    value.position.y -= centerY;
                     value.position.x += x;
                     value.position.y += y;
                     verts[index] = value;
