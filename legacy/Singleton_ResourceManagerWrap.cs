@@ -18,8 +18,7 @@ public class Singleton_ResourceManagerWrap
 		// singleton.
 		L.RegVar("Instance", new LuaInterface.LuaCSFunction(Singleton_ResourceManagerWrap.get_Instance), null);
 		L.EndClass();
-		return;
-	}// end method
+	}
 
 	 /// <summary>
 	 /// Lua calls this through a native function pointer, so the attribute is required for AOT
@@ -42,8 +41,8 @@ public class Singleton_ResourceManagerWrap
 			// Exceptions must not unwind through native Lua frames, so each is converted into a
 			// Lua error here.
 			return LuaDLL.toluaL_exception(L, e, null);
-		}// end try
-	}// end method
+		}
+	}
 
 	 [MonoPInvokeCallbackAttribute(typeof(LuaInterface.LuaCSFunction))]
 	private static int DestorySingleton(IntPtr L)
@@ -59,8 +58,8 @@ public class Singleton_ResourceManagerWrap
 		catch (Exception e)
 		{
 			return LuaDLL.toluaL_exception(L, e, null);
-		}// end try
-	}// end method
+		}
+	}
 
 	 [MonoPInvokeCallbackAttribute(typeof(LuaInterface.LuaCSFunction))]
 	private static int op_Equality(IntPtr L)
@@ -79,8 +78,8 @@ public class Singleton_ResourceManagerWrap
 		catch (Exception e)
 		{
 			return LuaDLL.toluaL_exception(L, e, null);
-		}// end try
-	}// end method
+		}
+	}
 
 	 [MonoPInvokeCallbackAttribute(typeof(LuaInterface.LuaCSFunction))]
 	private static int get_Instance(IntPtr L)
@@ -93,6 +92,6 @@ public class Singleton_ResourceManagerWrap
 		catch (Exception e)
 		{
 			return LuaDLL.toluaL_exception(L, e, null);
-		}// end try
-	}// end method
+		}
+	}
 }

@@ -17,8 +17,7 @@ public class Singleton_SDKManagerWrap
 		// Instance is read-only from Lua, since no setter is registered.
 		L.RegVar("Instance", new LuaInterface.LuaCSFunction(Singleton_SDKManagerWrap.get_Instance), null);
 		L.EndClass();
-		return;
-	}// end method
+	}
 
 	 /// <summary>
 	 /// Native Lua callbacks need this attribute to survive AOT compilation.
@@ -39,8 +38,8 @@ public class Singleton_SDKManagerWrap
 			// Turns the C# exception into a Lua error instead of letting it cross the native
 			// boundary.
 			return LuaDLL.toluaL_exception(L, e, null);
-		}// end try
-	}// end method
+		}
+	}
 
 	 [MonoPInvokeCallbackAttribute(typeof(LuaInterface.LuaCSFunction))]
 	private static int DestorySingleton(IntPtr L)
@@ -54,8 +53,8 @@ public class Singleton_SDKManagerWrap
 		catch (Exception e)
 		{
 			return LuaDLL.toluaL_exception(L, e, null);
-		}// end try
-	}// end method
+		}
+	}
 
 	 [MonoPInvokeCallbackAttribute(typeof(LuaInterface.LuaCSFunction))]
 	private static int op_Equality(IntPtr L)
@@ -74,8 +73,8 @@ public class Singleton_SDKManagerWrap
 		catch (Exception e)
 		{
 			return LuaDLL.toluaL_exception(L, e, null);
-		}// end try
-	}// end method
+		}
+	}
 
 	 [MonoPInvokeCallbackAttribute(typeof(LuaInterface.LuaCSFunction))]
 	private static int get_Instance(IntPtr L)
@@ -88,6 +87,6 @@ public class Singleton_SDKManagerWrap
 		catch (Exception e)
 		{
 			return LuaDLL.toluaL_exception(L, e, null);
-		}// end try
-	}// end method
+		}
+	}
 }

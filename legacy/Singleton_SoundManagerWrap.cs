@@ -17,8 +17,7 @@ public class Singleton_SoundManagerWrap
 		// Null setter: scripts can read Instance but not assign it.
 		L.RegVar("Instance", new LuaInterface.LuaCSFunction(Singleton_SoundManagerWrap.get_Instance), null);
 		L.EndClass();
-		return;
-	}// end method
+	}
 
 	 /// <summary>
 	 /// Required so the native Lua runtime can call this static method under AOT.
@@ -38,8 +37,8 @@ public class Singleton_SoundManagerWrap
 		{
 			// Reports failures as Lua errors with the C# message.
 			return LuaDLL.toluaL_exception(L, e, null);
-		}// end try
-	}// end method
+		}
+	}
 
 	 [MonoPInvokeCallbackAttribute(typeof(LuaInterface.LuaCSFunction))]
 	private static int DestorySingleton(IntPtr L)
@@ -54,8 +53,8 @@ public class Singleton_SoundManagerWrap
 		catch (Exception e)
 		{
 			return LuaDLL.toluaL_exception(L, e, null);
-		}// end try
-	}// end method
+		}
+	}
 
 	 [MonoPInvokeCallbackAttribute(typeof(LuaInterface.LuaCSFunction))]
 	private static int op_Equality(IntPtr L)
@@ -73,8 +72,8 @@ public class Singleton_SoundManagerWrap
 		catch (Exception e)
 		{
 			return LuaDLL.toluaL_exception(L, e, null);
-		}// end try
-	}// end method
+		}
+	}
 
 	 [MonoPInvokeCallbackAttribute(typeof(LuaInterface.LuaCSFunction))]
 	private static int get_Instance(IntPtr L)
@@ -87,6 +86,6 @@ public class Singleton_SoundManagerWrap
 		catch (Exception e)
 		{
 			return LuaDLL.toluaL_exception(L, e, null);
-		}// end try
-	}// end method
+		}
+	}
 }

@@ -17,8 +17,7 @@ public class Singleton_TutorialManagerWrap
 		// Only a getter is registered, so Instance cannot be overwritten from Lua.
 		L.RegVar("Instance", new LuaInterface.LuaCSFunction(Singleton_TutorialManagerWrap.get_Instance), null);
 		L.EndClass();
-		return;
-	}// end method
+	}
 
 	 /// <summary>
 	 /// The attribute keeps this callable as a native Lua function under AOT.
@@ -38,8 +37,8 @@ public class Singleton_TutorialManagerWrap
 		{
 			// Converts exceptions into Lua errors; they must not escape into native code.
 			return LuaDLL.toluaL_exception(L, e, null);
-		}// end try
-	}// end method
+		}
+	}
 
 	 [MonoPInvokeCallbackAttribute(typeof(LuaInterface.LuaCSFunction))]
 	private static int DestorySingleton(IntPtr L)
@@ -53,8 +52,8 @@ public class Singleton_TutorialManagerWrap
 		catch (Exception e)
 		{
 			return LuaDLL.toluaL_exception(L, e, null);
-		}// end try
-	}// end method
+		}
+	}
 
 	 [MonoPInvokeCallbackAttribute(typeof(LuaInterface.LuaCSFunction))]
 	private static int op_Equality(IntPtr L)
@@ -73,8 +72,8 @@ public class Singleton_TutorialManagerWrap
 		catch (Exception e)
 		{
 			return LuaDLL.toluaL_exception(L, e, null);
-		}// end try
-	}// end method
+		}
+	}
 
 	 [MonoPInvokeCallbackAttribute(typeof(LuaInterface.LuaCSFunction))]
 	private static int get_Instance(IntPtr L)
@@ -87,6 +86,6 @@ public class Singleton_TutorialManagerWrap
 		catch (Exception e)
 		{
 			return LuaDLL.toluaL_exception(L, e, null);
-		}// end try
-	}// end method
+		}
+	}
 }
