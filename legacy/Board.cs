@@ -275,7 +275,7 @@ public class Board : MonoBehaviour {
         if (timer > 20f)
         {
             timer = 0;
-            this.AddCat(new Vector3(Random.Range(-5f, 5f), Random.Range(-2f, 3f), 0));
+            this.AddMouse(new Vector3(Random.Range(-5f, 5f), Random.Range(-2f, 3f), 0));
         }
     }
 
@@ -439,29 +439,28 @@ public class Board : MonoBehaviour {
         return spawner;
     }
 
-    Mouse AddCat(Vector3 pos)
+    Mouse AddMouse(Vector3 pos)
     {
         var prefab = Resources.Load("Prefabs/Character/Mouse") as GameObject;
         var go = GameObject.Instantiate(prefab);
         go.transform.SetParent(transform);
         go.transform.position = pos;
-        Mouse cat = go.GetComponent<Mouse>();
-        cat.board = this;
-        mouses.Add(cat);
-        return cat;
+        Mouse mouse = go.GetComponent<Mouse>();
+        mouse.board = this;
+        mouses.Add(mouse);
+        return mouse;
     }
 
-    public void RemoveCat(Mouse cat)
+    public void RemoveMouse(Mouse mouse)
     {
-        if( mouses.Contains(cat) )
+        if( mouses.Contains(mouse) )
         {
-            mouses.Remove(cat);
+            mouses.Remove(mouse);
         }
     }
 
     public Cell AddCell(int id, Vector3 pos, int parentid)
     {
-        string path = string.Format("Prefabs/Cell{0}", id);
         var template = CfgManager.GetInstance().Foods[id];
 
         var go = ObjectPool.Spawn("Prefabs/Food", transform, pos);
@@ -590,7 +589,7 @@ public class Board : MonoBehaviour {
 
 			ht = new Hashtable();
 			ht[ "energy" ] = energy;
-			ht[ "change" ] = (float)energy_food;
+			ht[ "change" ] = energy_food;
             NotificationCenter.DefaultCenter().PostNotification( NotificationType.OnEnergyChange, ht );
 
             statistics_nums[0] ++;

@@ -35,7 +35,7 @@ public class Mouse : MonoBehaviour
 
     public void Clear()
     {
-        board.RemoveCat(this);
+        board.RemoveMouse(this);
         Destroy(gameObject);
     }
 
@@ -49,7 +49,6 @@ public class Mouse : MonoBehaviour
         {
             audio.Play();
             Cell cell = collider.GetComponent<Cell>();
-            int tid = cell.TemplateID;
             board.RemoveCell(cell);
             board.ReduceEnergy(5);
             board.nums[3]++;
