@@ -35,27 +35,27 @@ public class CustomerDataManager : SingleInstance<CustomerDataManager>
     {
         int _getRelation = 0;
 
-        int ctt = 0;
+        int repeatCount = 0;
         for (int i = 0; i < SingleInstance<CustomerData>.GetInstance().LastFood.Count; i++)
         {
             if (SingleInstance<CustomerData>.GetInstance().LastFood[i].id == customer)
             {
                 if (SingleInstance<CustomerData>.GetInstance().LastFood[i].food == food && SingleInstance<CustomerData>.GetInstance().LastFood[i].level == level)
                 {
-                    ctt = SingleInstance<CustomerData>.GetInstance().LastFood[i].count + 1;
+                    repeatCount = SingleInstance<CustomerData>.GetInstance().LastFood[i].count + 1;
                 }
                 break;
             }
         }
         // Saving after the lookup means the repeat count compares against the previous serving.
         SingleInstance<CustomerData>.GetInstance().SetLastFood(customer, food, level);
-        isSame = ctt > 0;
+        isSame = repeatCount > 0;
 
         int _baseGetRelation = GetBaseRelation(food, customer, level);
         // 计算最终获得的情缘值 经过减的计算
-        if (ctt > 0)
+        if (repeatCount > 0)
         {
-            _getRelation = (int)(_baseGetRelation * Mathf.Pow(0.75f, ctt));
+            _getRelation = (int)(_baseGetRelation * Mathf.Pow(0.75f, repeatCount));
             // Any reduced gain under 5 drops to 1, so repeats always give some affection.
             if (_getRelation < 5)
             {

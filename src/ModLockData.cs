@@ -6,35 +6,35 @@ using UnityEngine;
 /// </summary>
 public class ModLockData : SingleInstance<ModLockData>
 {
-	private ModlockInfo customerDataInfo;
+	private ModlockInfo modLockInfo;
 
 	public List<int> ShowUnlockMod
 	{
 		get
 		{
-			return customerDataInfo.showUnlockModId;
+			return modLockInfo.showUnlockModId;
 		}
 	}
 
 	public void LoadData()
 	{
-		customerDataInfo = SingleInstance<LocalFileManager>.GetInstance().GetJsonData<ModlockInfo>(JsonDataType.ModLock);
-		if (customerDataInfo == null)
+		modLockInfo = SingleInstance<LocalFileManager>.GetInstance().GetJsonData<ModlockInfo>(JsonDataType.ModLock);
+		if (modLockInfo == null)
 		{
-			customerDataInfo = new ModlockInfo();
+			modLockInfo = new ModlockInfo();
 			SaveData();
 		}
 	}
 
 	public void SaveData()
 	{
-		SingleInstance<LocalFileManager>.GetInstance().SaveLocalData(customerDataInfo, JsonDataType.ModLock);
+		SingleInstance<LocalFileManager>.GetInstance().SaveLocalData(modLockInfo, JsonDataType.ModLock);
 	}
 
 	public void AddToShowUnlockMod(int id)
 	{
 		// No duplicate check; repeated calls add repeated ids.
-		customerDataInfo.showUnlockModId.Add(id);
+		modLockInfo.showUnlockModId.Add(id);
 		SaveData();
 	}
 }

@@ -317,12 +317,12 @@ public class UIGuestMenuPanel : UICtrlBase
         UITool.SetGameObjectActive(tranMenu, false);
         if (recipesData[currIndex].foodType == 1)
         {
-            bool _changed = false;
-            // _changed selects the guest's same-food reply instead of one chosen by the gain.
-            int _result = SingleInstance<CustomerDataManager>.GetInstance().CustomerGetFood(guestData.guestId, recipesData[currIndex].id, recipesData[currIndex].level, out _changed);
+            bool _isSame = false;
+            // _isSame selects the guest's same-food reply instead of one chosen by the gain.
+            int _result = SingleInstance<CustomerDataManager>.GetInstance().CustomerGetFood(guestData.guestId, recipesData[currIndex].id, recipesData[currIndex].level, out _isSame);
             if (SingleInstance<MainMenu>.GetInstance().mainMenuCtrl != null)
                 SingleInstance<MainMenu>.GetInstance().mainMenuCtrl.ClearCustomerEvent();
-            if (_changed)
+            if (_isSame)
             {
                 UITool.SetText(txtTalk, UITool.GetChatLabel(SingleInstance<CoreStaticData>.GetInstance().CustomerDic[guestData.guestId].SameFood));
             }
@@ -349,20 +349,20 @@ public class UIGuestMenuPanel : UICtrlBase
     /// </summary>
     private string GetChatByRelation(int value)
     {
-        int _random = 0;
+        int _chatIndex = 0;
         if (value <= 20)
         {
-            _random = 0;
+            _chatIndex = 0;
         }
         else if (value <= 40)
         {
-            _random = 1;
+            _chatIndex = 1;
         } 
         else
         {
-            _random = 2;
+            _chatIndex = 2;
         }
-        return UITool.GetChatLabel(SingleInstance<CoreStaticData>.GetInstance().CustomerDic[guestData.guestId].ChatOnEat[_random]);
+        return UITool.GetChatLabel(SingleInstance<CoreStaticData>.GetInstance().CustomerDic[guestData.guestId].ChatOnEat[_chatIndex]);
     }
 
     /// <summary>

@@ -278,7 +278,7 @@ public class UIGuestalk : UICtrlBase
 		//进度条
         float _startFill = 0f;
         float _endFill = 0f;
-        bool _needGo123 = false;
+        bool _changeChapter = false;
         int[] _arr = SingleInstance<CoreStaticData>.GetInstance().CustomerDic[chapterData.customerId].chapterNeed;
         // chapterNeed is read as ascending thresholds; the first one at or above the new relation
         // picks the bar segment. If the relation is above every threshold, both fills stay 0.
@@ -297,7 +297,7 @@ public class UIGuestalk : UICtrlBase
                     // and then restarts from 0 to the new fill.
                     if (_currRelation - addRelation < _arr[i - 1])
                     {
-                        _needGo123 = true;
+                        _changeChapter = true;
                     }
                 }
                 else
@@ -309,7 +309,7 @@ public class UIGuestalk : UICtrlBase
             }
         }
         imgBar.fillAmount = _startFill;
-        if (_needGo123)
+        if (_changeChapter)
         {
             // End fill 0 means the new value sits exactly on the previous threshold, so only the
             // fill-to-full step is played.

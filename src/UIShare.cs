@@ -112,12 +112,12 @@ public class UIShare : UICtrlBase
         // A recipe needs at least two entries in prop1, or this indexing throws.
         string oneIm = SingleInstance<CoreStaticData>.GetInstance().PropDic[SingleInstance<CoreStaticData>.GetInstance().RecipesDic[recId].prop1[0]].icon;
         string twoIm = SingleInstance<CoreStaticData>.GetInstance().PropDic[SingleInstance<CoreStaticData>.GetInstance().RecipesDic[recId].prop1[1]].icon;
-        string bgIm = string.Empty;
-        // A prop2 of zero means no second prop: the background icon stays empty and the second
+        string threeIm = string.Empty;
+        // A prop2 of zero means no second prop: the third icon stays empty and the second
         // cook time is passed as 0.
         if (SingleInstance<CoreStaticData>.GetInstance().RecipesDic[recId].prop2 != 0)
         {
-            bgIm = SingleInstance<CoreStaticData>.GetInstance().PropDic[SingleInstance<CoreStaticData>.GetInstance().RecipesDic[recId].prop2].icon;
+            threeIm = SingleInstance<CoreStaticData>.GetInstance().PropDic[SingleInstance<CoreStaticData>.GetInstance().RecipesDic[recId].prop2].icon;
             recipeCtrl.SetMakeTime(SingleInstance<CoreStaticData>.GetInstance().RecipesDic[recId].needTime[index], SingleInstance<CoreStaticData>.GetInstance().RecipesDic[recId].needTime2[index]);
         }
         else
@@ -125,7 +125,7 @@ public class UIShare : UICtrlBase
             recipeCtrl.SetMakeTime(SingleInstance<CoreStaticData>.GetInstance().RecipesDic[recId].needTime[index], 0);
         }
 
-        recipeCtrl.SetPropImage(panIm, oneIm, twoIm, bgIm);
+        recipeCtrl.SetPropImage(panIm, oneIm, twoIm, threeIm);
         CountDownCanClose();
         // The share starts half a second later so the card is drawn before the screenshot.
         Invoke("StartShare",0.5f);
