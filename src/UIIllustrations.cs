@@ -873,18 +873,16 @@ public class UIIllustrations : UICtrlBase
         roleList.Clear();
         for (int i = 0; i < SingleInstance<CoreStaticData>.GetInstance().CustomerList.Count; i++)
         {
-            int index = i;
-            if (SingleInstance<CustomerData>.GetInstance().UnlockCostomer.Contains(SingleInstance<CoreStaticData>.GetInstance().CustomerList[index].id))
+            if (SingleInstance<CustomerData>.GetInstance().UnlockCostomer.Contains(SingleInstance<CoreStaticData>.GetInstance().CustomerList[i].id))
             {
-                roleList.Add(SingleInstance<CoreStaticData>.GetInstance().CustomerList[index].id);
+                roleList.Add(SingleInstance<CoreStaticData>.GetInstance().CustomerList[i].id);
             }
         }
         for (int i = 0; i < SingleInstance<CoreStaticData>.GetInstance().CustomerList.Count; i++)
         {
-            int index = i;
-            if (!SingleInstance<CustomerData>.GetInstance().UnlockCostomer.Contains(SingleInstance<CoreStaticData>.GetInstance().CustomerList[index].id))
+            if (!SingleInstance<CustomerData>.GetInstance().UnlockCostomer.Contains(SingleInstance<CoreStaticData>.GetInstance().CustomerList[i].id))
             {
-                roleList.Add(SingleInstance<CoreStaticData>.GetInstance().CustomerList[index].id);
+                roleList.Add(SingleInstance<CoreStaticData>.GetInstance().CustomerList[i].id);
             }
         }
     }
@@ -1099,18 +1097,16 @@ public class UIIllustrations : UICtrlBase
         decorationList.Clear();
         for (int i = 0; i < SingleInstance<CoreStaticData>.GetInstance().DecorationList.Count; i++)
         {
-            int index = i;
-            if (SingleInstance<DecorateData>.GetInstance().OwnDecorate.Contains(SingleInstance<CoreStaticData>.GetInstance().DecorationList[index].id))
+            if (SingleInstance<DecorateData>.GetInstance().OwnDecorate.Contains(SingleInstance<CoreStaticData>.GetInstance().DecorationList[i].id))
             {
-                decorationList.Add(SingleInstance<CoreStaticData>.GetInstance().DecorationList[index].id);
+                decorationList.Add(SingleInstance<CoreStaticData>.GetInstance().DecorationList[i].id);
             }
         }
         for (int i = 0; i < SingleInstance<CoreStaticData>.GetInstance().DecorationList.Count; i++)
         {
-            int index = i;
-            if (!SingleInstance<DecorateData>.GetInstance().OwnDecorate.Contains(SingleInstance<CoreStaticData>.GetInstance().DecorationList[index].id))
+            if (!SingleInstance<DecorateData>.GetInstance().OwnDecorate.Contains(SingleInstance<CoreStaticData>.GetInstance().DecorationList[i].id))
             {
-                decorationList.Add(SingleInstance<CoreStaticData>.GetInstance().DecorationList[index].id);
+                decorationList.Add(SingleInstance<CoreStaticData>.GetInstance().DecorationList[i].id);
             }
         }
     }
@@ -1131,27 +1127,26 @@ public class UIIllustrations : UICtrlBase
     {
         for (int i = 0; i < singlePageCurrentNum; i++)
         {
-            int index = i;
-            if (index < currentDecorationList.Count)
+            if (i < currentDecorationList.Count)
             {
                 // The icon is shown for every furniture item. Owned ones show their name in black;
                 // unowned ones show the desc text in grey.
-                decorationBtnList[index].SetImaMenubg(SingleInstance<CoreStaticData>.GetInstance().DecorationDic[currentDecorationList[index]].icon2, 3);
-                UITool.SetGameObjectActive(decorationBtnList[index], true);
-                if (SingleInstance<DecorateData>.GetInstance().OwnDecorate.Contains(currentDecorationList[index]))
+                decorationBtnList[i].SetImaMenubg(SingleInstance<CoreStaticData>.GetInstance().DecorationDic[currentDecorationList[i]].icon2, 3);
+                UITool.SetGameObjectActive(decorationBtnList[i], true);
+                if (SingleInstance<DecorateData>.GetInstance().OwnDecorate.Contains(currentDecorationList[i]))
                 {
-                    decorationBtnList[index].SettxtName(SingleInstance<CoreStaticData>.GetInstance().DecorationDic[currentDecorationList[index]].name);
+                    decorationBtnList[i].SettxtName(SingleInstance<CoreStaticData>.GetInstance().DecorationDic[currentDecorationList[i]].name);
                     UITool.SetTextColor(decorationBtnList[i].txtName, new Color32(0, 0, 0, 255));
                 }
                 else
                 {
-                    decorationBtnList[i].SettxtName(SingleInstance<CoreStaticData>.GetInstance().DecorationDic[currentDecorationList[index]].desc);
+                    decorationBtnList[i].SettxtName(SingleInstance<CoreStaticData>.GetInstance().DecorationDic[currentDecorationList[i]].desc);
                     UITool.SetTextColor(decorationBtnList[i].txtName, new Color32(139, 139, 139, 255));
                 }
             }
             else
             {
-                UITool.SetGameObjectActive(decorationBtnList[index], false);
+                UITool.SetGameObjectActive(decorationBtnList[i], false);
             }
         }
         UpedatePageNum();
@@ -1246,18 +1241,16 @@ public class UIIllustrations : UICtrlBase
         decorationSuitList.Clear();
         for (int i = 0; i < SingleInstance<CoreStaticData>.GetInstance().DecorationSuitList.Count; i++)
         {
-            int index = i;
-            if (unilockedDecorationSuit.Contains(SingleInstance<CoreStaticData>.GetInstance().DecorationSuitList[index].id))
+            if (unilockedDecorationSuit.Contains(SingleInstance<CoreStaticData>.GetInstance().DecorationSuitList[i].id))
             {
-                decorationSuitList.Add(SingleInstance<CoreStaticData>.GetInstance().DecorationSuitList[index].id);
+                decorationSuitList.Add(SingleInstance<CoreStaticData>.GetInstance().DecorationSuitList[i].id);
             }
         }
         for (int i = 0; i < SingleInstance<CoreStaticData>.GetInstance().DecorationSuitList.Count; i++)
         {
-            int index = i;
-            if (!unilockedDecorationSuit.Contains(SingleInstance<CoreStaticData>.GetInstance().DecorationSuitList[index].id))
+            if (!unilockedDecorationSuit.Contains(SingleInstance<CoreStaticData>.GetInstance().DecorationSuitList[i].id))
             {
-                decorationSuitList.Add(SingleInstance<CoreStaticData>.GetInstance().DecorationSuitList[index].id);
+                decorationSuitList.Add(SingleInstance<CoreStaticData>.GetInstance().DecorationSuitList[i].id);
             }
         }
     }

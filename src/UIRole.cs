@@ -205,18 +205,16 @@ public class UIRole : UICtrlBase
         roleList.Clear();
         for (int i = 0; i < SingleInstance<CoreStaticData>.GetInstance().CustomerList.Count; i++)
         {
-            int index = i;
-            if (SingleInstance<CustomerData>.GetInstance().UnlockCostomer.Contains(SingleInstance<CoreStaticData>.GetInstance().CustomerList[index].id))
+            if (SingleInstance<CustomerData>.GetInstance().UnlockCostomer.Contains(SingleInstance<CoreStaticData>.GetInstance().CustomerList[i].id))
             {
-                roleList.Add(SingleInstance<CoreStaticData>.GetInstance().CustomerList[index].id);
+                roleList.Add(SingleInstance<CoreStaticData>.GetInstance().CustomerList[i].id);
             }
         }
         for (int i = 0; i < SingleInstance<CoreStaticData>.GetInstance().CustomerList.Count; i++)
         {
-            int index = i;
-            if (!SingleInstance<CustomerData>.GetInstance().UnlockCostomer.Contains(SingleInstance<CoreStaticData>.GetInstance().CustomerList[index].id))
+            if (!SingleInstance<CustomerData>.GetInstance().UnlockCostomer.Contains(SingleInstance<CoreStaticData>.GetInstance().CustomerList[i].id))
             {
-                roleList.Add(SingleInstance<CoreStaticData>.GetInstance().CustomerList[index].id);
+                roleList.Add(SingleInstance<CoreStaticData>.GetInstance().CustomerList[i].id);
             }
         }
     }

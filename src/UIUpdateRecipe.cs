@@ -222,9 +222,8 @@ public class UIUpdateRecipe : UICtrlBase
             }
             else
             {
-                int dex = i;
-                pans[dex].SetIsOwnPan(SingleInstance<CoreStaticData>.GetInstance().PanDic[pansData[dex]].icon, false);
-                UITool.ResetBtnEvent(pans[dex].btnThis, () => { SoundManager.GetInstance().PlayBtnSound(); });
+                pans[i].SetIsOwnPan(SingleInstance<CoreStaticData>.GetInstance().PanDic[pansData[i]].icon, false);
+                UITool.ResetBtnEvent(pans[i].btnThis, () => { SoundManager.GetInstance().PlayBtnSound(); });
             }
         }
         CheckNewPan();
@@ -237,13 +236,11 @@ public class UIUpdateRecipe : UICtrlBase
         {
             if (SingleInstance<PlayerBagData>.GetInstance().OwnPan.Contains(pansData[i]))
             {
-                int dex = i;
-                pans[dex].SetNew(IsNewPan(pansData[dex]));
+                pans[i].SetNew(IsNewPan(pansData[i]));
             }
             else
             {
-                int dex = i;
-                pans[dex].SetNew(false);
+                pans[i].SetNew(false);
             }
         }
     }
