@@ -193,8 +193,8 @@ public class UIGuestMenuPanel : UICtrlBase
                 }
                 // Re-binding a recycled cell must restore the highlight and currItem for the
                 // selected row.
-                _item.SetChosen((int)currIndex == dataIndex);
-                if (dataIndex == (int)currIndex)
+                _item.SetChosen(currIndex == dataIndex);
+                if (dataIndex == currIndex)
                 {
                     currItem = _item;
                 }
@@ -213,8 +213,8 @@ public class UIGuestMenuPanel : UICtrlBase
                 {
                     ChangeFood(_item, dataIndex);
                 });
-                _item.SetChosen((int)currIndex == dataIndex);
-                if (dataIndex == (int)currIndex)
+                _item.SetChosen(currIndex == dataIndex);
+                if (dataIndex == currIndex)
                 {
                     currItem = _item;
                 }
