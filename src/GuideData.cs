@@ -22,7 +22,7 @@ public class GuideData : SingleInstance<GuideData>
 		get
 		{
 			// Index 58 or higher means the novice tutorial is finished.
-			if (guideData.noviceGuideIndex >= 58)
+			if (guideData.noviceGuideIndex >= ConstData.MAX_NOVICEGUIDE_INDEX)
 			{
 				return true;
 			}

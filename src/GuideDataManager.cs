@@ -70,7 +70,7 @@ public class GuideDataManager : SingleInstance<GuideDataManager>
         }
         // 58 is the highest novice step. Larger numbers belong to the special-tip range and must
         // go through ShowSpecialGuide, never through this path.
-        if (index > 58)
+        if (index > ConstData.MAX_NOVICEGUIDE_INDEX)
         {
             //大于58认为是独立序列
             return;

@@ -116,7 +116,7 @@ public class PlayerBagDataManager : SingleInstance<PlayerBagDataManager>
             return false;
         }
         RecipesState currState = SingleInstance<PlayerBagData>.GetInstance().GetRecipesState(id);
-        if (currState.level >= 3)
+        if (currState.level >= ConstData.MAX_RECIPE_LEVEL)
         {
             SingleInstance<CoverViewManager>.GetInstance().ShowWarnPage("菜谱研发", "菜谱已研发至最高级");
             return false;

@@ -268,7 +268,7 @@ public class UIGuestMenuPanel : UICtrlBase
             {
                 // Owned dishes still list their higher locked levels; unowned dishes list all
                 // three levels locked.
-                for (int j = 1; j <= 3; ++j)
+                for (int j = 1; j <= ConstData.MAX_RECIPE_LEVEL; ++j)
                 {
                     if (j > SingleInstance<PlayerBagData>.GetInstance().GetRecipesState(_id).level)
                     {
@@ -278,7 +278,7 @@ public class UIGuestMenuPanel : UICtrlBase
             } 
             else
             {
-                for (int j = 1; j <= 3; ++j)
+                for (int j = 1; j <= ConstData.MAX_RECIPE_LEVEL; ++j)
                 {
                     recipesData.Add(new CustomerFoodItem(_id, j, false, false, 1));
                 }

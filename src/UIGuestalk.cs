@@ -456,15 +456,15 @@ public class UIGuestalk : UICtrlBase
     private ChatOwnerType GetChatOwnerType(int own)
     {
         ChatOwnerType _type = ChatOwnerType.Customer;
-        if (own == 0)
+        if (own == (int)ChatOwnerType.Self)
         {
             _type = ChatOwnerType.Self;
         }
-        else if (own == -1)
+        else if (own == (int)ChatOwnerType.Public)
         {
             _type = ChatOwnerType.Public;
         }
-        else if (own == 10)
+        else if (own == (int)ChatOwnerType.Other)
         {
             _type = ChatOwnerType.Other;
         }

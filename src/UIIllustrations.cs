@@ -432,7 +432,7 @@ public class UIIllustrations : UICtrlBase
                 int level = SingleInstance<PlayerBagData>.GetInstance().GetRecipesState(id).level;
                 // Every recipe is treated as having exactly levels 1 to 3, matching the icon,
                 // price and desc arrays indexed by level - 1.
-                for (int j = 1; j <= 3; j++)
+                for (int j = 1; j <= ConstData.MAX_RECIPE_LEVEL; j++)
                 {
                     if (j <= level)
                     {
@@ -446,7 +446,7 @@ public class UIIllustrations : UICtrlBase
             int id = SingleInstance<CoreStaticData>.GetInstance().RecipesList[i].id;
             if (!SingleInstance<PlayerBagData>.GetInstance().OwnRecipes.Contains(id))
             {
-                for (int j = 1; j <= 3; j++)
+                for (int j = 1; j <= ConstData.MAX_RECIPE_LEVEL; j++)
                 {
                     totalFoodData.Add(new MenuItemData(id, j, false));
                 }
@@ -454,7 +454,7 @@ public class UIIllustrations : UICtrlBase
             else
             {
                 int level = SingleInstance<PlayerBagData>.GetInstance().GetRecipesState(id).level;
-                for (int j = 1; j <= 3; j++)
+                for (int j = 1; j <= ConstData.MAX_RECIPE_LEVEL; j++)
                 {
                     if (j > level)
                     {

@@ -443,7 +443,7 @@ public class UIUpdateRecipe : UICtrlBase
 
         // At level 3 only the current icon is shown and it is centered. Below level 3 a current
         // and a next icon sit side by side.
-        if (level >= 3)
+        if (level >= ConstData.MAX_RECIPE_LEVEL)
         {
             // 满级
             UITool.SetGameObjectActive(tranFullLevel, true);
@@ -523,7 +523,7 @@ public class UIUpdateRecipe : UICtrlBase
     {
         // A recipe at full level has no next level, so the cost arrays would be read past their
         // end.
-        if (SingleInstance<PlayerBagData>.GetInstance().GetRecipesState(detailRecipeId).level >= 3) return;
+        if (SingleInstance<PlayerBagData>.GetInstance().GetRecipesState(detailRecipeId).level >= ConstData.MAX_RECIPE_LEVEL) return;
 
         int needCoin = SingleInstance<CoreStaticData>.GetInstance().RecipesDic[detailRecipeId].updateCoin[SingleInstance<PlayerBagData>.GetInstance().GetRecipesState(detailRecipeId).level - 1];
         int needCash = SingleInstance<CoreStaticData>.GetInstance().RecipesDic[detailRecipeId].updateCash[SingleInstance<PlayerBagData>.GetInstance().GetRecipesState(detailRecipeId).level - 1];
