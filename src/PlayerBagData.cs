@@ -42,12 +42,12 @@ public class PlayerBagData : SingleInstance<PlayerBagData>
 	}
     
     public int OwnGoodFeelProp 
-    	{
-    		get
-    		{
-    			return playerBagInfo.ownGoodFeelProp;
-    		}
-    	}
+	{
+		get
+		{
+			return playerBagInfo.ownGoodFeelProp;
+		}
+	}
     
     public void LoadData()
 	{
@@ -143,15 +143,15 @@ public class PlayerBagData : SingleInstance<PlayerBagData>
 	}
 
 	public void AddGoodFeelProp(int num)
-		{
+	{
 		playerBagInfo.ownGoodFeelProp += num;
 		SaveData();
-		}
+	}
     
-  	public void UseGoodFeelProp(int num)
-		  {
+	public void UseGoodFeelProp(int num)
+	{
 		// No lower bound here, so the count can go negative.
 		playerBagInfo.ownGoodFeelProp -= num;
 		SaveData();
-	    }
+	}
 }

@@ -116,8 +116,7 @@ public class UISign : UICtrlBase
     {
         base.OnShow();
         InitView();
-        SingleInstance<SignInDataManager>
-            .GetInstance().SetOnSignInResult(OnSignResult, true);
+        SingleInstance<SignInDataManager>.GetInstance().SetOnSignInResult(OnSignResult, true);
     }
 
     public override void OnHide()
@@ -183,8 +182,7 @@ public class UISign : UICtrlBase
         {
             signItems[currIndex].SetCurr(false);
         }
-        currIndex = SingleInstance<SignInData>
-            .GetInstance().CurrSignInIndex;
+        currIndex = SingleInstance<SignInData>.GetInstance().CurrSignInIndex;
         // The saved index can pass the last day once all seven are claimed, so it is clamped to
         // the seventh card. The value 6 assumes exactly seven entries in signItems.
         if (currIndex>6)
@@ -200,8 +198,7 @@ public class UISign : UICtrlBase
     /// 设置记录位置。
     /// </summary>
     /// <param name="needMove">是否需要移动。</param>
-    private void SetsignPosByIndex
-        (bool needMove = false)
+    private void SetsignPosByIndex(bool needMove = false)
     {
         // The strip is shifted so the current card sits at the origin, for example index 3 gives x
         // = -870.

@@ -38,10 +38,7 @@ public class UIUpdateRecipe : UICtrlBase
     public Button btnFast2;
 
     public List<UpdateRecipePanItem> pans = new List<UpdateRecipePanItem>();
-    public List<UpdateRecipeItem2> detailRecipes = new List<UpdateRecipeItem2>
-    {
-
-    };
+    public List<UpdateRecipeItem2> detailRecipes = new List<UpdateRecipeItem2>();
     public Transform tranNotReady;
     public Button btnCloseNotReady;
     #endregion
