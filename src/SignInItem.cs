@@ -29,9 +29,9 @@ public class SignInItem :MonoBehaviour
     /// true means the day is still locked: the button shows "未解锁" and cannot be pressed. false
     /// means already claimed, and the button is hidden.
     /// </summary>
-    public void SetBtnState(bool IsOpen)
+    public void SetBtnState(bool isLocked)
     {
-        if (IsOpen)
+        if (isLocked)
         {
             UITool.SetText(txtBtnText, "未解锁");
             UITool.SetGameObjectActive(btnThis, true);
