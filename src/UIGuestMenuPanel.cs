@@ -193,8 +193,8 @@ public class UIGuestMenuPanel : UICtrlBase
                 }
                 // Re-binding a recycled cell must restore the highlight and currItem for the
                 // selected row.
-                _item.SetChosen((int)currIndex == dataIndex);
-                if (dataIndex == (int)currIndex)
+                _item.SetChosen(currIndex == dataIndex);
+                if (dataIndex == currIndex)
                 {
                     currItem = _item;
                 }
@@ -213,8 +213,8 @@ public class UIGuestMenuPanel : UICtrlBase
                 {
                     ChangeFood(_item, dataIndex);
                 });
-                _item.SetChosen((int)currIndex == dataIndex);
-                if (dataIndex == (int)currIndex)
+                _item.SetChosen(currIndex == dataIndex);
+                if (dataIndex == currIndex)
                 {
                     currItem = _item;
                 }
@@ -268,7 +268,7 @@ public class UIGuestMenuPanel : UICtrlBase
             {
                 // Owned dishes still list their higher locked levels; unowned dishes list all
                 // three levels locked.
-                for (int j = 1; j <= 3; ++j)
+                for (int j = 1; j <= ConstData.MAX_RECIPE_LEVEL; ++j)
                 {
                     if (j > SingleInstance<PlayerBagData>.GetInstance().GetRecipesState(_id).level)
                     {
@@ -278,7 +278,7 @@ public class UIGuestMenuPanel : UICtrlBase
             } 
             else
             {
-                for (int j = 1; j <= 3; ++j)
+                for (int j = 1; j <= ConstData.MAX_RECIPE_LEVEL; ++j)
                 {
                     recipesData.Add(new CustomerFoodItem(_id, j, false, false, 1));
                 }
@@ -317,12 +317,12 @@ public class UIGuestMenuPanel : UICtrlBase
         UITool.SetGameObjectActive(tranMenu, false);
         if (recipesData[currIndex].foodType == 1)
         {
-            bool _changed = false;
-            // _changed selects the guest's same-food reply instead of one chosen by the gain.
-            int _result = SingleInstance<CustomerDataManager>.GetInstance().CustomerGetFood(guestData.guestId, recipesData[currIndex].id, recipesData[currIndex].level, out _changed);
+            bool _isSame = false;
+            // _isSame selects the guest's same-food reply instead of one chosen by the gain.
+            int _result = SingleInstance<CustomerDataManager>.GetInstance().CustomerGetFood(guestData.guestId, recipesData[currIndex].id, recipesData[currIndex].level, out _isSame);
             if (SingleInstance<MainMenu>.GetInstance().mainMenuCtrl != null)
                 SingleInstance<MainMenu>.GetInstance().mainMenuCtrl.ClearCustomerEvent();
-            if (_changed)
+            if (_isSame)
             {
                 UITool.SetText(txtTalk, UITool.GetChatLabel(SingleInstance<CoreStaticData>.GetInstance().CustomerDic[guestData.guestId].SameFood));
             }
@@ -349,20 +349,20 @@ public class UIGuestMenuPanel : UICtrlBase
     /// </summary>
     private string GetChatByRelation(int value)
     {
-        int _random = 0;
+        int _chatIndex = 0;
         if (value <= 20)
         {
-            _random = 0;
+            _chatIndex = 0;
         }
         else if (value <= 40)
         {
-            _random = 1;
+            _chatIndex = 1;
         } 
         else
         {
-            _random = 2;
+            _chatIndex = 2;
         }
-        return UITool.GetChatLabel(SingleInstance<CoreStaticData>.GetInstance().CustomerDic[guestData.guestId].ChatOnEat[_random]);
+        return UITool.GetChatLabel(SingleInstance<CoreStaticData>.GetInstance().CustomerDic[guestData.guestId].ChatOnEat[_chatIndex]);
     }
 
     /// <summary>

@@ -38,10 +38,7 @@ public class UIUpdateRecipe : UICtrlBase
     public Button btnFast2;
 
     public List<UpdateRecipePanItem> pans = new List<UpdateRecipePanItem>();
-    public List<UpdateRecipeItem2> detailRecipes = new List<UpdateRecipeItem2>
-    {
-
-    };
+    public List<UpdateRecipeItem2> detailRecipes = new List<UpdateRecipeItem2>();
     public Transform tranNotReady;
     public Button btnCloseNotReady;
     #endregion
@@ -222,9 +219,8 @@ public class UIUpdateRecipe : UICtrlBase
             }
             else
             {
-                int dex = i;
-                pans[dex].SetIsOwnPan(SingleInstance<CoreStaticData>.GetInstance().PanDic[pansData[dex]].icon, false);
-                UITool.ResetBtnEvent(pans[dex].btnThis, () => { SoundManager.GetInstance().PlayBtnSound(); });
+                pans[i].SetIsOwnPan(SingleInstance<CoreStaticData>.GetInstance().PanDic[pansData[i]].icon, false);
+                UITool.ResetBtnEvent(pans[i].btnThis, () => { SoundManager.GetInstance().PlayBtnSound(); });
             }
         }
         CheckNewPan();
@@ -237,13 +233,11 @@ public class UIUpdateRecipe : UICtrlBase
         {
             if (SingleInstance<PlayerBagData>.GetInstance().OwnPan.Contains(pansData[i]))
             {
-                int dex = i;
-                pans[dex].SetNew(IsNewPan(pansData[dex]));
+                pans[i].SetNew(IsNewPan(pansData[i]));
             }
             else
             {
-                int dex = i;
-                pans[dex].SetNew(false);
+                pans[i].SetNew(false);
             }
         }
     }
@@ -446,7 +440,7 @@ public class UIUpdateRecipe : UICtrlBase
 
         // At level 3 only the current icon is shown and it is centered. Below level 3 a current
         // and a next icon sit side by side.
-        if (level >= 3)
+        if (level >= ConstData.MAX_RECIPE_LEVEL)
         {
             // 满级
             UITool.SetGameObjectActive(tranFullLevel, true);
@@ -526,7 +520,7 @@ public class UIUpdateRecipe : UICtrlBase
     {
         // A recipe at full level has no next level, so the cost arrays would be read past their
         // end.
-        if (SingleInstance<PlayerBagData>.GetInstance().GetRecipesState(detailRecipeId).level >= 3) return;
+        if (SingleInstance<PlayerBagData>.GetInstance().GetRecipesState(detailRecipeId).level >= ConstData.MAX_RECIPE_LEVEL) return;
 
         int needCoin = SingleInstance<CoreStaticData>.GetInstance().RecipesDic[detailRecipeId].updateCoin[SingleInstance<PlayerBagData>.GetInstance().GetRecipesState(detailRecipeId).level - 1];
         int needCash = SingleInstance<CoreStaticData>.GetInstance().RecipesDic[detailRecipeId].updateCash[SingleInstance<PlayerBagData>.GetInstance().GetRecipesState(detailRecipeId).level - 1];
