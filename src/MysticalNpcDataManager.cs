@@ -14,7 +14,7 @@ public class MysticalNpcDataManager : SingleInstance<MysticalNpcDataManager>
     public bool CheckMysticalShowTime(DateTime dateTime)
     {
         int cooldown = (int)TimeTool.TimeDelSec(SingleInstance<MysticalNpcData>.GetInstance().MysticalNpcShowTime, SingleInstance<CoreData>.GetInstance().CurrNetTime);
-        if (cooldown >= 50)
+        if (cooldown >= ConstData.MYSTICAL_REFRESH_TIME)
         {
             SingleInstance<MysticalNpcData>.GetInstance().SaveMysticalNpcShowTime(dateTime);
             return true;
