@@ -30,9 +30,9 @@ public class DecorateItem : MonoBehaviour
     /// </summary>
     public void SetState(int state)
     {
-        UITool.SetGameObjectActive(tranNotOwn, (state == 1)?true:false);
-        UITool.SetGameObjectActive(tranOwn, (state == 2)?true:false);
-        UITool.SetGameObjectActive(tranSelect, (state == 3)?true:false);
+        UITool.SetGameObjectActive(tranNotOwn, state == 1);
+        UITool.SetGameObjectActive(tranOwn, state == 2);
+        UITool.SetGameObjectActive(tranSelect, state == 3);
         if(state == 1)
         {
             UITool.SetImg(imgBg, ResourceManager.GetInstance().GetSprite("bgNotOwn"),false);
