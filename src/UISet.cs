@@ -91,7 +91,7 @@ public class UISet : UICtrlBase
 
         // Application.version is the build's version string, so the label follows whatever the
         // build was given.
-        UITool.SetText(txtVersion, "当前版本: v" + Application.version.ToString());
+        UITool.SetText(txtVersion, "当前版本: v" + Application.version);
     }
     //开启关闭背景音乐
     void CtrlBgm()

@@ -79,7 +79,7 @@ public class UIShop : UICtrlBase
     int[] SundialPriceList = { 9000, 18000, 5 };
     int[] AsnackPriceList = { 4500, 9000, 3 };
     int[] FortuneCatPriceList = { 9000, 18000, 5 };
-    private List<UnityEngine.Transform> tranImage2 = new List<UnityEngine.Transform>();
+    private List<Transform> tranImage2 = new List<Transform>();
 
     private ShopItem currPropItem;
 
@@ -500,7 +500,7 @@ public class UIShop : UICtrlBase
         {
             shopitem.SetDescTxt(goods2Item[dataIndex].desc);
             shopitem.SetGoodsImg(goods2Item[dataIndex].goodsImg);
-            shopitem.SettxtPrice("" + "¥" + goods2Item[dataIndex].price + "元");
+            shopitem.SettxtPrice("¥" + goods2Item[dataIndex].price + "元");
             if (goods2Item[dataIndex].cash > 0)
             {
                 shopitem.SetDesc2Txt("元宝" + "×" + goods2Item[dataIndex].cash, new Color32(56, 124, 169, 255));
