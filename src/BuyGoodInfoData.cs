@@ -67,7 +67,7 @@ public class BuyGoodInfoData : SingleInstance<BuyGoodInfoData> {
     /// <summary>
     /// 标注领取物品的 index
     /// </summary>
-    public List< int > CurrSignInIndex
+    public List<int> CurrSignInIndex
     {
         get
         {

@@ -507,8 +507,7 @@ public class UIShop : UICtrlBase
             }
             else
             {
-                shopitem.SetDesc2Txt("金币" + "×" + goods2Item[dataIndex].coin
-                     , new Color32(255, 179, 0, 255));
+                shopitem.SetDesc2Txt("金币" + "×" + goods2Item[dataIndex].coin, new Color32(255, 179, 0, 255));
             }
 
             shopitem.SetbtnBuyEvent(() =>
