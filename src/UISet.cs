@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 /// <summary>
-/// 璁剧疆
+/// 设置
 /// </summary>
 public class UISet : UICtrlBase
 {
