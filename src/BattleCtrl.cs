@@ -9,8 +9,7 @@ using System;
 
 public class BattleCtrl : MonoBehaviour
 {
-    [SerializeField
-        ]
+    [SerializeField]
     public List<BattleCustomerItem> customerItems = new List<BattleCustomerItem>();
     [SerializeField]
     public List<BattlePanItem> battlePanItems = new List<BattlePanItem>();
