@@ -252,14 +252,12 @@ public class Battle : SingleInstance<Battle>
                                     continue;
                                 }
 
-                                int index = i;
-
                                 List<int> foodEnableList = new List<int>();
-                                for (int j = 0; j < SingleInstance<MainGameManager>.GetInstance().ContentFoodDic[battlePans[index].id].Count; j++)
+                                for (int j = 0; j < SingleInstance<MainGameManager>.GetInstance().ContentFoodDic[battlePans[i].id].Count; j++)
                                 {
-                                    if (SingleInstance<MainGameManager>.GetInstance().ContentFoodList.Contains(SingleInstance<MainGameManager>.GetInstance().ContentFoodDic[battlePans[index].id][j]))
+                                    if (SingleInstance<MainGameManager>.GetInstance().ContentFoodList.Contains(SingleInstance<MainGameManager>.GetInstance().ContentFoodDic[battlePans[i].id][j]))
                                     {
-                                        foodEnableList.Add(SingleInstance<MainGameManager>.GetInstance().ContentFoodDic[battlePans[index].id][j]);
+                                        foodEnableList.Add(SingleInstance<MainGameManager>.GetInstance().ContentFoodDic[battlePans[i].id][j]);
                                     }
                                 }
 
@@ -269,9 +267,9 @@ public class Battle : SingleInstance<Battle>
                                 int rand = UnityEngine.Random.Range(0, foodEnableList.Count);
                                 // Pans are written through BattlePans here. It returns the same
                                 // list as battlePans.
-                                BattlePans[index].state = BattlePanState.SecondDone;
-                                BattlePans[index].food2 = foodEnableList[rand];
-                                battleCtrl.UpdatePanState(index);
+                                BattlePans[i].state = BattlePanState.SecondDone;
+                                BattlePans[i].food2 = foodEnableList[rand];
+                                battleCtrl.UpdatePanState(i);
                             }
                         }
                     }

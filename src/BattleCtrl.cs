@@ -155,19 +155,18 @@ public class BattleCtrl : MonoBehaviour
                     return;
                 }
 
-                int index = i;
                 // This always holds inside the loop, so the else branch never runs.
-                if (index < SingleInstance<Battle>.GetInstance().BattlePans.Count)
+                if (i < SingleInstance<Battle>.GetInstance().BattlePans.Count)
                 {
-                    UITool.SetGameObjectActive(battlePanItems[index], true);
-                    battlePanItems[index].index = SingleInstance<Battle>.GetInstance().BattlePans[index].index;
-                    battlePanItems[index].SetIcon(SingleInstance<CoreStaticData>.GetInstance().PanDic[SingleInstance<Battle>.GetInstance().BattlePans[index].id].icon);
-                    battlePanItems[index].SetAddIcon(SingleInstance<Battle>.GetInstance().BattlePans[index].id);
-                    UpdatePanState(index);
+                    UITool.SetGameObjectActive(battlePanItems[i], true);
+                    battlePanItems[i].index = SingleInstance<Battle>.GetInstance().BattlePans[i].index;
+                    battlePanItems[i].SetIcon(SingleInstance<CoreStaticData>.GetInstance().PanDic[SingleInstance<Battle>.GetInstance().BattlePans[i].id].icon);
+                    battlePanItems[i].SetAddIcon(SingleInstance<Battle>.GetInstance().BattlePans[i].id);
+                    UpdatePanState(i);
                 }
                 else
                 {
-                    UITool.SetGameObjectActive(battlePanItems[index], false);
+                    UITool.SetGameObjectActive(battlePanItems[i], false);
                 }
               
             }
@@ -241,9 +240,8 @@ public class BattleCtrl : MonoBehaviour
         List<int> useingProps = SingleInstance<PlayerBagDataManager>.GetInstance().GetUnlockProp();
         for (int i = 0; i < battlePropItems.Count; i++)
         {
-            int temp = i;
-            UITool.SetGameObjectActive(battlePropItems[temp], useingProps.Contains(battlePropItems[temp].id));
-            battlePropItems[temp].onDragProp = CreatePropItem;
+            UITool.SetGameObjectActive(battlePropItems[i], useingProps.Contains(battlePropItems[i].id));
+            battlePropItems[i].onDragProp = CreatePropItem;
         }
     }
     //生成新的调料
@@ -276,9 +274,7 @@ public class BattleCtrl : MonoBehaviour
     //调料位置进入盘子
     void PropEnterPan(int pan, BattlePanPropItem prop)
     {
-        int panIndex = pan;
-        int propId = prop.id;
-        SingleInstance<Battle>.GetInstance().AddPropToPan(panIndex, propId);
+        SingleInstance<Battle>.GetInstance().AddPropToPan(pan, prop.id);
         prop.ReturnToPool();
     }
     //回收站初始化

@@ -70,14 +70,12 @@ public class UIPropPanel : UICtrlBase
                 Destroy(propParrnt.GetChild(i).gameObject);
             }
         }
-        int index = 0;
         propList.Clear();
 
         // One PropItem per entry in BattleItemList, laid out left to right from x = 132 in steps
         // of 270 (132, 402, 672, ...).
         for (int i = 0; i < SingleInstance<CoreStaticData>.GetInstance().BattleItemList.Count; i++)
         {
-            index=i;
             PropItem item = SingleInstance<ResourceManager>.GetInstance().GetInstanceByName<PropItem>("PropItem", ResourceType.UIItem);
             item.transform.localPosition = Vector3.zero;
             // The parent is set after zeroing localPosition, and scale is reset afterwards because
@@ -89,17 +87,17 @@ public class UIPropPanel : UICtrlBase
             
             // Entries with no match in BattleItemDic still get a slot and are added to propList,
             // but their id, icon and text are left unset.
-            if (SingleInstance<CoreStaticData>.GetInstance().BattleItemDic.ContainsKey(SingleInstance<CoreStaticData>.GetInstance().BattleItemList[index].id))
+            if (SingleInstance<CoreStaticData>.GetInstance().BattleItemDic.ContainsKey(SingleInstance<CoreStaticData>.GetInstance().BattleItemList[i].id))
             {
-               item.id=SingleInstance<CoreStaticData>.GetInstance().BattleItemDic[SingleInstance<CoreStaticData>.GetInstance().BattleItemList[index].id].id;
+               item.id=SingleInstance<CoreStaticData>.GetInstance().BattleItemDic[SingleInstance<CoreStaticData>.GetInstance().BattleItemList[i].id].id;
                item.SetPropIcon("battleItem"+item.id);
                item.SetDesc(GetDesc(item.id));
-               item.SetPropName(SingleInstance<CoreStaticData>.GetInstance().BattleItemDic[SingleInstance<CoreStaticData>.GetInstance().BattleItemList[index].id].name);
-               item.SetPropNumber(SingleInstance<PlayerBagData>.GetInstance().GetOwnItemCount(SingleInstance<CoreStaticData>.GetInstance().BattleItemDic[SingleInstance<CoreStaticData>.GetInstance().BattleItemList[index].id].id));
+               item.SetPropName(SingleInstance<CoreStaticData>.GetInstance().BattleItemDic[SingleInstance<CoreStaticData>.GetInstance().BattleItemList[i].id].name);
+               item.SetPropNumber(SingleInstance<PlayerBagData>.GetInstance().GetOwnItemCount(SingleInstance<CoreStaticData>.GetInstance().BattleItemDic[SingleInstance<CoreStaticData>.GetInstance().BattleItemList[i].id].id));
 
                // An item the player owns none of has its toggle switched off, so SendPropInfo
                // never reports it.
-               if (SingleInstance<PlayerBagData>.GetInstance().GetOwnItemCount(SingleInstance<CoreStaticData>.GetInstance().BattleItemDic[SingleInstance<CoreStaticData>.GetInstance().BattleItemList[index].id].id) == 0) {
+               if (SingleInstance<PlayerBagData>.GetInstance().GetOwnItemCount(SingleInstance<CoreStaticData>.GetInstance().BattleItemDic[SingleInstance<CoreStaticData>.GetInstance().BattleItemList[i].id].id) == 0) {
                     item.SetPropIsOn(false);
                }
             }

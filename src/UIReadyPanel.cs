@@ -727,15 +727,14 @@ public class UIReadyPanel : UICtrlBase
         if (!pot.Contains(panId))
         {
             for (int i = 0; i < menus.Count; i++) { 
-            int index=i;
-                if (menus[index] != 0)
+                if (menus[i] != 0)
             {
                 // Only dishes whose required pan equals the removed id are cleared; other slots
                 // are left as they are.
-                if (SingleInstance<CoreStaticData>.GetInstance().RecipesDic[menus[index]].pan == panId)
+                if (SingleInstance<CoreStaticData>.GetInstance().RecipesDic[menus[i]].pan == panId)
                 {
-                    menus[index] = 0;
-                    InitMenu(index, 0);
+                    menus[i] = 0;
+                    InitMenu(i, 0);
                 }
             }
             }
