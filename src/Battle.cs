@@ -496,7 +496,7 @@ public class Battle : SingleInstance<Battle>
                     // Clamped to 0 so the UI ratio and the time shown never go negative.
                     battleCustomers[index].waitTime = 0;
                 }
-                battleCtrl.CustomerWait(index, battleCustomers[index].waitTime / (float)battleCustomers[index].needWaitTime, battleCustomers[index].waitTime);
+                battleCtrl.CustomerWait(index, battleCustomers[index].waitTime / battleCustomers[index].needWaitTime, battleCustomers[index].waitTime);
             }
             
         }
