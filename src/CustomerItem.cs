@@ -13,7 +13,7 @@ public class CustomerItem : MonoBehaviour
     public void SetSitState(BattleCustomerState state)
     {
         // Only a waiting customer takes clicks.
-        colliderThis.enabled = (state == BattleCustomerState.Wait)?true:false;
+        colliderThis.enabled = state == BattleCustomerState.Wait;
 
         // The seat shows while waiting or eating. The timer hides only while eating, so it stays
         // visible in every other state.

@@ -55,7 +55,7 @@ public class LevelData : SingleInstance<LevelData>
 		{
 			levelInfo = new LevelInfo();
 			// -1 means no level has been reached yet.
-			levelInfo.currLevelIndex = 0 - 1;
+			levelInfo.currLevelIndex = -1;
 			levelInfo.historyScore.Clear();
 			// One score slot per configured level, so SetHistory indexes must stay below
 			// LevelList.Count from the first save.

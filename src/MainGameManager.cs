@@ -580,7 +580,7 @@ public class MainGameManager : SingleInstance<MainGameManager>
     public void GetFood(int id)
     {
         // Eating the same food as last time gives 20 crazy points instead of 30.
-        bool isSame = lastFood == id ? true : false;
+        bool isSame = lastFood == id;
         lastFood = id;
         if (isSame)
         {

@@ -246,7 +246,7 @@ public class UIBattle : UICtrlBase
                 case 1:
                     UITool.SetGameObjectActive(tranBattleItems[0], true);
                     break;
-                case 2: ///添加万用食材
+                case 2: //添加万用食材
                     UITool.SetGameObjectActive(tranBattleItems[1], true);
                     SetBattleItem2();
                     break;

@@ -105,7 +105,6 @@ public class UIChangeLevel : UICtrlBase
             for (int i = 0; i < Reward.Length; i++)
             {
                 if (CoreStaticData.GetInstance().RewardDic[Reward[i]].rewardType == 6)
-                
                 {
                     rewardIndex = i;
                     break;
