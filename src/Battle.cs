@@ -225,10 +225,10 @@ public class Battle : SingleInstance<Battle>
     /// </summary>
     IEnumerator CrazyModCheck()
     {
-        float _currTime = 20f;
+        float _currTime = ConstData.CRAZY_TIME;
         // Starts at 1 so that the first tick in the Normal state fills the pans at once, not after
         // a one-second delay.
-        float _foodDelTime = 1f;
+        float _foodDelTime = ConstData.CRAZY_FOOD_CREATE_TIME;
         while(_currTime >= 0)
         {
             yield return 0;
@@ -236,7 +236,7 @@ public class Battle : SingleInstance<Battle>
             if (SingleInstance<MainGame>.GetInstance().CurrBattleState == BattleState.Normal)
             {
                 _foodDelTime += Time.deltaTime;
-                if (_foodDelTime >= 1f)
+                if (_foodDelTime >= ConstData.CRAZY_FOOD_CREATE_TIME)
                 {
                     _foodDelTime = 0;
                     for (int i = 0; i < battlePans.Count; i++ )
@@ -595,7 +595,7 @@ public class Battle : SingleInstance<Battle>
     {
         SendGuideEnd(20);
         battleCustomers[index].state = BattleCustomerState.Eat;
-        yield return new WaitForSeconds(2f);
+        yield return new WaitForSeconds(ConstData.EATING_TIME);
         CustomerLeave(index, true);
     }
 
@@ -929,7 +929,7 @@ public class Battle : SingleInstance<Battle>
     IEnumerator OnFoodStay(int panIndex)
     {
         float _time = battlePans[panIndex].stayTime;
-        while (_time < 8f)
+        while (_time < ConstData.FOOD_STAY_TIME)
         {
             yield return 0;
             if (BattleTimeDelEnable)

@@ -288,7 +288,7 @@ public class BattleCtrl : MonoBehaviour
             int reqId = SingleInstance<CoreStaticData>.GetInstance().LevelDic[SingleInstance<MainGame>.GetInstance().BattleLevelid].passCond[i];
             if (SingleInstance<CoreStaticData>.GetInstance().LevelPassReqDic.ContainsKey(reqId))
             {
-                if (SingleInstance<CoreStaticData>.GetInstance().LevelPassReqDic[reqId].type == 2)
+                if (SingleInstance<CoreStaticData>.GetInstance().LevelPassReqDic[reqId].type == (int)LevelPassCond.TrashCount)
                 {
                     transhEnable = false;
                 }

@@ -290,12 +290,12 @@ public class UIBattle : UICtrlBase
     {
         imgCrazy.fillAmount = 1;
         // The drain runs for 20 seconds, taking the gauge from 1 down to 0 one frame at a time.
-        float _time = 20;
+        float _time = ConstData.CRAZY_TIME;
         while(_time > 0)
         {
             yield return 0;
             _time -= Time.deltaTime;
-            imgCrazy.fillAmount = _time / 20f;
+            imgCrazy.fillAmount = _time / ConstData.CRAZY_TIME;
         }
     }
 

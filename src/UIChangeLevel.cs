@@ -104,7 +104,7 @@ public class UIChangeLevel : UICtrlBase
             int[] Reward = CoreStaticData.GetInstance().LevelDic[CoreStaticData.GetInstance().LevelList[dataIndex].id].reward;
             for (int i = 0; i < Reward.Length; i++)
             {
-                if (CoreStaticData.GetInstance().RewardDic[Reward[i]].rewardType == 6)
+                if (CoreStaticData.GetInstance().RewardDic[Reward[i]].rewardType == (int)RewardType.Chapter)
                 {
                     rewardIndex = i;
                     break;

@@ -90,7 +90,7 @@ public class UIReadyPanel : UICtrlBase
         });
 
         //锅 按钮监听
-        for (int i = 0; i < 3; i++) {
+        for (int i = 0; i < ConstData.MAX_POT_COUNT; i++) {
             // The index is copied into a local so each lambda keeps its own slot number instead of
             // sharing the loop variable.
             int _index = i;
@@ -106,7 +106,7 @@ public class UIReadyPanel : UICtrlBase
 
 
         //菜 按钮监听
-        for (int i = 0; i < 3; i++) {
+        for (int i = 0; i < ConstData.MAX_MENU_COUNT; i++) {
             int _index = i;
             UITool.ResetBtnEvent(btnMenuList[_index], () => {
                 AddMenu(_index);
