@@ -87,7 +87,7 @@ public class UIChangeLevel : UICtrlBase
         warpRecipes.scrollRect.StopAllCoroutines();
         warpRecipes.Init(itemCount);
 
-        CheckCheckCurrLevel();
+        CheckCurrLevel();
     }
 
     void OnWarpItemInit(GameObject go, int dataIndex)
@@ -101,10 +101,10 @@ public class UIChangeLevel : UICtrlBase
             int rewardIndex = 0;
             // The reward shown is the first one of reward type 6; if none matches, the first
             // reward is used.
-            int[] Reward = CoreStaticData.GetInstance().LevelDic[CoreStaticData.GetInstance().LevelList[dataIndex].id].reward;
-            for (int i = 0; i < Reward.Length; i++)
+            int[] rewards = CoreStaticData.GetInstance().LevelDic[CoreStaticData.GetInstance().LevelList[dataIndex].id].reward;
+            for (int i = 0; i < rewards.Length; i++)
             {
-                if (CoreStaticData.GetInstance().RewardDic[Reward[i]].rewardType == (int)RewardType.Chapter)
+                if (CoreStaticData.GetInstance().RewardDic[rewards[i]].rewardType == (int)RewardType.Chapter)
                 {
                     rewardIndex = i;
                     break;
@@ -204,7 +204,7 @@ public class UIChangeLevel : UICtrlBase
         }
     }
 
-    void CheckCheckCurrLevel()
+    void CheckCurrLevel()
     {
         ScrollToChosenItem(chosenlevelnum);
     }
@@ -317,13 +317,13 @@ public class UIChangeLevel : UICtrlBase
 
     void NextSpage()
     {
-        float index = 1079;
+        float pageWidth = 1079;
         // A page is 1079 units; the list is taken as 340 units per level, and the move is clamped
         // to that end rather than running past it.
-        if (tranlevelBtnPrent.transform.localPosition.x > -(CoreStaticData.GetInstance().LevelList.Count * 340) + index)
+        if (tranlevelBtnPrent.transform.localPosition.x > -(CoreStaticData.GetInstance().LevelList.Count * 340) + pageWidth)
         {
             tranlevelBtnPrent.transform.DOLocalMoveX(
-            tranlevelBtnPrent.transform.localPosition.x - index, 0.5f);
+            tranlevelBtnPrent.transform.localPosition.x - pageWidth, 0.5f);
         }
         else
         {
@@ -333,26 +333,26 @@ public class UIChangeLevel : UICtrlBase
 
     void PreviouSpage()
     {
-        float index = 1079;
+        float pageWidth = 1079;
         // Moving back stops at 0 rather than going past the first level.
-        if (tranlevelBtnPrent.transform.localPosition.x < -index)
+        if (tranlevelBtnPrent.transform.localPosition.x < -pageWidth)
         {
             tranlevelBtnPrent.transform.DOLocalMoveX(
-            tranlevelBtnPrent.transform.localPosition.x + index, 0.5f);
+            tranlevelBtnPrent.transform.localPosition.x + pageWidth, 0.5f);
         }
         else
         {
             tranlevelBtnPrent.transform.DOLocalMoveX(0, 0.5f);
         }
     }
-    void SetLevelPower(int level)
+    void SetLevelPower(int consume)
     {
         for (int i = 0; i < power.Count; i++)
         {
             UITool.SetGameObjectActive(power[i],false);
         }
         // The stamina cost must not exceed the number of power icons.
-        for (int i = 0; i < level; i++)
+        for (int i = 0; i < consume; i++)
         {
             UITool.SetGameObjectActive(power[i], true);
         }

@@ -12,7 +12,7 @@ public class UISettlement : UICtrlBase {
     /// <summary>
     /// 当前打开的面板
     /// </summary>
-    private Transform IsOpenPanel;
+    private Transform openPanel;
     /// <summary>
     /// 金币
     /// </summary>
@@ -97,15 +97,15 @@ public class UISettlement : UICtrlBase {
 
     }
     void InitView() {
-        if (IsOpenPanel != null) {
-            UITool.SetGameObjectActive(IsOpenPanel, false);
+        if (openPanel != null) {
+            UITool.SetGameObjectActive(openPanel, false);
         }
         if (SingleInstance<MainGame>.GetInstance().IsWin) {
 
             
             SetLevelReward();
             UITool.SetGameObjectActive(tranSuccesPanel, true);
-            IsOpenPanel = tranSuccesPanel;
+            openPanel = tranSuccesPanel;
             SoundManager.GetInstance().PlaySound(16);
             SingleInstance<CoverViewManager>.GetInstance().ShowFlyEffect(RewardType.Coin, imgGlod.transform.position);
             // When the reward is still to be sent, the claim button replaces the main-menu button
@@ -129,7 +129,7 @@ public class UISettlement : UICtrlBase {
             // id; a missing id throws.
             UITool.SetText(txtTarget, SingleInstance<CoreStaticData>.GetInstance().LevelDic[SingleInstance<MainGame>.GetInstance().BattleLevelid].score.ToString());
             SoundManager.GetInstance().PlaySound(4);
-            IsOpenPanel = tranLosePanel;
+            openPanel = tranLosePanel;
             // Losing while guide step 55 is current ends the guide.
             SendGuideEnd(55);
         }
