@@ -225,10 +225,10 @@ public class Battle : SingleInstance<Battle>
     /// </summary>
     IEnumerator CrazyModCheck()
     {
-        float _currTime = 20f;
+        float _currTime = ConstData.CRAZY_TIME;
         // Starts at 1 so that the first tick in the Normal state fills the pans at once, not after
         // a one-second delay.
-        float _foodDelTime = 1f;
+        float _foodDelTime = ConstData.CRAZY_FOOD_CREATE_TIME;
         while(_currTime >= 0)
         {
             yield return 0;
@@ -236,7 +236,7 @@ public class Battle : SingleInstance<Battle>
             if (SingleInstance<MainGame>.GetInstance().CurrBattleState == BattleState.Normal)
             {
                 _foodDelTime += Time.deltaTime;
-                if (_foodDelTime >= 1f)
+                if (_foodDelTime >= ConstData.CRAZY_FOOD_CREATE_TIME)
                 {
                     _foodDelTime = 0;
                     for (int i = 0; i < battlePans.Count; i++ )
@@ -252,14 +252,12 @@ public class Battle : SingleInstance<Battle>
                                     continue;
                                 }
 
-                                int index = i;
-
                                 List<int> foodEnableList = new List<int>();
-                                for (int j = 0; j < SingleInstance<MainGameManager>.GetInstance().ContentFoodDic[battlePans[index].id].Count; j++)
+                                for (int j = 0; j < SingleInstance<MainGameManager>.GetInstance().ContentFoodDic[battlePans[i].id].Count; j++)
                                 {
-                                    if (SingleInstance<MainGameManager>.GetInstance().ContentFoodList.Contains(SingleInstance<MainGameManager>.GetInstance().ContentFoodDic[battlePans[index].id][j]))
+                                    if (SingleInstance<MainGameManager>.GetInstance().ContentFoodList.Contains(SingleInstance<MainGameManager>.GetInstance().ContentFoodDic[battlePans[i].id][j]))
                                     {
-                                        foodEnableList.Add(SingleInstance<MainGameManager>.GetInstance().ContentFoodDic[battlePans[index].id][j]);
+                                        foodEnableList.Add(SingleInstance<MainGameManager>.GetInstance().ContentFoodDic[battlePans[i].id][j]);
                                     }
                                 }
 
@@ -269,9 +267,9 @@ public class Battle : SingleInstance<Battle>
                                 int rand = UnityEngine.Random.Range(0, foodEnableList.Count);
                                 // Pans are written through BattlePans here. It returns the same
                                 // list as battlePans.
-                                BattlePans[index].state = BattlePanState.SecondDone;
-                                BattlePans[index].food2 = foodEnableList[rand];
-                                battleCtrl.UpdatePanState(index);
+                                BattlePans[i].state = BattlePanState.SecondDone;
+                                BattlePans[i].food2 = foodEnableList[rand];
+                                battleCtrl.UpdatePanState(i);
                             }
                         }
                     }
@@ -498,7 +496,7 @@ public class Battle : SingleInstance<Battle>
                     // Clamped to 0 so the UI ratio and the time shown never go negative.
                     battleCustomers[index].waitTime = 0;
                 }
-                battleCtrl.CustomerWait(index, battleCustomers[index].waitTime / (float)battleCustomers[index].needWaitTime, battleCustomers[index].waitTime);
+                battleCtrl.CustomerWait(index, battleCustomers[index].waitTime / battleCustomers[index].needWaitTime, battleCustomers[index].waitTime);
             }
             
         }
@@ -597,7 +595,7 @@ public class Battle : SingleInstance<Battle>
     {
         SendGuideEnd(20);
         battleCustomers[index].state = BattleCustomerState.Eat;
-        yield return new WaitForSeconds(2f);
+        yield return new WaitForSeconds(ConstData.EATING_TIME);
         CustomerLeave(index, true);
     }
 
@@ -931,7 +929,7 @@ public class Battle : SingleInstance<Battle>
     IEnumerator OnFoodStay(int panIndex)
     {
         float _time = battlePans[panIndex].stayTime;
-        while (_time < 8f)
+        while (_time < ConstData.FOOD_STAY_TIME)
         {
             yield return 0;
             if (BattleTimeDelEnable)

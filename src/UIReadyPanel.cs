@@ -90,7 +90,7 @@ public class UIReadyPanel : UICtrlBase
         });
 
         //锅 按钮监听
-        for (int i = 0; i < 3; i++) {
+        for (int i = 0; i < ConstData.MAX_POT_COUNT; i++) {
             // The index is copied into a local so each lambda keeps its own slot number instead of
             // sharing the loop variable.
             int _index = i;
@@ -106,7 +106,7 @@ public class UIReadyPanel : UICtrlBase
 
 
         //菜 按钮监听
-        for (int i = 0; i < 3; i++) {
+        for (int i = 0; i < ConstData.MAX_MENU_COUNT; i++) {
             int _index = i;
             UITool.ResetBtnEvent(btnMenuList[_index], () => {
                 AddMenu(_index);
@@ -727,15 +727,14 @@ public class UIReadyPanel : UICtrlBase
         if (!pot.Contains(panId))
         {
             for (int i = 0; i < menus.Count; i++) { 
-            int index=i;
-                if (menus[index] != 0)
+                if (menus[i] != 0)
             {
                 // Only dishes whose required pan equals the removed id are cleared; other slots
                 // are left as they are.
-                if (SingleInstance<CoreStaticData>.GetInstance().RecipesDic[menus[index]].pan == panId)
+                if (SingleInstance<CoreStaticData>.GetInstance().RecipesDic[menus[i]].pan == panId)
                 {
-                    menus[index] = 0;
-                    InitMenu(index, 0);
+                    menus[i] = 0;
+                    InitMenu(i, 0);
                 }
             }
             }
