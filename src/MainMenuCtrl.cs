@@ -121,7 +121,7 @@ public class MainMenuCtrl : MonoBehaviour
                 });
                 // Leaving must remove the item from normalNpcItems, otherwise NormalNpcCount stays
                 // high and no replacement is ever made.
-                _npc.onLevel = () =>
+                _npc.onLeave = () =>
                     {
                         normalNpcItems.Remove(_npc);
                         Destroy(_npc.gameObject);
@@ -202,7 +202,7 @@ public class MainMenuCtrl : MonoBehaviour
                         CustomerTalk(_npc);
                     });
                 }
-                _npc.onLevel = () =>
+                _npc.onLeave = () =>
                 {
                     CustomerLeave(_npc);
                 };
@@ -326,7 +326,7 @@ public class MainMenuCtrl : MonoBehaviour
         _npc.currExistTime = 5;
         _npc.SetImage("customer5s");
         _npc.SetTips(false);
-        _npc.onLevel = () =>
+        _npc.onLeave = () =>
         {
             Destroy(_npc.gameObject);
         };

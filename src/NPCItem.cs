@@ -6,12 +6,12 @@ using UnityEngine.UI;
 
 /// <summary>
 /// Shared walking behaviour: wait, wander to random points with pauses, then walk off screen at the
-/// nearer edge and raise onLevel.
+/// nearer edge and raise onLeave.
 /// </summary>
 public class NpcItemBase : MonoBehaviour
 {
     public RectTransform tranThis;
-    public Action onLevel;
+    public Action onLeave;
     public Animator animatorNpc;
     public Button btnThis;
 
@@ -153,8 +153,8 @@ public class NpcItemBase : MonoBehaviour
     void OnLeavel()
     {
         animatorNpc.enabled = false;
-        if (onLevel != null)
-            onLevel();
+        if (onLeave != null)
+            onLeave();
     }
 
     public void NpcTalk(string content)

@@ -163,7 +163,7 @@ public class UIAppInit : UICtrlBase
                 UITool.ResetBtnEvent(_npc.btnThis, null);
                 // The NPC removes itself from the list when it leaves, which frees a slot for the
                 // next check.
-                _npc.onLevel = () =>
+                _npc.onLeave = () =>
                 {
                     normalNpcItems.Remove(_npc);
                     Destroy(_npc.gameObject);
